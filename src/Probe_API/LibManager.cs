@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Runtime.InteropServices;
-using App_Extractor;
 using System.Threading;
 using System.Management;
 using System.Xml.Serialization;

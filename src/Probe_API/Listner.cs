@@ -511,7 +511,11 @@ namespace Probe_API
             /// <summary>
             /// L mode.
             /// </summary>
-            MODE_L = 10
+            MODE_L = 10,
+            /// <summary>
+            /// No mode reported yet.
+            /// </summary>
+            MODE_UNKNOWN = -1
 
         };
 

@@ -1,10 +1,5 @@
-using Microsoft.AppCenter.Crashes;
-using Newtonsoft.Json;
-using Probe_API.Database;
 using Probe_API.Model;
-using ProbeAPI.Util;
 using System;
-using System.Data.SQLite;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Globalization;
@@ -14,9 +9,6 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Timers;
 using System.Windows.Forms;
-using static Probe_API.DictionaryConst;
-using static Probe_API.LibManagerGI3;
-using static Probe_API.MultifocusPointPlus;
 using System.Net.NetworkInformation;
 using System.Management;
 using System.Xml.Linq;
@@ -858,7 +850,7 @@ namespace Probe_API
             }
         }
 
-        private void saveImage(bool isFullScreen, string mediaDir, Bitmap saveBitmap, string format)
+        private unsafe void saveImage(bool isFullScreen, string mediaDir, Bitmap saveBitmap, string format)
         {
             long id = DeviceConnActivity.curPM.get_patientId();
 
@@ -949,7 +941,7 @@ namespace Probe_API
             int maxScreenWidth = isFullScreen ? 0 : flowLayoutPanel_Controls.Width;
 
             // Pixel spacing is computed from the full view size, not the reduced column count.
-            string pixelSpacing = Marshal.PtrToStringAnsi(LibManager.libGetDicomPixelSpacing(
+            string pixelSpacing = Marshal.PtrToStringAnsi((IntPtr)LibManager.libGetDicomPixelSpacing(
                     LibManager.libGetDepth(),
                     LibManager.libGetImageWidthPx(),
                     LibManager.libGetImageHeightPx(),
@@ -971,7 +963,7 @@ namespace Probe_API
             {
                 // Over USB the ID is the probe's real ID in hexadecimal, a dot, and its unique ID
                 // string.
-                string sn = LibManager.libGetProbeRealId().ToString("X") + "." + Marshal.PtrToStringAnsi(LibManager.libGetProbeUniqueID());
+                string sn = LibManager.libGetProbeRealId().ToString("X") + "." + Marshal.PtrToStringAnsi((IntPtr)LibManager.libGetProbeUniqueID());
 
                 DeviceConnActivity.curPM.addSSID(sn);
             }

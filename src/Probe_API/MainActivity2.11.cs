@@ -1,7 +1,3 @@
-using AForge.Video;
-using AForge.Video.DirectShow;
-using AIananysisLib;
-using Analysis;
 using System;
 using System.Management;
 using System.Runtime.InteropServices;
@@ -13,8 +9,6 @@ using static System.Net.Mime.MediaTypeNames;
 using static Probe_API.MainActivity2;
 using static System.Collections.Specialized.BitVector32;
 using static System.Runtime.CompilerServices.RuntimeHelpers;
-using ZXing;
-using ZXing.Common;
 
 namespace Probe_API
 {
@@ -85,6 +79,41 @@ namespace Probe_API
             public int Top;
             public int Right;
             public int Bottom;
+        }
+
+        /// <summary>
+        /// Shows message in the toast label, which timer_toast then fades out.
+        /// </summary>
+        public void AddToastLabel(string message)
+        {
+            alpha_ToastLabel = 255;
+            toastLabel.Text = message;
+            toastLabel.Visible = true;
+            toastLabel.BringToFront();
+            timer_toast.Start();
+        }
+
+        public void GetProbeProperties()
+        {
+            LibManager.libGetProbeProperty_Ex(ref probeProperties);
+        }
+
+        /// <summary>
+        /// Saves the screens of a split layout side by side as one image, as saveImage saves one;
+        /// with saveBitmap given, that bitmap is saved instead.
+        /// </summary>
+        private void saveImageMultipleScreen(int screenMode, string mediaDir, System.Drawing.Bitmap saveBitmap, string format)
+        {
+            if (saveBitmap == null)
+            {
+                UsImageView first = mUsImgVList[0];
+                UsImageView second = mUsImgVList[1];
+                int left = Math.Min(first.Left, second.Left);
+                saveBitmap = new System.Drawing.Bitmap(Math.Max(first.Right, second.Right) - left, Math.Max(first.Height, second.Height));
+                first.DrawToBitmap(saveBitmap, new System.Drawing.Rectangle(first.Left - left, 0, first.Width, first.Height));
+                second.DrawToBitmap(saveBitmap, new System.Drawing.Rectangle(second.Left - left, 0, second.Width, second.Height));
+            }
+            saveImage(false, mediaDir, saveBitmap, format);
         }
 
     }

@@ -11,15 +11,9 @@ using Probe_API.Tools;
 using Probe_API.Model;
 using Probe_API.CustomView;
 using Probe_API.CustomView.Bodymark;
-using Newtonsoft.Json;
-using Microsoft.AppCenter.Analytics;
-using Microsoft.AppCenter.Crashes;
-using ZXing;
-using AForge.Video.DirectShow;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Xml.Serialization;
-using Probe_API.Bt;
 
 namespace Probe_API
 {
@@ -158,7 +152,7 @@ namespace Probe_API
                 // Image.FromFile resolves this relative path against the process's current
                 // directory, not the executable's folder, and keeps the file open while the image
                 // exists.
-                pictureBox_split_screen.BackgroundImage = Image.FromFile(@".\Resource\icon - Dual.png");
+                pictureBox_split_screen.BackgroundImage = Image.FromFile("Resource/icon - Dual.png");
             }
 
             comboBox_depth.Location = new Point(panel_Modes.Width + (Width - panel_Modes.Width - flowLayoutPanel_Right_Panel.Width) / 20, comboBox_depth.Location.Y);
@@ -270,11 +264,11 @@ namespace Probe_API
             pictureBox_dual_screen_import_smallImage.Size = new Size((int)(this.Height * 0.8), (int)(this.Height * 0.8));
             pictureBox_dual_screen_import_smallImage.Location = new Point((this.Width / 2) - (pictureBox_dual_screen_import_smallImage.Width / 2),
                                                          (this.Height / 2) - (pictureBox_dual_screen_import_smallImage.Height / 2));
-            pictureBox_dual_screen_import_smallImage_close.Image = Image.FromFile(@".\Resource\close_icon45_45.png");
+            pictureBox_dual_screen_import_smallImage_close.Image = Image.FromFile("Resource/close_icon45_45.png");
             pictureBox_dual_screen_import_smallImage_close.Size = new Size((int)(this.Height * 0.06), (int)(this.Height * 0.06));
             pictureBox_dual_screen_import_smallImage_close.Location = new Point(pictureBox_dual_screen_import_smallImage.Width - pictureBox_dual_screen_import_smallImage_close.Width, 0);
 
-            pictureBox_dual_screen_import_smallImage_confirm.Image = Image.FromFile(@".\Resource\ic_done_black.png");
+            pictureBox_dual_screen_import_smallImage_confirm.Image = Image.FromFile("Resource/ic_done_black.png");
             pictureBox_dual_screen_import_smallImage_confirm.Size = new Size((int)(this.Height * 0.08), (int)(this.Height * 0.08));
             pictureBox_dual_screen_import_smallImage_confirm.Location = new Point((pictureBox_dual_screen_import_smallImage.Width / 2) - (pictureBox_dual_screen_import_smallImage_confirm.Width /2),
                                                                                    (int)(pictureBox_dual_screen_import_smallImage.Height * 0.85));

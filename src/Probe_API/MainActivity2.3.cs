@@ -5,14 +5,9 @@ using System.Runtime.InteropServices;
 
 using System.Drawing.Imaging;
 
-using Newtonsoft.Json;
 
 using Probe_API.CustomView;
-using Probe_API.Dialog;
 
-using Microsoft.AppCenter;
-using Microsoft.AppCenter.Crashes;
-using Microsoft.AppCenter.Analytics;
 using System.Drawing;
 
 using Probe_API.Utils;

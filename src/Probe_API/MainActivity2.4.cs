@@ -1,28 +1,15 @@
-using AForge.Video;
-using AForge.Video.DirectShow;
-using Microsoft.AppCenter;
-using Microsoft.AppCenter.Analytics;
-using Microsoft.AppCenter.Crashes;
-using Newtonsoft.Json;
-using Probe_API.CustomControl;
 using Probe_API.CustomView;
 using Probe_API.CustomView.AI_Measure;
 using Probe_API.CustomView.Bodymark;
 using Probe_API.CustomView.BladderMeas;
 using Probe_API.CustomView.Measure_Window;
-using Probe_API.DataClass;
-using Probe_API.Define;
-using Probe_API.Listner;
-using Probe_API.Prototype;
-using Probe_API.Util;
-using Probe_API.Util.System_Diagnostics;
+using static Probe_API.Listner;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Linq;
 using System.Windows.Forms;
-using ZXing;
 
 namespace Probe_API
 {
@@ -655,9 +642,9 @@ namespace Probe_API
                     ShowLoadingNoMouseHook();
                     // Image.FromFile keeps the file open until the image is disposed. The relative
                     // paths depend on the working directory containing Resource.
-                    mFreezeLeftView.pictureBox_ai_measure.BackgroundImage = Image.FromFile(".\\Resource\\AI\\ic_baseline_auto_graph_24.png");
+                    mFreezeLeftView.pictureBox_ai_measure.BackgroundImage = Image.FromFile("Resource/AI/ic_baseline_auto_graph_24.png");
                     mFreezeLeftView.label_ai_measure.Text = "AI Measure (ON)";
-                    mAIMeasureView.aiMeasureViewItem_fat_measure.pictureBox_ai_item.BackgroundImage = Image.FromFile(".\\Resource\\AI\\Fat Measure\\ic_icon_fat_measure_on.png");
+                    mAIMeasureView.aiMeasureViewItem_fat_measure.pictureBox_ai_item.BackgroundImage = Image.FromFile("Resource/AI/Fat Measure/ic_icon_fat_measure_on.png");
 
                     LibManager.libAiInferenceMSKCSharp();
                     timer_inference.Enabled = true;
@@ -665,9 +652,9 @@ namespace Probe_API
                 }
                 else
                 {
-                    mFreezeLeftView.pictureBox_ai_measure.BackgroundImage = Image.FromFile(".\\Resource\\AI\\ic_AIMeasure_off.png");
+                    mFreezeLeftView.pictureBox_ai_measure.BackgroundImage = Image.FromFile("Resource/AI/ic_AIMeasure_off.png");
                     mFreezeLeftView.label_ai_measure.Text = "AI Measure (OFF)";
-                    mAIMeasureView.aiMeasureViewItem_fat_measure.pictureBox_ai_item.BackgroundImage = Image.FromFile(".\\Resource\\AI\\Fat Measure\\ic_icon_fat_measure.png");
+                    mAIMeasureView.aiMeasureViewItem_fat_measure.pictureBox_ai_item.BackgroundImage = Image.FromFile("Resource/AI/Fat Measure/ic_icon_fat_measure.png");
 
                     // Turning AI off redraws the plain ultrasound image with every overlay flag
                     // false except the tracker bar state.
@@ -679,17 +666,17 @@ namespace Probe_API
                 if (isAIMeasureON)
                 {
                     ShowLoadingNoMouseHook();
-                    mFreezeLeftView.pictureBox_ai_measure.BackgroundImage = Image.FromFile(".\\Resource\\AI\\ic_baseline_auto_graph_24.png");
+                    mFreezeLeftView.pictureBox_ai_measure.BackgroundImage = Image.FromFile("Resource/AI/ic_baseline_auto_graph_24.png");
                     mFreezeLeftView.label_ai_measure.Text = "AI Measure (ON)";
-                    mAIMeasureView.aiMeasureViewItem_imt_measure.pictureBox_ai_item.BackgroundImage = Image.FromFile(".\\Resource\\AI\\IMT Measure\\icon - IMT Measure_on.png");
+                    mAIMeasureView.aiMeasureViewItem_imt_measure.pictureBox_ai_item.BackgroundImage = Image.FromFile("Resource/AI/IMT Measure/icon - IMT Measure_on.png");
                     LibManager.libAiInferenceIMTCSharp();
                     timer_inference.Enabled = true;
                 }
                 else
                 {
-                    mFreezeLeftView.pictureBox_ai_measure.BackgroundImage = Image.FromFile(".\\Resource\\AI\\ic_AIMeasure_off.png");
+                    mFreezeLeftView.pictureBox_ai_measure.BackgroundImage = Image.FromFile("Resource/AI/ic_AIMeasure_off.png");
                     mFreezeLeftView.label_ai_measure.Text = "AI Measure (OFF)";
-                    mAIMeasureView.aiMeasureViewItem_imt_measure.pictureBox_ai_item.BackgroundImage = Image.FromFile(".\\Resource\\AI\\IMT Measure\\icon - IMT Measure.png");
+                    mAIMeasureView.aiMeasureViewItem_imt_measure.pictureBox_ai_item.BackgroundImage = Image.FromFile("Resource/AI/IMT Measure/icon - IMT Measure.png");
 
                     ShowUltraSoundImage(false, UsImageView.isShowTrackerBar, false, false, false, false, false, false);
                 }
@@ -699,18 +686,18 @@ namespace Probe_API
                 if (isAIMeasureON)
                 {
                     ShowLoadingNoMouseHook();
-                    mFreezeLeftView.pictureBox_ai_measure.BackgroundImage = Image.FromFile(".\\Resource\\AI\\ic_baseline_auto_graph_24.png");
+                    mFreezeLeftView.pictureBox_ai_measure.BackgroundImage = Image.FromFile("Resource/AI/ic_baseline_auto_graph_24.png");
                     mFreezeLeftView.label_ai_measure.Text = "AI Measure (ON)";
-                    mAIMeasureView.aiMeasureViewItem_bladder_measure.pictureBox_ai_item.BackgroundImage = Image.FromFile(".\\Resource\\AI\\Bladder Measure\\ic_bladderMeasure_on_0.png");
+                    mAIMeasureView.aiMeasureViewItem_bladder_measure.pictureBox_ai_item.BackgroundImage = Image.FromFile("Resource/AI/Bladder Measure/ic_bladderMeasure_on_0.png");
 
                     LibManager.libAiInferenceBladderCSharp();
                     timer_inference.Enabled = true;
                 }
                 else
                 {
-                    mFreezeLeftView.pictureBox_ai_measure.BackgroundImage = Image.FromFile(".\\Resource\\AI\\ic_AIMeasure_off.png");
+                    mFreezeLeftView.pictureBox_ai_measure.BackgroundImage = Image.FromFile("Resource/AI/ic_AIMeasure_off.png");
                     mFreezeLeftView.label_ai_measure.Text = "AI Measure (OFF)";
-                    mAIMeasureView.aiMeasureViewItem_bladder_measure.pictureBox_ai_item.BackgroundImage = Image.FromFile(".\\Resource\\AI\\Bladder Measure\\ic_bladderMeasure_off_0.png");
+                    mAIMeasureView.aiMeasureViewItem_bladder_measure.pictureBox_ai_item.BackgroundImage = Image.FromFile("Resource/AI/Bladder Measure/ic_bladderMeasure_off_0.png");
 
                     ShowUltraSoundImage(false, UsImageView.isShowTrackerBar, false, false, false, false, false, false);
                 }

@@ -2,13 +2,9 @@ using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using Microsoft.AppCenter;
-using Microsoft.AppCenter.Analytics;
-using Microsoft.AppCenter.Crashes;
 using System.Runtime.CompilerServices;
-using AForge.Video;
 using System.IO;
-using Listner;
+using static Probe_API.Listner;
 using Probe_API.CustomView.BladderMeas;
 using Microsoft.Win32;
 
@@ -653,14 +649,14 @@ namespace Probe_API
             }
 
             Probe_API.Model.PatientModel curPatientModel = DeviceConnActivity.curPM;  // get the current patient model
-            // Folder name is MRN_last_first_middle with a trailing backslash. An MRN of 42, names
-            // A and B and an empty middle name give "42_A_B_\". A null current patient throws
+            // Folder name is MRN_last_first_middle with a trailing slash. An MRN of 42, names
+            // A and B and an empty middle name give "42_A_B_/". A null current patient throws
             // here.
             string savePath = curPatientModel.get_MRN() + "_" +
                               curPatientModel.get_lastName() + "_" +
                               curPatientModel.get_firstName() + "_" +
-                              curPatientModel.get_middleName() + "\\";
-            var folderPath = DeviceConnActivity.DBDestDir + "\\" + savePath;
+                              curPatientModel.get_middleName() + "/";
+            var folderPath = DeviceConnActivity.DBDestDir + "/" + savePath;
 
             // CreateDirectory does nothing if the folder exists. A failure is only logged, and
             // saveImage still runs with the same path.

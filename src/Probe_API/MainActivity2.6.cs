@@ -4,18 +4,10 @@ using System.IO.Ports;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Windows.Forms;
-using AForge.Video;
-using AForge.Video.DirectShow;
-using ZXing.Datamatrix;
-using Newtonsoft.Json.Linq;
 using static Probe_API.MainActivity2;
 using System.Runtime.InteropServices.ComTypes;
 using System.Runtime.Remoting.Metadata.W3cXsd2001;
-using Microsoft.AppCenter.Analytics;
 using System.Management;
-using Microsoft.AppCenter;
-using Microsoft.AppCenter.Crashes;
-using Newtonsoft.Json;
 
 namespace Probe_API
 {

@@ -56,13 +56,13 @@ namespace Probe_API
             PatientModel curPatientModel = DeviceConnActivity.curPM;
 
             // The folder is MRN_last_first_middle with a trailing separator. For example, MRN
-            // "42", last "L", first "F" and middle "M" give "42_L_F_M\".
+            // "42", last "L", first "F" and middle "M" give "42_L_F_M/".
             var FolderName = curPatientModel.get_MRN() + "_" +
                                       curPatientModel.get_lastName() + "_" +
                                       curPatientModel.get_firstName() + "_" +
-                                      curPatientModel.get_middleName() + "\\";
+                                      curPatientModel.get_middleName() + "/";
 
-            string filePath = DeviceConnActivity.DBDestDir + "\\" + FolderName;
+            string filePath = DeviceConnActivity.DBDestDir + "/" + FolderName;
 
             // A failure to create the folder is only logged. The save below still runs, and the
             // toast still reports the path.
@@ -98,14 +98,14 @@ namespace Probe_API
             string updatedImageFolder = curPatientModel.get_MRN() + "_" +
                                      curPatientModel.get_lastName() + "_" +
                                      curPatientModel.get_firstName() + "_" +
-                                     curPatientModel.get_middleName() + "\\";
+                                     curPatientModel.get_middleName() + "/";
 
             // Get the UserProfile folder path
             string userProfileFolder = System.Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
 
             // This path is built under the user profile's Documents folder from the stored
             // folder-name setting, not under DBDestDir as the upload uses.
-            string filePath = userProfileFolder + "\\Documents\\" + APIKEY_folderName + "\\" + updatedImageFolder;
+            string filePath = userProfileFolder + "/Documents/" + APIKEY_folderName + "/" + updatedImageFolder;
             try
             {
                 System.IO.Directory.CreateDirectory(filePath);
@@ -118,7 +118,7 @@ namespace Probe_API
 
             // The import subfolder is created so the dialog can open there. CreateDirectory does
             // nothing when the folder already exists.
-            string DualScreenImportImage_folder = "DualScreenImportImage\\";
+            string DualScreenImportImage_folder = "DualScreenImportImage/";
             string dest_dualscreen_filepath = filePath + DualScreenImportImage_folder;
             try
             {
@@ -177,14 +177,14 @@ namespace Probe_API
                     pictureBox_dual_screen_import_smallImage.Location = new Point(this.Width / 2 - pictureBox_dual_screen_import_smallImage.Width / 2, this.Height / 2 - pictureBox_dual_screen_import_smallImage.Height / 2);
                     pictureBox_dual_screen_import_smallImage.BringToFront();
 
-                    pictureBox_dual_screen_import_smallImage_close.Image = Image.FromFile(".\\Resource\\close_icon45_45.png");
+                    pictureBox_dual_screen_import_smallImage_close.Image = Image.FromFile("Resource/close_icon45_45.png");
                     // The close icon is a square 8% of the preview height. Its location is in its
                     // parent's coordinates, and X is the preview width minus the icon width.
                     pictureBox_dual_screen_import_smallImage_close.Size = new Size((int)(pictureBox_dual_screen_import_smallImage.Height * 0.08), (int)(pictureBox_dual_screen_import_smallImage.Height * 0.08));
                     pictureBox_dual_screen_import_smallImage_close.Location = new Point(pictureBox_dual_screen_import_smallImage.Width - pictureBox_dual_screen_import_smallImage_close.Width, 0);
                     pictureBox_dual_screen_import_smallImage_close.BringToFront();
 
-                    pictureBox_dual_screen_import_smallImage_confirm.Image = Image.FromFile(".\\Resource\\ic_done_black.png");
+                    pictureBox_dual_screen_import_smallImage_confirm.Image = Image.FromFile("Resource/ic_done_black.png");
                     // The confirm icon is a square 10% of the preview height, centred across the
                     // preview width and placed 85% of the way down.
                     pictureBox_dual_screen_import_smallImage_confirm.Size = new Size((int)(pictureBox_dual_screen_import_smallImage.Height * 0.1), (int)(pictureBox_dual_screen_import_smallImage.Height * 0.1));
@@ -496,7 +496,7 @@ namespace Probe_API
                         {
                             CineBufShowUltrasoundImage(mUsImgVList[0].GetCurrCinbufferIndex(), true, false, false);
                         }
-                        mFreezeLeftView.pictureBox_ai_measure.BackgroundImage = Image.FromFile(".\\Resource\\AI\\ic_AIMeasure_off.png");
+                        mFreezeLeftView.pictureBox_ai_measure.BackgroundImage = Image.FromFile("Resource/AI/ic_AIMeasure_off.png");
                         mFreezeLeftView.label_ai_measure.Text = "AI Measure (OFF)";
                         mAIMeasureView.ClearAIMeasure(Listner.AIModeTag.aiMeasureViewItem_none_measure);
                         mAIMeasureView.Visible = false;
@@ -520,7 +520,7 @@ namespace Probe_API
                         {
                             CineBufShowUltrasoundImage(mUsImgVList[0].GetCurrCinbufferIndex(), true, false, false);
                         }
-                        mFreezeLeftView.pictureBox_ai_measure.BackgroundImage = Image.FromFile(".\\Resource\\AI\\ic_AIMeasure_off.png");
+                        mFreezeLeftView.pictureBox_ai_measure.BackgroundImage = Image.FromFile("Resource/AI/ic_AIMeasure_off.png");
                         mFreezeLeftView.label_ai_measure.Text = "AI Measure (OFF)";
                         mAIMeasureView.ClearAIMeasure(Listner.AIModeTag.aiMeasureViewItem_none_measure);
                         mAIMeasureView.Visible = false;
@@ -541,7 +541,7 @@ namespace Probe_API
                     }
                     else
                     {
-                        mFreezeLeftView.pictureBox_ai_measure.BackgroundImage = Image.FromFile(".\\Resource\\AI\\ic_AIMeasure_off.png");
+                        mFreezeLeftView.pictureBox_ai_measure.BackgroundImage = Image.FromFile("Resource/AI/ic_AIMeasure_off.png");
                         mFreezeLeftView.label_ai_measure.Text = "AI Measure (OFF)";
                         mAIMeasureView.ClearAIMeasure(Listner.AIModeTag.aiMeasureViewItem_none_measure);
                         mAIMeasureView.Visible = false;

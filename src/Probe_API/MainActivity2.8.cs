@@ -1,4 +1,3 @@
-using AForge.Video.DirectShow;
 using System;
 using System.Net.Sockets;
 using System.Threading;
@@ -10,42 +9,11 @@ using System.Resources;
 using System.Drawing;
 using Microsoft.Win32;
 using System.Linq;
-using Microsoft.AppCenter;
-using Microsoft.AppCenter.Analytics;
-using Microsoft.AppCenter.Crashes;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 using Probe_API;
-using Probe_API.Bluetooth;
-using Probe_API.Controller;
 using Probe_API.CustomView;
 using Probe_API.CustomView.Bodymark;
-using Probe_API.CustomView.General;
-using Probe_API.CustomView.Menu;
-using Probe_API.CustomView.Measure;
-using Probe_API.CustomView.MultiFocus;
-using Probe_API.CustomView.UsImage;
-using Probe_API.Listener;
-using Probe_API.Manager;
-using Probe_API.Posting.Job;
-using Probe_API.Property;
-using Probe_API.Service;
-using Probe_API.Service.Impl.Dropbox;
-using Probe_API.Tts;
-using Probe_API.UI;
-using Probe_API.Upload.Mail;
 using Probe_API.Utils;
-using Listner = Probe_API.Listener;
 using Probe_API.Constant;
-using Probe_API.Option;
-using Probe_API.Configuration;
-using Probe_API.View;
-using Probe_API.CustomView.MeasureResultView;
-using Probe_API.CustomView.Motion;
-using Probe_API.ImageConverter;
-using Probe_API.Util;
-using Probe_API.CustomView.SoftBladder;
-using Probe_API.CustomView.Sensor;
 
 namespace Probe_API
 {
@@ -486,7 +454,7 @@ namespace Probe_API
             if (bIsFreeze == false) {
                 // In the live dual bladder layout, Freeze does not toggle. It only brings up the
                 // dialog for saving the second image and returns.
-                if (mUIFeature.GetScreenMode() == Property.UIFeature.ScreenMode.MODE_BLADDER_DUAL) {
+                if (mUIFeature.GetScreenMode() == UIFeature.ScreenMode.MODE_BLADDER_DUAL) {
                     mBladderMeasSave2ndImage.Show();
                     mBladderMeasSave2ndImage.BringToFront();
                     return;
@@ -588,7 +556,7 @@ namespace Probe_API
                 ClearAnnotate();
                 ClearMeasurement();
                 showMeasureWindow = false;
-                mFreezeLeftView.pictureBox_ai_measure.BackgroundImage = Image.FromFile(@".\Resource\AI\ic_AIMeasure_off.png");
+                mFreezeLeftView.pictureBox_ai_measure.BackgroundImage = Image.FromFile("Resource/AI/ic_AIMeasure_off.png");
                 mFreezeLeftView.label_ai_measure.Text = "AI Measure (OFF)";
                 mAIMeasureView.ClearAIMeasure(Listner.AIModeTag.aiMeasureViewItem_none_measure);
                 mAIMode.Clear();
@@ -600,26 +568,26 @@ namespace Probe_API
                 // On resume, the BP picture goes to the panel that is live. That is panel 0 for
                 // single, bladder-single and unfolded dual, and panel 1 for dual.
                 if (LibManager.libGetMode() == Listner.EnumMode.MODE_B) {
-                    if (mUIFeature.GetScreenMode() == Property.UIFeature.ScreenMode.MODE_SINGLE ||
-                        mUIFeature.GetScreenMode() == Property.UIFeature.ScreenMode.MODE_BLADDER_SINGLE) {
+                    if (mUIFeature.GetScreenMode() == UIFeature.ScreenMode.MODE_SINGLE ||
+                        mUIFeature.GetScreenMode() == UIFeature.ScreenMode.MODE_BLADDER_SINGLE) {
                         mUsImgVList[0].mUsImageFull.pictureBox_BP.Visible = true;
                         mUsImgVList[1].mUsImageFull.pictureBox_BP.Visible = false;
                     }
-                    else if (mUIFeature.GetScreenMode() == Property.UIFeature.ScreenMode.MODE_DUAL) {
+                    else if (mUIFeature.GetScreenMode() == UIFeature.ScreenMode.MODE_DUAL) {
                         mUsImgVList[0].mUsImageFull.pictureBox_BP.Visible = false;
                         mUsImgVList[1].mUsImageFull.pictureBox_BP.Visible = true;
                     }
-                    else if (mUIFeature.GetScreenMode() == Property.UIFeature.ScreenMode.MODE_DUAL_UNFOLD) {
+                    else if (mUIFeature.GetScreenMode() == UIFeature.ScreenMode.MODE_DUAL_UNFOLD) {
                         mUsImgVList[0].mUsImageFull.pictureBox_BP.Visible = true;
                         mUsImgVList[1].mUsImageFull.pictureBox_BP.Visible = false;
                     }
-                    else if (mUIFeature.GetScreenMode() == Property.UIFeature.ScreenMode.MODE_BLADDER_FREEZE) {
+                    else if (mUIFeature.GetScreenMode() == UIFeature.ScreenMode.MODE_BLADDER_FREEZE) {
                         // Going live from the frozen bladder layout forces the screen mode to
                         // MODE_BLADDER_FREEZE, and the split-screen cycle then steps it to
                         // MODE_BLADDER_SINGLE. Zoom is then reset to 0 on both panels and on the
                         // shared track bar.
                         split_screen_Click(false, true,
-                            Property.UIFeature.ScreenMode.MODE_BLADDER_FREEZE);
+                            UIFeature.ScreenMode.MODE_BLADDER_FREEZE);
                         mUsImgVList[0].mUsImageFull.pictureBox_BP.Visible = true;
                         mUsImgVList[1].mUsImageFull.pictureBox_BP.Visible = false;
                         mZoomList[0].bMouseDownScroll = true;
@@ -641,17 +609,17 @@ namespace Probe_API
                 mBodymarkView.Hide();
                 mUsImgVList[0].mUsImageFull.mBodymarkView.Hide();
 
-                if (mUIFeature.GetScreenMode() == Property.UIFeature.ScreenMode.MODE_BLADDER_SINGLE ||
-		            mUIFeature.GetScreenMode() == Property.UIFeature.ScreenMode.MODE_BLADDER_DUAL) {
+                if (mUIFeature.GetScreenMode() == UIFeature.ScreenMode.MODE_BLADDER_SINGLE ||
+		            mUIFeature.GetScreenMode() == UIFeature.ScreenMode.MODE_BLADDER_DUAL) {
                     pictureBox_bladder_meas.Visible = true;
                 }
                 // After resuming in the bladder preset, the prompt names the next view to capture:
                 // transverse in the single layout, longitudinal in the dual one.
                 if (strCurrPresetNameTitle == "Bladder Meas.") {
-                    if (mUIFeature.GetScreenMode() == Property.UIFeature.ScreenMode.MODE_BLADDER_SINGLE) {
+                    if (mUIFeature.GetScreenMode() == UIFeature.ScreenMode.MODE_BLADDER_SINGLE) {
                         AddToastLabel("Please capture the image of Transverse view");
                     }
-                    else if (mUIFeature.GetScreenMode() == Property.UIFeature.ScreenMode.MODE_BLADDER_DUAL) {
+                    else if (mUIFeature.GetScreenMode() == UIFeature.ScreenMode.MODE_BLADDER_DUAL) {
                         AddToastLabel("Please capture the image of Longitudinal view");
                     }
                 }
@@ -699,7 +667,7 @@ namespace Probe_API
         }
 
         private void split_screen_Click(bool isUnfoldControl, bool isForceSet,
-            Property.UIFeature.ScreenMode forceScrMode) {
+            UIFeature.ScreenMode forceScrMode) {
             if (isForceSet) {
                 this.mUIFeature.SetScreenMode(forceScrMode);
             }
@@ -714,12 +682,12 @@ namespace Probe_API
                 // to SINGLE. The bladder layouts cycle BLADDER_FREEZE, then BLADDER_SINGLE, then
                 // BLADDER_DUAL, and back to BLADDER_FREEZE. Any other mode falls back to SINGLE
                 // without UIOnModeSwitched.
-                if (mUIFeature.GetScreenMode() == Property.UIFeature.ScreenMode.MODE_SINGLE) {
-                    this.mUIFeature.SetScreenMode(Property.UIFeature.ScreenMode.MODE_DUAL);
+                if (mUIFeature.GetScreenMode() == UIFeature.ScreenMode.MODE_SINGLE) {
+                    this.mUIFeature.SetScreenMode(UIFeature.ScreenMode.MODE_DUAL);
                     UIOnModeSwitched();
                 }
-                else if (mUIFeature.GetScreenMode() == Property.UIFeature.ScreenMode.MODE_DUAL
-                    || mUIFeature.GetScreenMode() == Property.UIFeature.ScreenMode.MODE_DUAL_UNFOLD) {
+                else if (mUIFeature.GetScreenMode() == UIFeature.ScreenMode.MODE_DUAL
+                    || mUIFeature.GetScreenMode() == UIFeature.ScreenMode.MODE_DUAL_UNFOLD) {
                     // Before leaving a dual layout, any image copied or loaded into the second
                     // screen is dropped, and the single image is redrawn.
                     if (UsImageView.isCopiedToSplit2Screen
@@ -728,20 +696,20 @@ namespace Probe_API
                         UsImageView.isLoadedToSplit2Screen = false;
                         ShowUltraSoundImage(false, true, false, false, true, false, false, false);
                     }
-                    this.mUIFeature.SetScreenMode(Property.UIFeature.ScreenMode.MODE_SINGLE);
+                    this.mUIFeature.SetScreenMode(UIFeature.ScreenMode.MODE_SINGLE);
                     UIOnModeSwitched();
                 }
-                else if (mUIFeature.GetScreenMode() == Property.UIFeature.ScreenMode.MODE_BLADDER_FREEZE) {
-                    this.mUIFeature.SetScreenMode(Property.UIFeature.ScreenMode.MODE_BLADDER_SINGLE);
+                else if (mUIFeature.GetScreenMode() == UIFeature.ScreenMode.MODE_BLADDER_FREEZE) {
+                    this.mUIFeature.SetScreenMode(UIFeature.ScreenMode.MODE_BLADDER_SINGLE);
                     UIOnModeSwitched();
                 }
-                else if (mUIFeature.GetScreenMode() == Property.UIFeature.ScreenMode.MODE_BLADDER_SINGLE) {
-                    this.mUIFeature.SetScreenMode(Property.UIFeature.ScreenMode.MODE_BLADDER_DUAL);
+                else if (mUIFeature.GetScreenMode() == UIFeature.ScreenMode.MODE_BLADDER_SINGLE) {
+                    this.mUIFeature.SetScreenMode(UIFeature.ScreenMode.MODE_BLADDER_DUAL);
                     UIOnModeSwitched();
                     mUsImgVList[1].SetUsImgType("BLADDER");
                 }
-                else if (mUIFeature.GetScreenMode() == Property.UIFeature.ScreenMode.MODE_BLADDER_DUAL) {
-                    this.mUIFeature.SetScreenMode(Property.UIFeature.ScreenMode.MODE_BLADDER_FREEZE);
+                else if (mUIFeature.GetScreenMode() == UIFeature.ScreenMode.MODE_BLADDER_DUAL) {
+                    this.mUIFeature.SetScreenMode(UIFeature.ScreenMode.MODE_BLADDER_FREEZE);
                     UIOnModeSwitched();
                     // Entering MODE_BLADDER_FREEZE forces the image frozen rather than toggling
                     // it. This also bypasses the bladder-dual early return in button_Freeze_Click,
@@ -749,23 +717,23 @@ namespace Probe_API
                     button_Freeze_Param_Set_Click(null, null, true, true);
                 }
                 else {
-                    this.mUIFeature.SetScreenMode(Property.UIFeature.ScreenMode.MODE_SINGLE);
+                    this.mUIFeature.SetScreenMode(UIFeature.ScreenMode.MODE_SINGLE);
                 }
 
-                if (mUIFeature.GetScreenMode() == Property.UIFeature.ScreenMode.MODE_SINGLE) {
-                    pictureBox_split_screen.BackgroundImage = Image.FromFile(@".\Resource\icon - Dual.png");
+                if (mUIFeature.GetScreenMode() == UIFeature.ScreenMode.MODE_SINGLE) {
+                    pictureBox_split_screen.BackgroundImage = Image.FromFile("Resource/icon - Dual.png");
                 }
-                else if (mUIFeature.GetScreenMode() == Property.UIFeature.ScreenMode.MODE_DUAL) {
-                    pictureBox_split_screen.BackgroundImage = Image.FromFile(@".\Resource\icon - Single.png");
+                else if (mUIFeature.GetScreenMode() == UIFeature.ScreenMode.MODE_DUAL) {
+                    pictureBox_split_screen.BackgroundImage = Image.FromFile("Resource/icon - Single.png");
                 }
-                else if (mUIFeature.GetScreenMode() == Property.UIFeature.ScreenMode.MODE_BLADDER_SINGLE) {
-                    pictureBox_bladder_meas.BackgroundImage = Image.FromFile(@".\Resource\Bladder Meas\btn_screenshotForBladder1_0.png");
+                else if (mUIFeature.GetScreenMode() == UIFeature.ScreenMode.MODE_BLADDER_SINGLE) {
+                    pictureBox_bladder_meas.BackgroundImage = Image.FromFile("Resource/Bladder Meas/btn_screenshotForBladder1_0.png");
                 }
-                else if (mUIFeature.GetScreenMode() == Property.UIFeature.ScreenMode.MODE_BLADDER_DUAL) {
-                    pictureBox_bladder_meas.BackgroundImage = Image.FromFile(@".\Resource\Bladder Meas\btn_screenshotForBladder2_0.png");
+                else if (mUIFeature.GetScreenMode() == UIFeature.ScreenMode.MODE_BLADDER_DUAL) {
+                    pictureBox_bladder_meas.BackgroundImage = Image.FromFile("Resource/Bladder Meas/btn_screenshotForBladder2_0.png");
                 }
-                else if (mUIFeature.GetScreenMode() == Property.UIFeature.ScreenMode.MODE_BLADDER_FREEZE) {
-                    pictureBox_bladder_meas.BackgroundImage = Image.FromFile(@".\Resource\Bladder Meas\btn_screenshotForBladder2_0.png");
+                else if (mUIFeature.GetScreenMode() == UIFeature.ScreenMode.MODE_BLADDER_FREEZE) {
+                    pictureBox_bladder_meas.BackgroundImage = Image.FromFile("Resource/Bladder Meas/btn_screenshotForBladder2_0.png");
                 }
                 ResetUsImage(false, true);
                 mUsImgVList[0].SetScreenState();
@@ -780,11 +748,11 @@ namespace Probe_API
                 // The unfold path skips the cycle and the icon update. It picks DUAL_UNFOLD or
                 // DUAL from UsImageView.isDualScrUnfolded.
                 if (UsImageView.isDualScrUnfolded == true) {
-                    mUIFeature.SetScreenMode(Property.UIFeature.ScreenMode.MODE_DUAL_UNFOLD);
+                    mUIFeature.SetScreenMode(UIFeature.ScreenMode.MODE_DUAL_UNFOLD);
                     UIOnModeSwitched();
                 }
                 else {
-                    mUIFeature.SetScreenMode(Property.UIFeature.ScreenMode.MODE_DUAL);
+                    mUIFeature.SetScreenMode(UIFeature.ScreenMode.MODE_DUAL);
                     UIOnModeSwitched();
                 }
                 ResetUsImage(false, true);

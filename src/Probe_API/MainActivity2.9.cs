@@ -1,5 +1,3 @@
-using Microsoft.AppCenter.Crashes;
-using Newtonsoft.Json;
 using Probe_API.Model;
 using Probe_API.Utils;
 using System;
@@ -15,7 +13,6 @@ using System.Xml.Serialization;
 using static Probe_API.DeviceConnActivity;
 using static Probe_API.Listner;
 using static Probe_API.UIFeature;
-using static Probe_API.Utils.DicomViewerUtil;
 
 namespace Probe_API
 {
@@ -1050,10 +1047,10 @@ namespace Probe_API
             }
 
             PatientModel currentPatient = DeviceConnActivity.curPM;
-            // The folder is MRN_last_first_middle with a trailing backslash under DBDestDir;
+            // The folder is MRN_last_first_middle with a trailing slash under DBDestDir;
             // Directory.CreateDirectory does nothing when it already exists.
-            string userFolderName = currentPatient.get_MRN() + "_" + currentPatient.get_lastName() + "_" + currentPatient.get_firstName() + "_" + currentPatient.get_middleName() + "\\";
-            string destinationFolder = DeviceConnActivity.DBDestDir + "\\" + userFolderName;
+            string userFolderName = currentPatient.get_MRN() + "_" + currentPatient.get_lastName() + "_" + currentPatient.get_firstName() + "_" + currentPatient.get_middleName() + "/";
+            string destinationFolder = DeviceConnActivity.DBDestDir + "/" + userFolderName;
 
             try
             {

@@ -1,12 +1,9 @@
-using AForge.Video;
-using AForge.Video.DirectShow;
-using Newtonsoft.Json.Linq;
 using Probe_API.CustomView;
 using Probe_API.CustomView.AI_Measure;
 using Probe_API.CustomView.BladderMeas;
 using Probe_API.CustomView.Bodymark;
 using Probe_API.CustomView.Measure_Window;
-using Probe_API.Listner;
+using static Probe_API.Listner;
 using Probe_API.Tools;
 using Probe_API.Utils;
 using System;
@@ -17,11 +14,6 @@ using System.IO;
 using System.IO.Pipes;
 using System.Threading;
 using System.Windows.Forms;
-using zxing;
-using zxing.common;
-using zxing.datamatrix;
-using zxing.qrcode;
-using Newtonsoft.Json;
 
 namespace Probe_API
 {
@@ -340,8 +332,8 @@ namespace Probe_API
 
         //--------------------------------------------------------loading--------------------------------------------------------
         public bool isShowLoading = false;
-        public BodymarkSelectView mBodymarkSelectView = new Bodymark.BodymarkSelectView();
-        public BodymarkView mBodymarkView = new Bodymark.BodymarkView();
+        public BodymarkSelectView mBodymarkSelectView = new BodymarkSelectView();
+        public BodymarkView mBodymarkView = new BodymarkView();
         //--------------------------------------------------------AI--------------------------------------------------------
         public bool[] bFeatureEnable = new bool[32];
         //--------------------------------------------------------fps--------------------------------------------------------
@@ -369,7 +361,7 @@ namespace Probe_API
             // form is never built.
             if (APIKey.GetAPIKey() == "ZENMERIO")
             {
-                using (System.IO.FileStream fs = System.IO.File.OpenRead(@".\Resource\SONO USG\appstore.ico"))
+                using (System.IO.FileStream fs = System.IO.File.OpenRead("Resource/SONO USG/appstore.ico"))
                 {
                     this.Icon = new System.Drawing.Icon(fs);
                 }
@@ -576,6 +568,7 @@ namespace Probe_API
                 // The state is set to Normal first so the saved size and location apply to a
                 // normal, non-maximized window.
                 this.WindowState = FormWindowState.Normal;
+                this.StartPosition = FormStartPosition.Manual;
                 this.Size = new Size(InitFormPosScaleControl.GetCurrFormPosScale(InitFormPosScaleControl.EnumFormPosScale.CURR_FORM_WIDTH), InitFormPosScaleControl.GetCurrFormPosScale(InitFormPosScaleControl.EnumFormPosScale.CURR_FORM_HEIGHT));
                 this.Location = new Point(InitFormPosScaleControl.GetCurrFormPosScale(InitFormPosScaleControl.EnumFormPosScale.CURR_FORM_POS_X), InitFormPosScaleControl.GetCurrFormPosScale(InitFormPosScaleControl.EnumFormPosScale.CURR_FORM_POS_Y));
             }

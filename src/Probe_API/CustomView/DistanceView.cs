@@ -6,8 +6,7 @@ using System.IO;
 using System.Reflection;
 using Probe_API.Constant;
 using Probe_API.Utils;
-using Probe_API.Listner;
-using System.Windows.Controls;
+using static Probe_API.Listner;
 using System.Windows.Forms;
 
 
@@ -31,7 +30,6 @@ namespace Probe_API.CustomView
         private Font labelPaint;
         private SolidBrush labelPaintBrush;
         private Pen paintFlow;
-        private Canvas canvas;
         private int balID = 0;
         private TouchMode touchMode = TouchMode.NONE;
         private float mMotionDownX, mMotionDownY;

@@ -8,7 +8,7 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
-using static Listner;
+using static Probe_API.Listner;
 
 namespace Probe_API.CustomView
 {

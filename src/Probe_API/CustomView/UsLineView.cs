@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using Probe_API.Constant;
-using Probe_API.Helper;
 using Probe_API.Utils;
 using Matrix = Probe_API.Utils.Matrix;
 

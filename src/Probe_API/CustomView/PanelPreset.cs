@@ -1,0 +1,217 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Probe_API.Model;
+using Probe_API.Tools;
+
+namespace Probe_API.CustomView
+{
+    /// <summary>
+    /// The preset list of the connected probe, one button per preset, the current one in green.
+    /// Choosing a preset raises eventPanelPresetSetProbeByPresetIDHandler, which applies it at
+    /// once. Presets are B-mode settings, so in any other mode the choice is raised as
+    /// eventPanelPresetSetProbeByPresetIDAfterBmodeHandler instead and the probe is switched to
+    /// B mode, after which MainActivity2 applies it.
+    /// </summary>
+    public class PanelPreset : UserControl
+    {
+        public delegate bool PanelPresetSetProbeByPresetIDHandler(int setId, int partId, string presetNameTitle);
+        public delegate bool PanelPresetSetProbeByPresetIDAfterBmodeHandler(int setId, int partId, string presetNameTitle);
+
+        public event PanelPresetSetProbeByPresetIDHandler eventPanelPresetSetProbeByPresetIDHandler;
+        public event PanelPresetSetProbeByPresetIDAfterBmodeHandler eventPanelPresetSetProbeByPresetIDAfterBmodeHandler;
+
+        private static readonly Color CurrentColor = Color.FromArgb(92, 172, 0);
+
+        private static readonly string[] ConvexTitles = { "Abodomen", "OB", "Kidney", "Bladder Meas." };
+        private static readonly string[] LinearTitles = { "Carotid", "MSK", "Small Parts", "Vascular" };
+        private static readonly string[] PhasedTitles = { "Cardiac", "Abodomen" };
+        private static readonly string[] EndoTitles = { "Pelvis", "OB" };
+        private static readonly string[] VetTitles = { "Large Canine", "VetMiddle", "Small Canine" };
+
+        /// <summary>
+        /// The preset table PreSettings.Init reads: five columns per row (partId, probeId,
+        /// settingId, title, icon file; no icons are used). Each probe real id that
+        /// MainActivity2.applyLelDefaultSetting knows gets the default preset it applies there
+        /// first, then the other presets of its kind, numbered on from the default's ids.
+        /// </summary>
+        private static readonly string[] PresetTable = BuildPresetTable();
+
+        private static string[] BuildPresetTable()
+        {
+            List<string> rows = new List<string>();
+            // Convex probes.
+            AddProbe(rows, 70, 46100, 4600, "Abodomen", ConvexTitles);
+            AddProbe(rows, 326, 14600, 14600, "Abodomen", ConvexTitles);
+            AddProbe(rows, 71, 47100, 4700, "Abodomen", ConvexTitles);
+            AddProbe(rows, 66, 4200, 4200, "Abodomen", ConvexTitles);
+            AddProbe(rows, 67, 43100, 4300, "Abodomen", ConvexTitles);
+            AddProbe(rows, 327, 14700, 14700, "Abodomen", ConvexTitles);
+            // Linear probes.
+            AddProbe(rows, 72, 4817, 4817, "Carotid", LinearTitles);
+            AddProbe(rows, 73, 49117, 4917, "Carotid", LinearTitles);
+            AddProbe(rows, 329, 14917, 14917, "Carotid", LinearTitles);
+            AddProbe(rows, 1281, 50117, 5017, "Carotid", LinearTitles);
+            AddProbe(rows, 81, 5117, 5117, "Carotid", LinearTitles);
+            AddProbe(rows, 83, 5317, 5317, "Carotid", LinearTitles);
+            // Phased array probes.
+            AddProbe(rows, 1089, 44100, 4400, "Cardiac", PhasedTitles);
+            AddProbe(rows, 69, 45104, 4504, "Cardiac", PhasedTitles);
+            AddProbe(rows, 33, 2104, 2104, "Cardiac", PhasedTitles);
+            AddProbe(rows, 34, 2204, 2204, "Cardiac", PhasedTitles);
+            AddProbe(rows, 35, 2304, 2304, "Cardiac", PhasedTitles);
+            AddProbe(rows, 291, 12304, 12304, "Cardiac", PhasedTitles);
+            // Endocavity probes.
+            AddProbe(rows, 87, 5700, 5700, "Pelvis", EndoTitles);
+            AddProbe(rows, 343, 15700, 15700, "Pelvis", EndoTitles);
+            // Veterinary probes.
+            AddProbe(rows, 32838, 804600, 804600, "VetMiddle", VetTitles);
+            AddProbe(rows, 32834, 804200, 804200, "Large Canine", VetTitles);
+            AddProbe(rows, 32835, 804300, 804300, "Large Canine", VetTitles);
+            AddProbe(rows, 32841, 804900, 804900, "Small Canine", VetTitles);
+            AddProbe(rows, 32803, 802310, 802310, "VetMiddle", VetTitles);
+            AddProbe(rows, 32855, 805711, 805711, "Pelvis", VetTitles);
+            return rows.ToArray();
+        }
+
+        private static void AddProbe(List<string> rows, int probeRealId, int settingId, int partId, string defaultTitle, string[] kindTitles)
+        {
+            string[] titles = new[] { defaultTitle }.Concat(kindTitles.Where(t => t != defaultTitle)).ToArray();
+            for (int n = 0; n < titles.Length; n++)
+            {
+                rows.AddRange(new[] { (partId + n).ToString(), probeRealId.ToString(), (settingId + n).ToString(), titles[n], "" });
+            }
+        }
+
+        private Label label_title;
+        private FlowLayoutPanel flowLayoutPanel_presets;
+        private PreSettings preSettings = new PreSettings();
+        private string currentTitle = "";
+
+        public PanelPreset()
+        {
+            InitializeComponent();
+        }
+
+        private void InitializeComponent()
+        {
+            this.SuspendLayout();
+            this.Name = "PanelPreset";
+            this.BackColor = Color.FromArgb(40, 40, 40);
+            // Children are named, and the font is in pixels: MainActivity2 rescales every
+            // control's font from the size it first recorded for that control's name.
+            this.Font = new Font(this.Font.FontFamily, 20f, GraphicsUnit.Pixel);
+            this.Size = new Size(400, 400);
+
+            flowLayoutPanel_presets = new FlowLayoutPanel();
+            flowLayoutPanel_presets.Name = "PanelPreset_flowLayoutPanel_presets";
+            flowLayoutPanel_presets.Dock = DockStyle.Fill;
+            flowLayoutPanel_presets.FlowDirection = FlowDirection.TopDown;
+            flowLayoutPanel_presets.WrapContents = false;
+            flowLayoutPanel_presets.AutoScroll = true;
+            flowLayoutPanel_presets.Resize += (s, e) => LayoutButtons();
+
+            label_title = new Label();
+            label_title.Name = "PanelPreset_label_title";
+            label_title.Text = "Preset";
+            label_title.ForeColor = Color.White;
+            label_title.TextAlign = ContentAlignment.MiddleCenter;
+            label_title.Dock = DockStyle.Top;
+            label_title.Height = 40;
+
+            this.Controls.Add(flowLayoutPanel_presets);
+            this.Controls.Add(label_title);
+            this.ResumeLayout(false);
+        }
+
+        /// <summary>
+        /// Fills the list with the presets of the probe <paramref name="probeRealId"/>.
+        /// </summary>
+        public void InitPresetInfo(int probeRealId)
+        {
+            preSettings.Init(probeRealId, PresetTable, SharedPreferences.prefs);
+            Control[] previous = new Control[flowLayoutPanel_presets.Controls.Count];
+            flowLayoutPanel_presets.Controls.CopyTo(previous, 0);
+            flowLayoutPanel_presets.Controls.Clear();
+            foreach (Control old in previous)
+            {
+                old.Dispose();
+            }
+            for (int i = 0; i < preSettings.getInfoCount(); i++)
+            {
+                SetInfo info = preSettings.getSetInfo(i);
+                Button button = new Button();
+                button.Name = "PanelPreset_button_preset";
+                button.Text = info.Name_title;
+                button.Tag = info;
+                button.FlatStyle = FlatStyle.Flat;
+                button.FlatAppearance.BorderColor = Color.FromArgb(90, 90, 90);
+                button.Height = 50;
+                button.Click += button_preset_Click;
+                flowLayoutPanel_presets.Controls.Add(button);
+            }
+            LayoutButtons();
+            ShowCurrent();
+        }
+
+        /// <summary>
+        /// Marks the preset titled <paramref name="text"/> as the current one; MainActivity2 has
+        /// applied it already.
+        /// </summary>
+        public void applyLelDefaultSetting(string text)
+        {
+            currentTitle = text;
+            ShowCurrent();
+        }
+
+        /// <summary>
+        /// Refreshes the list before it is shown. The list already holds this probe's presets
+        /// (InitPresetInfo), so only the current preset's mark needs redrawing.
+        /// </summary>
+        public void updatePreSettingUI(UIFeature uiFeature)
+        {
+            ShowCurrent();
+        }
+
+        private void ShowCurrent()
+        {
+            foreach (Control button in flowLayoutPanel_presets.Controls)
+            {
+                bool isCurrent = button.Text == currentTitle;
+                button.ForeColor = isCurrent ? CurrentColor : Color.White;
+                button.Font = new Font(button.Font, isCurrent ? FontStyle.Bold : FontStyle.Regular);
+            }
+        }
+
+        private void button_preset_Click(object sender, EventArgs e)
+        {
+            SetInfo info = (SetInfo)((Control)sender).Tag;
+            currentTitle = info.Name_title;
+            ShowCurrent();
+            Hide();
+            if (LibManager.libGetMode() == Listner.EnumMode.MODE_B)
+            {
+                eventPanelPresetSetProbeByPresetIDHandler?.Invoke(info.settingId, info.partId, info.Name_title);
+            }
+            else
+            {
+                eventPanelPresetSetProbeByPresetIDAfterBmodeHandler?.Invoke(info.settingId, info.partId, info.Name_title);
+                LibManager.libSwitchToBMode();
+            }
+        }
+
+        /// <summary>
+        /// Keeps every button as wide as the list, less room for its scroll bar.
+        /// </summary>
+        private void LayoutButtons()
+        {
+            int width = flowLayoutPanel_presets.ClientSize.Width - SystemInformation.VerticalScrollBarWidth - 6;
+            foreach (Control button in flowLayoutPanel_presets.Controls)
+            {
+                button.Width = width;
+            }
+        }
+    }
+}
