@@ -97,6 +97,24 @@ namespace Probe_API.Tests
         }
 
         /// <summary>
+        /// Whether two frames differ anywhere on a 16 x 16 grid of points.
+        /// </summary>
+        public static bool Differ(System.Drawing.Bitmap a, System.Drawing.Bitmap b)
+        {
+            for (int i = 1; i < 16; i++)
+            {
+                for (int j = 1; j < 16; j++)
+                {
+                    if (a.GetPixel(a.Width * i / 16, a.Height * j / 16) != b.GetPixel(b.Width * i / 16, b.Height * j / 16))
+                    {
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
         /// Closes the scan screen as the monitor closes its forms, so the test process goes on.
         /// </summary>
         public static void Close(MainActivity2 scan)

@@ -15,13 +15,12 @@ namespace Probe_API.Tests
             ProgramDriver.OnUiThread(() =>
             {
                 MainActivity2 scan = ProgramDriver.StartExam(new DeviceConnActivity());
-                Bitmap first = ProgramDriver.ShownImage(scan, 0);
+                Bitmap shown = ProgramDriver.ShownImage(scan, 0);
+                Bitmap first = new Bitmap(shown);
                 Assert.Equal(LibManager.libGetImageHeightPx(), first.Height);
-                Color firstCentre = first.GetPixel(first.Width / 2, first.Height / 2);
 
-                Assert.True(ProgramDriver.PumpUntil(() => ProgramDriver.ShownImage(scan, 0) != first));
-                Bitmap next = ProgramDriver.ShownImage(scan, 0);
-                Assert.NotEqual(firstCentre, next.GetPixel(next.Width / 2, next.Height / 2));
+                Assert.True(ProgramDriver.PumpUntil(() => ProgramDriver.ShownImage(scan, 0) != shown));
+                Assert.True(ProgramDriver.Differ(first, ProgramDriver.ShownImage(scan, 0)));
 
                 Assert.Equal(DeviceConnActivity.curPM.get_MRN(), scan.label_MRN_Top_Title.Text);
                 Assert.Equal("Abodomen", ProgramDriver.Field<Label>(scan, "label_RP_Curr_Preset").Text);
@@ -51,6 +50,53 @@ namespace Probe_API.Tests
                 MainActivity2 next = ProgramDriver.StartExam(connection);
                 Assert.Equal(new Rectangle(40, 30, 1100, 700), next.Bounds);
                 ProgramDriver.Close(next);
+            });
+        }
+
+        [Fact]
+        public void FreezeStopsTheImageAndShowsTheFreezePanelUntilLive()
+        {
+            ProgramDriver.OnUiThread(() =>
+            {
+                MainActivity2 scan = ProgramDriver.StartExam(new DeviceConnActivity());
+                ProgramDriver.Click(scan, "button_Freeze");
+                Bitmap frozen = ProgramDriver.ShownImage(scan, 0);
+                ProgramDriver.Pump(500);
+                Control freezePanel = ProgramDriver.Field<Control>(scan, "mFreezeLeftView");
+                Assert.Same(frozen, ProgramDriver.ShownImage(scan, 0));
+                Assert.True(freezePanel.Visible);
+                Assert.True(ProgramDriver.View(scan, 0).mUsImageFull.panel_cine.Visible);
+
+                ProgramDriver.Click(scan, "button_Freeze");
+                Assert.True(ProgramDriver.PumpUntil(() => ProgramDriver.ShownImage(scan, 0) != frozen));
+                Assert.False(freezePanel.Visible);
+                ProgramDriver.Close(scan);
+            });
+        }
+
+        [Fact]
+        public void TheCineBarShowsEarlierFramesOfTheFrozenLoop()
+        {
+            ProgramDriver.OnUiThread(() =>
+            {
+                MainActivity2 scan = ProgramDriver.StartExam(new DeviceConnActivity());
+                ProgramDriver.Pump(1000);
+                ProgramDriver.Click(scan, "button_Freeze");
+                UsImageFull full = ProgramDriver.View(scan, 0).mUsImageFull;
+                Assert.True(full.tracker_bar_Maximum > 5);
+                Assert.Equal(full.tracker_bar_Maximum - 1, full.trackBar_cine.Value);
+                Bitmap last = new Bitmap(ProgramDriver.ShownImage(scan, 0));
+
+                full.trackBar_cine.Value = 2;
+                typeof(TrackBar).GetMethod("OnScroll", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(full.trackBar_cine, new object[] { System.EventArgs.Empty });
+                Bitmap earlier = ProgramDriver.ShownImage(scan, 0);
+                Assert.Equal(2, ProgramDriver.View(scan, 0).GetCurrCinbufferIndex());
+                Assert.True(ProgramDriver.Differ(last, earlier));
+
+                ProgramDriver.Click(full, "button_cine_left");
+                Assert.Equal(1, full.trackBar_cine.Value);
+                Assert.NotSame(earlier, ProgramDriver.ShownImage(scan, 0));
+                ProgramDriver.Close(scan);
             });
         }
     }

@@ -433,8 +433,7 @@ namespace Probe_API
             UIShowForAI();
             mUsImgVList.ForEach(usImgV =>
             {
-                mUsImgVList[0].UIOnModeSwitched(nIsPWmode, bIsFreeze);
-                mUsImgVList[1].UIOnModeSwitched(nIsPWmode, bIsFreeze);
+                usImgV.UIOnModeSwitched(nIsPWmode, bIsFreeze);
             });
 
             // M mode raises view 4 and PW mode raises view 5, so mUsImgVList must hold at least

@@ -95,6 +95,17 @@ namespace Probe_API
         private float mDepth;
         private bool isMirror;
         private bool isPanning;
+        private bool isPressed;
+        private bool isCarotid;
+        private bool isRoiOn;
+        private bool isUsLineOn;
+        private bool isPWDragEnabled;
+        private int pwPageIndex;
+        private int pwDragStartX;
+        private string usImgType = "";
+        private Panel panel_dual;
+        private Button button_unfold;
+        private Button button_bladder_cancel;
         private Point panStartCursor;
         private Point panStartLocation;
         private readonly Font rulerFont = new Font("Arial", 10f, FontStyle.Regular, GraphicsUnit.Pixel);
@@ -105,17 +116,21 @@ namespace Probe_API
         public UsImageView(int index)
         {
             this.index = index;
+            Name = "UsImageView" + index;
             BackColor = Color.Black;
 
             mUsImageFull = new UsImageFull();
             Controls.Add(mUsImageFull);
 
             textBox_annotation = new TextBox();
+            textBox_annotation.Name = "textBox_annotation";
             textBox_annotation.Visible = false;
             button_OK = new Button();
+            button_OK.Name = "button_OK";
             button_OK.Text = "OK";
             button_OK.Visible = false;
             button_Cancel = new Button();
+            button_Cancel.Name = "button_Cancel";
             button_Cancel.Text = "Cancel";
             button_Cancel.Visible = false;
             mUsImageFull.Controls.Add(textBox_annotation);
@@ -123,8 +138,40 @@ namespace Probe_API
             mUsImageFull.Controls.Add(button_Cancel);
 
             roiView = new RoiView();
+            roiView.Init();
             usLineView = new UsLineView();
+            usLineView.Init();
             pwMeasureView = new PWMeasureView();
+
+            if (index == 1)
+            {
+                // The second screen carries the split-screen buttons and, as the bladder image,
+                // its cancel button.
+                panel_dual = new FlowLayoutPanel();
+                panel_dual.Name = "panel_dual";
+                panel_dual.AutoSize = true;
+                panel_dual.BackColor = Color.FromArgb(40, 40, 40);
+                panel_dual.Controls.Add(NewButton("Copy", () => eventUsImageViewDualScrCopyClickHandler?.Invoke()));
+                panel_dual.Controls.Add(NewButton("Import", () => eventUsImageViewDualScrImportClickHandler?.Invoke()));
+                panel_dual.Controls.Add(NewButton("Upload", () => eventUsImageViewDualScrUploadClickHandler?.Invoke()));
+                button_unfold = NewButton("Unfold", () =>
+                {
+                    isDualScrUnfolded = !isDualScrUnfolded;
+                    eventUsImageViewDualScrUnfoldClickHandler?.Invoke();
+                });
+                panel_dual.Controls.Add(button_unfold);
+                mUsImageFull.Controls.Add(panel_dual);
+                panel_dual.BringToFront();
+                button_bladder_cancel = NewButton("Cancel", () => eventUsImageViewBladderCancelClickHandler?.Invoke());
+                button_bladder_cancel.Visible = false;
+                mUsImageFull.Controls.Add(button_bladder_cancel);
+                button_bladder_cancel.BringToFront();
+                mUsImageFull.Resize += (s, e) =>
+                {
+                    panel_dual.Location = new Point(mUsImageFull.Width - panel_dual.Width, 0);
+                    button_bladder_cancel.Location = new Point(mUsImageFull.Width - button_bladder_cancel.Width, 0);
+                };
+            }
 
             PictureBox surface = mUsImageFull.us_image_full;
             surface.Paint += us_image_full_Paint;
@@ -140,6 +187,18 @@ namespace Probe_API
             mUsImageFull.trackBar_cine.MouseUp += (s, e) => eventUsImageViewCineBufTrackerBarMouseDownToUpHandler?.Invoke();
             mUsImageFull.button_cine_left.Click += (s, e) => eventUsImageViewCineBufLeftArrowClickHandler?.Invoke();
             mUsImageFull.button_cine_right.Click += (s, e) => eventUsImageViewCineBufRightArrowClickHandler?.Invoke();
+        }
+
+        private static Button NewButton(string text, Action click)
+        {
+            Button button = new Button();
+            button.Name = "button_" + text;
+            button.Text = text;
+            button.ForeColor = Color.White;
+            button.FlatStyle = FlatStyle.Flat;
+            button.AutoSize = true;
+            button.Click += (s, e) => click();
+            return button;
         }
 
         public void initCommonCallback(MainActivity2 callback)
@@ -170,10 +229,19 @@ namespace Probe_API
         }
 
         /// <summary>
-        /// Records the pane's layout after MainActivity2 fitted the image into it.
+        /// Takes the pane's layout after MainActivity2 fitted the image into it. The M and PW
+        /// strips (panes 4 and 5) are not fitted: they fill their pane.
         /// </summary>
         public void SetInitialUsImageFullInfo(int usImageMode, int width, int height, int srcWidth, int srcHeight, Zoom zoom, bool isResetROI, bool mirror)
         {
+            if (usImageMode >= 4)
+            {
+                mUsImageFull.us_image_full.Bounds = new Rectangle(0, 0, width, height);
+            }
+            if (isResetROI && isRoiOn)
+            {
+                UpdateRoi();
+            }
             isMirror = mirror;
             mUsImageFull.us_image_full.Invalidate();
         }
@@ -241,21 +309,87 @@ namespace Probe_API
                     g.DrawLine(pen, surface.Width / 2, 0, surface.Width / 2, surface.Height);
                 }
             }
+            if (IsRoiShown())
+            {
+                roiView.OnDraw(e, ImageMatrix());
+            }
+            if (isUsLineOn)
+            {
+                usLineView.OnDraw(e, ImageMatrix());
+            }
+        }
+
+        /// <summary>
+        /// The image-to-surface matrix (laid out as Utils.Matrix indexes it) that the overlay views
+        /// map their image-pixel points with.
+        /// </summary>
+        private float[] ImageMatrix()
+        {
+            Control surface = mUsImageFull.us_image_full;
+            float[] values = new float[9];
+            values[Utils.Matrix.MSCALE_X] = surface.Width / (float)Math.Max(1, LibManager.libGetImageWidthPx());
+            values[Utils.Matrix.MSCALE_Y] = surface.Height / (float)Math.Max(1, LibManager.libGetImageHeightPx());
+            values[8] = 1f;
+            return values;
+        }
+
+        private bool IsRoiShown()
+        {
+            EnumMode mode = LibManager.libGetMode();
+            return isRoiOn && (mode == EnumMode.MODE_C || mode == EnumMode.MODE_PD);
+        }
+
+        /// <summary>
+        /// Hands a touch to the overlay that is shown (the PW gate or M line before the colour
+        /// box); true when it took it.
+        /// </summary>
+        private bool OverlayTouch(MouseEventArgs e, Constant.AppConstant.MotionEvent motion)
+        {
+            bool taken = false;
+            if (isUsLineOn)
+            {
+                taken = usLineView.OnTouchEvent(e, motion, ImageMatrix());
+            }
+            else if (IsRoiShown())
+            {
+                taken = roiView.OnTouchEvent(e, motion, ImageMatrix());
+            }
+            if (taken)
+            {
+                mUsImageFull.us_image_full.Invalidate();
+            }
+            return taken;
         }
 
         private void us_image_full_MouseDown(object sender, MouseEventArgs e)
         {
-            eventUsImageViewMouseDownHandler?.Invoke(this, e);
+            isPressed = true;
+            pwDragStartX = e.X;
+            if (!OverlayTouch(e, Constant.AppConstant.MotionEvent.Down))
+            {
+                eventUsImageViewMouseDownHandler?.Invoke(this, e);
+            }
         }
 
         private void us_image_full_MouseMove(object sender, MouseEventArgs e)
         {
-            eventUsImageViewMouseMoveHandler?.Invoke(this, e);
+            if (isPressed && isPWDragEnabled)
+            {
+                DragPWPage(e.X);
+            }
+            if (!isPressed || !OverlayTouch(e, Constant.AppConstant.MotionEvent.Move))
+            {
+                eventUsImageViewMouseMoveHandler?.Invoke(this, e);
+            }
         }
 
         private void us_image_full_MouseUp(object sender, MouseEventArgs e)
         {
-            eventUsImageViewMouseUpHandler?.Invoke(this, e);
+            isPressed = false;
+            if (!OverlayTouch(e, Constant.AppConstant.MotionEvent.Up))
+            {
+                eventUsImageViewMouseUpHandler?.Invoke(this, e);
+            }
         }
 
         //--------------------------------------------------------zoom and pan--------------------------------------------------------
@@ -369,6 +503,7 @@ namespace Probe_API
         public void OnScanStarted()
         {
             scanOn = true;
+            isPWDragEnabled = false;
         }
 
         public void OnScanStopped()
@@ -394,20 +529,71 @@ namespace Probe_API
 
         //--------------------------------------------------------modes--------------------------------------------------------
 
+        /// <summary>
+        /// Sets the pane up for the mode the probe switched to: the M line on the main image in M
+        /// mode; no line or box in B mode.
+        /// </summary>
         public void InitializeParamForUSMode(int mode)
         {
+            if (index != 0)
+            {
+                return;
+            }
+            if (mode == (int)EnumMode.MODE_M)
+            {
+                StartUsLine(EnumMode.MODE_M);
+            }
+            else if (mode == (int)EnumMode.MODE_B)
+            {
+                StopUsLine();
+                StopRoi();
+            }
+            else if ((mode == (int)EnumMode.MODE_C || mode == (int)EnumMode.MODE_PD) && isUsLineOn && usLineView.mode == EnumMode.MODE_M)
+            {
+                StopUsLine();
+            }
         }
 
+        /// <summary>
+        /// The PW gate shows on the main image from the PW button on (nIsPWmode 1 and 2) until
+        /// the probe leaves colour and PW; the cine bar only while frozen.
+        /// </summary>
         public void UIOnModeSwitched(int nIsPWmode, bool bIsFreeze)
         {
+            if (index == 0 && nIsPWmode == 0 && isUsLineOn && usLineView.mode == EnumMode.MODE_PW)
+            {
+                StopUsLine();
+            }
+            if (!bIsFreeze)
+            {
+                mUsImageFull.panel_cine.Visible = false;
+            }
+            mUsImageFull.us_image_full.Invalidate();
         }
 
+        /// <summary>
+        /// "BLADDER" marks the second screen as the bladder's first image, with its cancel button
+        /// in place of the split-screen buttons.
+        /// </summary>
         public void SetUsImgType(string type)
         {
+            usImgType = type;
+            SetScreenState();
         }
 
+        /// <summary>
+        /// Brings the second screen's buttons in line with the split-screen state.
+        /// </summary>
         public void SetScreenState()
         {
+            if (panel_dual == null)
+            {
+                return;
+            }
+            bool isBladder = usImgType == "BLADDER";
+            panel_dual.Visible = !isBladder;
+            button_bladder_cancel.Visible = isBladder;
+            button_unfold.Text = isDualScrUnfolded ? "Fold" : "Unfold";
         }
 
         public void SetVisible(bool visible)
@@ -420,56 +606,126 @@ namespace Probe_API
 
         public void IsCarotidROI(bool isCarotid)
         {
+            this.isCarotid = isCarotid;
         }
 
+        /// <summary>
+        /// Lays the colour box out afresh for the probe's current geometry.
+        /// </summary>
         public void StartRoi()
         {
+            roiView.SetParams(LibManager.libGetOriginXPx(), LibManager.libGetOriginYPx(), LibManager.libGetRPx());
+            roiView.Start(mUsImageFull.us_image_full.Width, mUsImageFull.us_image_full.Height,
+                new UIFeature(LibManager.libGetProbeRealId()).isPhaseArray(), isCarotid);
+            mUsImageFull.us_image_full.Invalidate();
         }
 
+        /// <summary>
+        /// Shows the colour box and sends its region to the probe again.
+        /// </summary>
         public void OpenRoi()
         {
+            isRoiOn = true;
+            roiView.SetOpen();
+            mUsImageFull.us_image_full.Invalidate();
         }
 
         public void StopRoi()
         {
+            isRoiOn = false;
+            mUsImageFull.us_image_full.Invalidate();
         }
 
+        /// <summary>
+        /// After a depth or steering change the image geometry differs, so the box is laid out
+        /// again.
+        /// </summary>
         public void UpdateRoi()
         {
+            StartRoi();
+            if (isRoiOn)
+            {
+                roiView.SetOpen();
+            }
         }
 
+        /// <summary>
+        /// The M line (mode M) or the PW gate (mode PW) on the main image.
+        /// </summary>
         public void StartUsLine(EnumMode mode)
         {
+            usLineView.SetParams(LibManager.libGetOriginXPx(), LibManager.libGetOriginYPx(), LibManager.libGetRPx());
+            usLineView.Start(mUsImageFull.us_image_full.Width, mUsImageFull.us_image_full.Height, mode);
+            isUsLineOn = true;
+            mUsImageFull.us_image_full.Invalidate();
         }
 
         public void StopUsLine()
         {
+            isUsLineOn = false;
+            mUsImageFull.us_image_full.Invalidate();
         }
 
         public void UpdateUsLineGateAngle()
         {
+            usLineView.UpdateAngleLine();
+            mUsImageFull.us_image_full.Invalidate();
         }
 
         public void UpdateUsLineGateRatio()
         {
+            usLineView.UpdateGateRatio();
+            mUsImageFull.us_image_full.Invalidate();
         }
 
+        /// <summary>
+        /// The frozen spectrum page the user dragged to, with or without its envelope.
+        /// </summary>
         public IntPtr GetPWEnvImage(bool autoEnv)
         {
-            return LibManager.libGetPWImage();
+            return LibManager.libGetPWEnvImage_Ex(pwPageIndex, autoEnv);
         }
 
+        /// <summary>
+        /// The newest page of a stopped spectrum ends in the columns being written when it
+        /// stopped.
+        /// </summary>
         public bool IsNeedRemovePWFrontLine()
         {
-            return false;
+            return isPWDragEnabled && pwPageIndex == LibManager.libGetPWBufferSize_Ex() - 1;
         }
 
+        /// <summary>
+        /// Blanks the newest lineWidth columns (the right edge) of the spectrum.
+        /// </summary>
         public void RemovePWFrontLine(Bitmap pwImage, int lineWidth, int nPWBufferMax_Height)
         {
+            using (Graphics g = Graphics.FromImage(pwImage))
+            {
+                g.FillRectangle(Brushes.Black, pwImage.Width - lineWidth, 0, lineWidth, nPWBufferMax_Height);
+            }
         }
 
+        /// <summary>
+        /// Once the spectrum stops, dragging it sideways pages through what the probe kept.
+        /// </summary>
         public void EnablePWDrag()
         {
+            isPWDragEnabled = true;
+            pwPageIndex = LibManager.libGetPWBufferSize_Ex() - 1;
+        }
+
+        private void DragPWPage(int x)
+        {
+            int pages = LibManager.libGetPWBufferSize_Ex();
+            int step = (pwDragStartX - x) * pages / Math.Max(1, mUsImageFull.us_image_full.Width);
+            if (step == 0)
+            {
+                return;
+            }
+            pwDragStartX = x;
+            pwPageIndex = Math.Max(0, Math.Min(pages - 1, pwPageIndex + step));
+            eventUsImageViewShowPWmodeImageHandler?.Invoke();
         }
 
         //--------------------------------------------------------measure--------------------------------------------------------

@@ -50,6 +50,7 @@ namespace Probe_API.CustomView
             this.Size = new Size(120, 6 * (IconHeight + LabelHeight + ItemGap));
 
             flowLayoutPanel_items = new FlowLayoutPanel();
+            flowLayoutPanel_items.Name = "flowLayoutPanel_freeze_items";
             flowLayoutPanel_items.Dock = DockStyle.Fill;
             flowLayoutPanel_items.FlowDirection = FlowDirection.TopDown;
             flowLayoutPanel_items.WrapContents = false;
@@ -80,6 +81,7 @@ namespace Probe_API.CustomView
         private void AddItem(string iconPath, string text, EventHandler click, out PictureBox icon, out Label label)
         {
             icon = new PictureBox();
+            icon.Name = "pictureBox_freeze_" + text;
             icon.BackgroundImage = Image.FromFile(iconPath);
             icon.BackgroundImageLayout = ImageLayout.Zoom;
             icon.Size = new Size(this.Width, IconHeight);
@@ -88,6 +90,8 @@ namespace Probe_API.CustomView
             icon.Click += click;
 
             label = new Label();
+            label.Name = "label_freeze_" + text;
+            label.Font = new Font(FontFamily.GenericSansSerif, 14f, GraphicsUnit.Pixel);
             label.Text = text;
             label.ForeColor = Color.White;
             label.TextAlign = ContentAlignment.MiddleCenter;

@@ -31,6 +31,7 @@ namespace Probe_API.CustomView.AI_Measure
             this.SuspendLayout();
 
             flowLayoutPanel_ai_measure = new FlowLayoutPanel();
+            flowLayoutPanel_ai_measure.Name = "flowLayoutPanel_ai_measure";
             flowLayoutPanel_ai_measure.Dock = DockStyle.Fill;
             flowLayoutPanel_ai_measure.FlowDirection = FlowDirection.LeftToRight;
             flowLayoutPanel_ai_measure.BackColor = Color.FromArgb(40, 40, 40);

@@ -36,6 +36,7 @@ namespace Probe_API.CustomView.AI_Measure
             this.SuspendLayout();
 
             pictureBox_ai_item = new PictureBox();
+            pictureBox_ai_item.Name = "pictureBox_ai_item_" + modeTag;
             pictureBox_ai_item.BackgroundImage = Image.FromFile(offIconPath);
             pictureBox_ai_item.BackgroundImageLayout = ImageLayout.Zoom;
             pictureBox_ai_item.Dock = DockStyle.Fill;
@@ -43,6 +44,8 @@ namespace Probe_API.CustomView.AI_Measure
             pictureBox_ai_item.Click += (s, e) => OnClick(e);
 
             label_ai_item = new Label();
+            label_ai_item.Name = "label_ai_item_" + modeTag;
+            label_ai_item.Font = new Font(FontFamily.GenericSansSerif, 14f, GraphicsUnit.Pixel);
             label_ai_item.Text = text;
             label_ai_item.ForeColor = Color.White;
             label_ai_item.TextAlign = ContentAlignment.MiddleCenter;

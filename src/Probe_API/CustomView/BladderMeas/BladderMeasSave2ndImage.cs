@@ -22,6 +22,8 @@ namespace Probe_API.CustomView.BladderMeas
             this.SuspendLayout();
 
             label_message = new Label();
+            label_message.Name = "label_bladder_2nd_image";
+            label_message.Font = new Font(FontFamily.GenericSansSerif, 16f, GraphicsUnit.Pixel);
             label_message.Dock = DockStyle.Fill;
             label_message.Text = "Capture the 2nd image (Longitudinal view) with the bladder button before freezing."
                 + Environment.NewLine + Environment.NewLine + "Click to close";

@@ -26,6 +26,7 @@ namespace Probe_API.CustomView.BladderMeas
             this.SuspendLayout();
 
             flowLayoutPanel_bladder_meas = new FlowLayoutPanel();
+            flowLayoutPanel_bladder_meas.Name = "flowLayoutPanel_bladder_meas";
             flowLayoutPanel_bladder_meas.Dock = DockStyle.Fill;
             flowLayoutPanel_bladder_meas.FlowDirection = FlowDirection.LeftToRight;
             flowLayoutPanel_bladder_meas.BackColor = Color.FromArgb(40, 40, 40);
@@ -47,6 +48,7 @@ namespace Probe_API.CustomView.BladderMeas
         {
             Label item = new Label();
             item.Name = tag;
+            item.Font = new Font(FontFamily.GenericSansSerif, 16f, GraphicsUnit.Pixel);
             item.Tag = tag;
             item.Text = text;
             item.ForeColor = Color.White;

@@ -42,6 +42,7 @@ namespace Probe_API.CustomView.Measure_Window
             this.SuspendLayout();
 
             flowLayoutPanel_measure = new FlowLayoutPanel();
+            flowLayoutPanel_measure.Name = "flowLayoutPanel_measure";
             flowLayoutPanel_measure.Dock = DockStyle.Fill;
             flowLayoutPanel_measure.FlowDirection = FlowDirection.LeftToRight;
             flowLayoutPanel_measure.AutoScroll = true;
@@ -75,6 +76,7 @@ namespace Probe_API.CustomView.Measure_Window
         {
             Label item = new Label();
             item.Name = tag;
+            item.Font = new Font(FontFamily.GenericSansSerif, 16f, GraphicsUnit.Pixel);
             item.Tag = tag;
             item.Text = text;
             item.ForeColor = Color.White;
