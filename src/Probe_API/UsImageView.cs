@@ -13,7 +13,7 @@ namespace Probe_API
     /// mUsImageFull.us_image_full, which MainActivity2 sizes and places from the pane's Zoom; the
     /// ruler, the centre line, the direction mark and the tools are painted over it.
     /// </summary>
-    public class UsImageView : UserControl
+    public partial class UsImageView : UserControl
     {
         /// <summary>
         /// How the pane reports measured values back to the scan screen.
@@ -309,6 +309,7 @@ namespace Probe_API
                     g.DrawLine(pen, surface.Width / 2, 0, surface.Width / 2, surface.Height);
                 }
             }
+            DrawMeasures(e);
             if (IsRoiShown())
             {
                 roiView.OnDraw(e, ImageMatrix());
@@ -340,17 +341,17 @@ namespace Probe_API
         }
 
         /// <summary>
-        /// Hands a touch to the overlay that is shown (the PW gate or M line before the colour
-        /// box); true when it took it.
+        /// Hands a touch to the measurement tool in use, else to the overlay that is shown (the PW
+        /// gate or M line before the colour box); true when one took it.
         /// </summary>
         private bool OverlayTouch(MouseEventArgs e, Constant.AppConstant.MotionEvent motion)
         {
-            bool taken = false;
-            if (isUsLineOn)
+            bool taken = MeasureTouch(e, motion);
+            if (!taken && isUsLineOn)
             {
                 taken = usLineView.OnTouchEvent(e, motion, ImageMatrix());
             }
-            else if (IsRoiShown())
+            else if (!taken && IsRoiShown())
             {
                 taken = roiView.OnTouchEvent(e, motion, ImageMatrix());
             }
@@ -727,68 +728,5 @@ namespace Probe_API
             pwPageIndex = Math.Max(0, Math.Min(pages - 1, pwPageIndex + step));
             eventUsImageViewShowPWmodeImageHandler?.Invoke();
         }
-
-        //--------------------------------------------------------measure--------------------------------------------------------
-
-        public int GetDistanceIndex() { return -1; }
-        public void SetDistanceIndex(int distanceIndex) { }
-        public void StartDistance() { }
-        public void StopDistance() { }
-        public void StartImportDistance(int type, int canvasWidth, int canvasHeight, int p1x, int p1y, int p2x, int p2y) { }
-        public int GetEllipseIndex() { return -1; }
-        public void SetEllipseIndex(int ellipseIndex) { }
-        public void StartEllipse() { }
-        public void StopEllipse() { }
-        public int GetMarkIndex() { return -1; }
-        public void SetMarkIndex(int markIndex) { }
-        public void StartMark() { }
-        public void StopMark() { }
-        public int GetArrowIndex() { return -1; }
-        public void SetArrowIndex(int arrowIndex) { }
-        public void StartArrow() { }
-        public void StopArrow() { }
-        public int GetAngleIndex() { return -1; }
-        public void SetAngleIndex(int angleIndex) { }
-        public void StartAngle() { }
-        public void StopAngle() { }
-        public int GetPolygonIndex() { return -1; }
-        public void SetPolygonIndex(int polygonIndex) { }
-        public void StartPolygon() { }
-        public void StopPolygon() { }
-        public int GetVolumeLeftIndex() { return -1; }
-        public void SetVolumeLeftIndex(int volumeLeftIndex) { }
-        public void StartVolumeLeft() { }
-        public void StopVolumeLeft() { }
-        public void StartImportVolumeLeft(int index, int p1x, int p1y, int p2x, int p2y, object points, int color, bool isAI) { }
-        public int GetVolumeRightIndex() { return -1; }
-        public void SetVolumeRightIndex(int volumeRightIndex) { }
-        public void StartVolumeRight() { }
-        public void StopVolumeRight() { }
-        public void StartImportVolumeRight(int index, int p1x, int p1y, int p2x, int p2y, object points, int color, bool isAI) { }
-        public void SetBladderVol(string text) { }
-        public void ToggleBladderVolume(bool show) { }
-        public int GetAnnotateIndex() { return -1; }
-        public void SetAnnotateIndex(int annotateIndex) { }
-        public void StartAnnotate() { }
-        public void StopAnnotate() { }
-        public void StartPWMeasure() { }
-        public void StartPWMeasureRPE() { }
-        public void StartPWMeasurePI() { }
-        public void StartPWMeasureVTI() { }
-        public void StartPWMeasureEARatio() { }
-        public void StartPWScaleValue() { }
-        public void StopPWMeasure() { }
-        public void StopPWScaleValue() { }
-        public void SetPwScaleValueIndex(int pwScaleValueIndex) { }
-        public void ClearPWMeasure() { }
-        public void OnPWSlideStarted() { }
-        public void OnPWSlideClosed() { }
-        public void StartDistancePWDiam() { }
-        public void StopDistancePWDiam() { }
-        public void StartDistancePWManualDiam() { }
-        public void StopDistancePWManualDiam() { }
-        public float GetDiameter() { return 0f; }
-        public void SetDiameter(float diameter) { }
-        public float GetAutoPWMeasureDiameter() { return 0f; }
     }
 }
