@@ -45,7 +45,7 @@ namespace Probe_API
             label_probe.TextAlign = ContentAlignment.MiddleCenter;
             label_probe.Font = new Font(FontFamily.GenericSansSerif, 12f);
             label_probe.SetBounds(20, 30, 440, 60);
-            label_probe.Text = "Probe at " + Properties.Settings.Default.probeAddress;
+            label_probe.Text = "Probe " + Properties.Settings.Default.probeSSID + " at " + Properties.Settings.Default.probeAddress;
             Controls.Add(label_probe);
 
             button_start = new Button();
@@ -78,8 +78,9 @@ namespace Probe_API
                 new PatientInfo().createCurrentPatient(1);
             }
 
+            Probe.SSID = Properties.Settings.Default.probeSSID;
             LibManager.libConnect(Properties.Settings.Default.probeAddress, Properties.Settings.Default.probePort1,
-                Properties.Settings.Default.probePort2, 0, 0, false, 0, 0, 0, "", 0);
+                Properties.Settings.Default.probePort2, 0, 0, false, 0, 0, 0, Probe.SSID, 0);
 
             MainActivity2 scan = new MainActivity2(this);
             scan.FormInitialize(Name);

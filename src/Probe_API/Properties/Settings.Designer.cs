@@ -129,5 +129,14 @@ namespace Probe_API.Properties {
                 return ((string)(this["probePort2"]));
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("PROBE-0001-0001")]
+        public string probeSSID {
+            get {
+                return ((string)(this["probeSSID"]));
+            }
+        }
     }
 }
