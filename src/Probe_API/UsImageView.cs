@@ -179,6 +179,7 @@ namespace Probe_API
             surface.MouseMove += us_image_full_MouseMove;
             surface.MouseUp += us_image_full_MouseUp;
             mUsImageFull.pictureBox_BP.Click += (s, e) => eventUsImageViewShowPanelPresetHandler?.Invoke();
+            mUsImageFull.mBodymarkView.Click += (s, e) => eventUsImageViewBodymarkViewClickHandler?.Invoke();
             mUsImageFull.trackBar_cine.Scroll += (s, e) =>
             {
                 mUsImageFull.tracker_bar_Value = mUsImageFull.trackBar_cine.Value;
