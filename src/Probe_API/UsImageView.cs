@@ -103,6 +103,7 @@ namespace Probe_API
         private int pwPageIndex;
         private int pwDragStartX;
         private string usImgType = "";
+        private int multiFocusPercentage;
         private Panel panel_dual;
         private Button button_unfold;
         private Button button_bladder_cancel;
@@ -309,6 +310,11 @@ namespace Probe_API
                 {
                     g.DrawLine(pen, surface.Width / 2, 0, surface.Width / 2, surface.Height);
                 }
+            }
+            if (index == 0 && LibManager.libLelGetParam((int)EnumMode.MODE_B, 44) >= 1)
+            {
+                float y = surface.Height * multiFocusPercentage / 100f;
+                g.FillPolygon(Brushes.Yellow, new[] { new PointF(2, y - 6), new PointF(12, y), new PointF(2, y + 6) });
             }
             DrawMeasures(e);
             if (IsRoiShown())
@@ -602,8 +608,14 @@ namespace Probe_API
         {
         }
 
+        /// <summary>
+        /// The depth of the multi-focus zone, in percent of the image height, marked at the image's
+        /// edge while multi focus is on.
+        /// </summary>
         public void SetMultiFocusPointPercentage(int data)
         {
+            multiFocusPercentage = data;
+            mUsImageFull.us_image_full.Invalidate();
         }
 
         public void IsCarotidROI(bool isCarotid)
