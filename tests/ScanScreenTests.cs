@@ -99,5 +99,26 @@ namespace Probe_API.Tests
                 ProgramDriver.Close(scan);
             });
         }
+
+        [Fact]
+        public void TheTopBarFollowsTheProbesBatteryAndTemperatureAndToastsFadeOut()
+        {
+            ProgramDriver.OnUiThread(() =>
+            {
+                MainActivity2 scan = ProgramDriver.StartExam(new DeviceConnActivity());
+                Control battery = ProgramDriver.Field<Control>(scan, "pictureBox_Battery");
+                Control temperature = ProgramDriver.Field<Control>(scan, "pictureBox_Temperature");
+                battery.BackgroundImage = null;
+                temperature.BackgroundImage = null;
+                Assert.True(ProgramDriver.PumpUntil(() => battery.BackgroundImage != null && temperature.BackgroundImage != null, 3000));
+
+                scan.AddToastLabel("Hello");
+                Label toast = ProgramDriver.Field<Label>(scan, "toastLabel");
+                Assert.True(toast.Visible);
+                Assert.Equal("Hello", toast.Text);
+                Assert.True(ProgramDriver.PumpUntil(() => !toast.Visible, 10000));
+                ProgramDriver.Close(scan);
+            });
+        }
     }
 }
