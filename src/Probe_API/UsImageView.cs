@@ -269,6 +269,22 @@ namespace Probe_API
             mUsImageFull.us_image_full.Invalidate();
         }
 
+        /// <summary>
+        /// Draws the pane as it shows (the image with what is painted over it) into bitmap at
+        /// targetBounds; Control.DrawToBitmap under Mono paints only the pane's own background.
+        /// </summary>
+        public new void DrawToBitmap(Bitmap bitmap, Rectangle targetBounds)
+        {
+            Control surface = mUsImageFull.us_image_full;
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                g.FillRectangle(Brushes.Black, targetBounds);
+                g.SetClip(targetBounds);
+                g.TranslateTransform(targetBounds.X + surface.Left, targetBounds.Y + surface.Top);
+                us_image_full_Paint(surface, new PaintEventArgs(g, new Rectangle(Point.Empty, surface.Size)));
+            }
+        }
+
         private void us_image_full_Paint(object sender, PaintEventArgs e)
         {
             Control surface = mUsImageFull.us_image_full;
