@@ -557,6 +557,9 @@ namespace Probe_API
         /// </summary>
         public void FormInitialize(string callingActivityName)
         {
+            // A return from PatientActivity or SavedExamDetailActivity within 500 ms of opening it
+            // must not leave the hide of timer_Delay_no_close pending.
+            timer_Delay_no_close.Stop();
             // A stored form style of 2 means open maximized. Any other value restores the saved
             // size and position.
             if (InitFormPosScaleControl.GetCurrFormPosScale(InitFormPosScaleControl.EnumFormPosScale.CURR_FORM_STYLE) == 2)

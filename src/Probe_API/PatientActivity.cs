@@ -178,8 +178,9 @@ namespace Probe_API
 
         /// <summary>
         /// Back and the window's close button both return to scanning: the scan screen was only
-        /// hidden, so it is initialized again (timers restarted, layout redone) and shown. A close
-        /// made by ActivityMonitorControl.RemoveAllActivity does not bring it back.
+        /// hidden and frozen, so it is initialized again (timers restarted, layout redone), set
+        /// live, and shown without the loading indicator, which no probe event would close. A
+        /// close made while ActivityMonitorControl closes all forms does not bring it back.
         /// </summary>
         private void PatientActivity_FormClosed(object sender, FormClosedEventArgs e)
         {
@@ -187,6 +188,8 @@ namespace Probe_API
             if (!ActivityMonitorControl.isRemoveAllActivity)
             {
                 caller.FormInitialize(Name);
+                caller.button_Freeze_Param_Set_Click(this, EventArgs.Empty, true, false);
+                caller.CloseLoading();
                 caller.Show();
             }
         }

@@ -166,9 +166,10 @@ namespace Probe_API
 
         /// <summary>
         /// Back and the window's close button both return to scanning: the scan screen was only
-        /// hidden, so it is initialized again with this form's name, which keeps its UIFeature
-        /// and restores the screen mode, and shown. A close made by
-        /// ActivityMonitorControl.RemoveAllActivity does not bring it back.
+        /// hidden and frozen, so it is initialized again with this form's name, which keeps its
+        /// UIFeature and restores the screen mode, set live, and shown without the loading
+        /// indicator, which no probe event would close. A close made while
+        /// ActivityMonitorControl closes all forms does not bring it back.
         /// </summary>
         private void SavedExamDetailActivity_FormClosed(object sender, FormClosedEventArgs e)
         {
@@ -177,6 +178,8 @@ namespace Probe_API
             if (!ActivityMonitorControl.isRemoveAllActivity)
             {
                 caller.FormInitialize(Name);
+                caller.button_Freeze_Param_Set_Click(this, EventArgs.Empty, true, false);
+                caller.CloseLoading();
                 caller.Show();
             }
         }
