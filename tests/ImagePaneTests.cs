@@ -60,8 +60,12 @@ namespace Probe_API.Tests
                 UsImageView main = ProgramDriver.View(scan, 0);
                 Control surface = main.GetUsImage();
 
+                Control buttonM = ProgramDriver.Field<Control>(scan, "button_M");
+                Control buttonCF = ProgramDriver.Field<Control>(scan, "button_CF");
                 SwitchMode(scan, "button_CF", EnumMode.MODE_C);
                 Assert.True(ProgramDriver.Field<bool>(main, "isRoiOn"));
+                Assert.True(buttonCF.Font.Bold);
+                Assert.False(buttonM.Enabled);
                 int colourCentre = ColourCentre(ProgramDriver.ShownImage(scan, 0));
                 Assert.True(colourCentre >= 0);
                 // Dragging the box by its centre moves the colour the probe paints.
@@ -77,6 +81,7 @@ namespace Probe_API.Tests
                 Assert.False(ProgramDriver.Field<bool>(main, "isRoiOn"));
                 Assert.Equal(EnumMode.MODE_M, main.usLineView.mode);
                 Assert.True(ProgramDriver.PumpUntil(() => ProgramDriver.ShownImage(scan, 4) != null));
+                Assert.False(buttonCF.Enabled);
 
                 SwitchMode(scan, "button_CF", EnumMode.MODE_C);
                 ProgramDriver.Click(scan, "button_PW");
@@ -85,6 +90,11 @@ namespace Probe_API.Tests
                 SwitchMode(scan, "button_PW_Enter", EnumMode.MODE_PW);
                 Assert.True(ProgramDriver.PumpUntil(() => ProgramDriver.ShownImage(scan, 5) != null));
                 Assert.Equal(ProgramDriver.View(scan, 0).Bottom, ProgramDriver.View(scan, 5).Top);
+
+                // PD is reached from B through colour mode.
+                SwitchMode(scan, "button_B", EnumMode.MODE_B);
+                SwitchMode(scan, "button_PD", EnumMode.MODE_PD);
+                Assert.True(ProgramDriver.Field<bool>(main, "isRoiOn"));
                 ProgramDriver.Close(scan);
             });
         }

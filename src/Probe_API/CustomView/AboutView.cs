@@ -50,8 +50,7 @@ namespace Probe_API.CustomView
             this.Name = "AboutView";
             this.BackColor = Color.FromArgb(40, 40, 40);
             this.Size = new Size(600, 500);
-            // Children are named, and the font is in pixels: MainActivity2 rescales every
-            // control's font from the size it first recorded for that control's name.
+            // The font is in pixels; MainActivity2's ResizeControl scales it with the form.
             this.Font = new Font(this.Font.FontFamily, 18f, GraphicsUnit.Pixel);
 
             label_title = CreateLabel("About");

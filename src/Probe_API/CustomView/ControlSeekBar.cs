@@ -57,8 +57,7 @@ namespace Probe_API.CustomView
             this.SuspendLayout();
             // MainActivity2 keeps the bar open only while the active control has this name.
             this.Name = "ControlSeekBar";
-            // Children are named, and the font is in pixels: MainActivity2 rescales every
-            // control's font from the size it first recorded for that control's name.
+            // The font is in pixels; MainActivity2's ResizeControl scales it with the form.
             this.Font = new Font(this.Font.FontFamily, 20f, GraphicsUnit.Pixel);
             this.BackColor = Color.FromArgb(40, 40, 40);
             this.Size = new Size(600, 90);
@@ -68,17 +67,19 @@ namespace Probe_API.CustomView
             label_name.ForeColor = Color.White;
             label_name.TextAlign = ContentAlignment.MiddleLeft;
             label_name.Location = new Point(10, 5);
-            label_name.Size = new Size(540, 30);
+            label_name.Size = new Size(530, 30);
             label_name.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 
             button_close = new Button();
             button_close.Name = "ControlSeekBar_button_close";
             button_close.Text = "X";
+            // A smaller font than the bar's: a button draws no text that does not fit inside it.
+            button_close.Font = new Font(this.Font.FontFamily, 14f, FontStyle.Bold, GraphicsUnit.Pixel);
             button_close.ForeColor = Color.White;
             button_close.FlatStyle = FlatStyle.Flat;
             button_close.FlatAppearance.BorderSize = 0;
-            button_close.Location = new Point(560, 5);
-            button_close.Size = new Size(30, 30);
+            button_close.Location = new Point(550, 3);
+            button_close.Size = new Size(40, 34);
             button_close.Click += (s, e) => eventControlSeekBarCloseClickedHandlerClick?.Invoke(this, e);
 
             trackBar_value = new TrackBar();

@@ -32,8 +32,7 @@ namespace Probe_API.CustomView
             this.SuspendLayout();
             this.Name = "MenuView";
             this.BackColor = Color.FromArgb(40, 40, 40);
-            // Children are named, and the font is in pixels: MainActivity2 rescales every
-            // control's font from the size it first recorded for that control's name.
+            // The font is in pixels; MainActivity2's ResizeControl scales it with the form.
             this.Font = new Font(this.Font.FontFamily, 20f, GraphicsUnit.Pixel);
             this.Size = new Size(240, 180);
 

@@ -35,32 +35,31 @@ namespace Probe_API.CustomView
             this.SuspendLayout();
             this.Name = "RegRW";
             this.BackColor = Color.FromArgb(40, 40, 40);
-            // Children are named, and the font is in pixels: MainActivity2 rescales every
-            // control's font from the size it first recorded for that control's name.
+            // The font is in pixels; MainActivity2's ResizeControl scales it with the form.
             this.Font = new Font(this.Font.FontFamily, 16f, GraphicsUnit.Pixel);
-            this.Size = new Size(300, 170);
+            this.Size = new Size(340, 170);
 
             this.Controls.Add(CreateLabel("Address (hex)", new Point(10, 10)));
             textBox_address = new TextBox();
             textBox_address.Name = "RegRW_textBox";
-            textBox_address.Location = new Point(130, 10);
-            textBox_address.Size = new Size(160, 25);
+            textBox_address.Location = new Point(165, 10);
+            textBox_address.Size = new Size(165, 25);
 
             this.Controls.Add(CreateLabel("Value (hex)", new Point(10, 45)));
             textBox_value = new TextBox();
             textBox_value.Name = "RegRW_textBox";
-            textBox_value.Location = new Point(130, 45);
-            textBox_value.Size = new Size(160, 25);
+            textBox_value.Location = new Point(165, 45);
+            textBox_value.Size = new Size(165, 25);
 
             Button button_read = CreateButton("Read", new Point(10, 85));
             button_read.Click += button_read_Click;
-            Button button_write = CreateButton("Write", new Point(105, 85));
+            Button button_write = CreateButton("Write", new Point(120, 85));
             button_write.Click += button_write_Click;
-            Button button_exit = CreateButton("Exit", new Point(200, 85));
+            Button button_exit = CreateButton("Exit", new Point(230, 85));
             button_exit.Click += (s, e) => eventRegRWExitClick?.Invoke(this, e);
 
             label_status = CreateLabel("", new Point(10, 130));
-            label_status.Size = new Size(280, 25);
+            label_status.Size = new Size(320, 25);
 
             this.Controls.Add(textBox_address);
             this.Controls.Add(textBox_value);
@@ -78,7 +77,7 @@ namespace Probe_API.CustomView
             label.Text = text;
             label.ForeColor = Color.White;
             label.Location = location;
-            label.Size = new Size(115, 25);
+            label.Size = new Size(150, 25);
             return label;
         }
 
@@ -90,7 +89,7 @@ namespace Probe_API.CustomView
             button.ForeColor = Color.White;
             button.FlatStyle = FlatStyle.Flat;
             button.Location = location;
-            button.Size = new Size(90, 35);
+            button.Size = new Size(100, 35);
             return button;
         }
 

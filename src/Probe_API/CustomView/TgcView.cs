@@ -41,22 +41,23 @@ namespace Probe_API.CustomView
             this.SuspendLayout();
             this.Name = "TgcView";
             this.BackColor = Color.FromArgb(40, 40, 40);
-            // Children are named, and the font is in pixels: MainActivity2 rescales every
-            // control's font from the size it first recorded for that control's name.
+            // The font is in pixels; MainActivity2's ResizeControl scales it with the form.
             this.Font = new Font(this.Font.FontFamily, 18f, GraphicsUnit.Pixel);
 
             pictureBox_tgc = new PictureBox();
             pictureBox_tgc.Name = "TgcView_pictureBox_tgc";
             pictureBox_tgc.BackColor = Color.FromArgb(70, 70, 70);
             pictureBox_tgc.Cursor = Cursors.Hand;
-            pictureBox_tgc.Paint += (s, e) => DrawCentredText(e.Graphics, pictureBox_tgc, "T\nG\nC");
+            // The letters keep to the tab's left edge: that part stays in sight while the view is
+            // slid out to the form's right edge.
+            pictureBox_tgc.Paint += (s, e) => DrawText(e.Graphics, pictureBox_tgc, "T\nG\nC", StringAlignment.Near);
             pictureBox_tgc.Click += (s, e) => eventTgcButtonClick?.Invoke(this, e);
 
             pictureBox_refresh = new PictureBox();
             pictureBox_refresh.Name = "TgcView_pictureBox_refresh";
             pictureBox_refresh.BackColor = Color.FromArgb(70, 70, 70);
             pictureBox_refresh.Cursor = Cursors.Hand;
-            pictureBox_refresh.Paint += (s, e) => DrawCentredText(e.Graphics, pictureBox_refresh, "Reset");
+            pictureBox_refresh.Paint += (s, e) => DrawText(e.Graphics, pictureBox_refresh, "Reset", StringAlignment.Center);
             pictureBox_refresh.Click += (s, e) => eventRefreshTgcButtonClick?.Invoke(this, e);
 
             this.Controls.Add(pictureBox_tgc);
@@ -84,11 +85,11 @@ namespace Probe_API.CustomView
             this.ResumeLayout(false);
         }
 
-        private void DrawCentredText(Graphics g, Control control, string text)
+        private void DrawText(Graphics g, Control control, string text, StringAlignment alignment)
         {
             using (StringFormat format = new StringFormat())
             {
-                format.Alignment = StringAlignment.Center;
+                format.Alignment = alignment;
                 format.LineAlignment = StringAlignment.Center;
                 g.DrawString(text, control.Font, Brushes.White, control.ClientRectangle, format);
             }
