@@ -81,7 +81,8 @@ typedef void (*ListenerCallback)(void *param, uint32_t event_id);
 #define IMG_H 480                /* the image height is fixed; its width follows the depth */
 #define LINE_H 512               /* rows of the M and PW images */
 #define LINE_W 640               /* columns of the M and PW images */
-#define COLS_PER_FRAME 4         /* M and PW columns added per frame */
+#define COLS_PER_FRAME 4         /* PW columns added per frame; M adds one a B frame, the time base
+                                    the code measures M strips in */
 #define PW_RATE 25.0f            /* PW frames per second */
 #define CINE_MAX 32
 #define HEART 7.54f              /* heart beat, rad/s (72 per minute) */
@@ -396,26 +397,23 @@ static void render_b(uint8_t *buf, const Snap *s)
     }
 }
 
-static void scroll_left(uint8_t *buf)
+static void scroll_left(uint8_t *buf, int cols)
 {
     for (int y = 0; y < LINE_H; y++) {
         uint8_t *row = buf + (size_t)y * LINE_W * 4;
-        memmove(row, row + COLS_PER_FRAME * 4, (LINE_W - COLS_PER_FRAME) * 4);
+        memmove(row, row + cols * 4, (LINE_W - cols) * 4);
     }
 }
 
 static void m_columns(const Snap *s)   /* lock held */
 {
-    float th = (2.0f * s->m_line / (ELEMENTS - 1) - 1.0f) * HALF_ANGLE, dt = 1.0f / fps_b();
-    scroll_left(mbuf);
-    for (int c = 0; c < COLS_PER_FRAME; c++) {
-        Motion m = motion_at(s->t - dt + dt * (c + 1) / COLS_PER_FRAME);
-        int x = LINE_W - COLS_PER_FRAME + c;
-        for (int y = 0; y < LINE_H; y++) {
-            float d = s->g.depth * y / LINE_H;
-            uint8_t gray = to_gray(tissue(d, (PROBE_R_CM + d) * sinf(th), &m), s->gain);
-            put(mbuf + 4 * ((size_t)y * LINE_W + x), gray, gray, gray);
-        }
+    float th = (2.0f * s->m_line / (ELEMENTS - 1) - 1.0f) * HALF_ANGLE;
+    Motion m = motion_at(s->t);
+    scroll_left(mbuf, 1);
+    for (int y = 0; y < LINE_H; y++) {
+        float d = s->g.depth * y / LINE_H;
+        uint8_t gray = to_gray(tissue(d, (PROBE_R_CM + d) * sinf(th), &m), s->gain);
+        put(mbuf + 4 * ((size_t)y * LINE_W + LINE_W - 1), gray, gray, gray);
     }
 }
 
@@ -423,7 +421,7 @@ static void pw_columns(const Snap *s)   /* lock held */
 {
     float dt = 1.0f / PW_RATE, scale = s->vmax / (LINE_H / 2), sign = s->reverse ? -1.0f : 1.0f;
     int base = (int)((LINE_H - 1) * (1.0f - s->baseline / 100.0f));   /* the zero-velocity row */
-    scroll_left(pwbuf);
+    scroll_left(pwbuf, COLS_PER_FRAME);
     for (int c = 0; c < COLS_PER_FRAME; c++) {
         int x = LINE_W - COLS_PER_FRAME + c;
         float env = pw_envelope(s->t - dt + dt * (c + 1) / COLS_PER_FRAME, s->vmax);
@@ -705,9 +703,33 @@ float LelGetParam(int32_t mode, int32_t id)
     return v;
 }
 
+/* The PW VTI scene: the screen traces the spectrum's envelope point by point on a canvas whose size
+ * it gives first; each point adds |velocity| x time since the last one to the VTI. */
+#define SCENE_PW_VTI 100
+#define SCENE_PW_VTI_PAGE 101
+#define PW_VTI_VALUE 300
+#define ONE_ICON_VTI 301
+static float vti_last_x = -1.0f;
+
+static void vti_trace(float x, float y)   /* lock held */
+{
+    Param *canvas = param_slot(SCENE_PW_VTI_PAGE, ONE_ICON_VTI, 0);
+    if (!canvas || canvas->n < 2 || canvas->arr[0] <= 0 || canvas->arr[1] <= 0)
+        return;
+    if (vti_last_x >= 0 && x > vti_last_x) {
+        float row = y / canvas->arr[1] * LINE_H, base = (LINE_H - 1) * (1.0f - pw_baseline / 100.0f);
+        float v = (base - row) * max_speed(MODE_PW) / (LINE_H / 2);
+        float seconds = (x - vti_last_x) / canvas->arr[0] * LINE_W / (PW_RATE * COLS_PER_FRAME);
+        pset(SCENE_PW_VTI, PW_VTI_VALUE, pget(SCENE_PW_VTI, PW_VTI_VALUE) + fabsf(v) * seconds);
+    }
+    vti_last_x = x;
+}
+
 void LelSetParam(int32_t mode, int32_t id, float value, int32_t callback_id)
 {
     lock();
+    if (mode == SCENE_PW_VTI && id == PW_VTI_VALUE)   /* a new trace */
+        vti_last_x = -1.0f;
     if (id == 3) {   /* one depth for all modes */
         mode = MODE_B;
         value = clampf(value, 2.0f, 30.0f);
@@ -754,6 +776,8 @@ void LelSetParamArray(int32_t mode, int32_t id, const float *data, int32_t len)
         p->arr = a;
         p->n = len;
     }
+    if (mode == SCENE_PW_VTI_PAGE && id == PW_VTI_VALUE && len >= 2)
+        vti_trace(data[0], data[1]);
     unlock();
 }
 
@@ -953,7 +977,7 @@ void SetBaselinePWmode(int32_t b) { lock(); pw_baseline = b < 0 ? 0 : b > 100 ? 
 int32_t GetBaselineReversePWmode(void) { lock(); int r = pw_reverse; unlock(); return r; }
 void SetBaselineReversePWmode(int32_t r) { lock(); pw_reverse = r != 0; unlock(); }
 void OpenPWRealTimeEnvelopeLine_Ex(int32_t draw) { lock(); pw_env_on = draw != 0; unlock(); }
-int32_t GetPWFPS(void) { return (int32_t)PW_RATE; }
+int32_t GetPWFPS(void) { return (int32_t)(PW_RATE * COLS_PER_FRAME); }   /* spectrum columns a second */
 float GetPWMaxSpeed(void) { lock(); float v = max_speed(MODE_PW); unlock(); return v; }
 float GetColorMaxFlowSpeed(void) { lock(); float v = max_speed(MODE_C); unlock(); return v; }
 

@@ -129,10 +129,14 @@ namespace Probe_API
             button_OK = new Button();
             button_OK.Name = "button_OK";
             button_OK.Text = "OK";
+            button_OK.ForeColor = Color.White;
+            button_OK.FlatStyle = FlatStyle.Flat;
             button_OK.Visible = false;
             button_Cancel = new Button();
             button_Cancel.Name = "button_Cancel";
             button_Cancel.Text = "Cancel";
+            button_Cancel.ForeColor = Color.White;
+            button_Cancel.FlatStyle = FlatStyle.Flat;
             button_Cancel.Visible = false;
             mUsImageFull.Controls.Add(textBox_annotation);
             mUsImageFull.Controls.Add(button_OK);

@@ -1,0 +1,266 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Probe_API.CustomView;
+using Xunit;
+using static Probe_API.Listner;
+
+namespace Probe_API.Tests
+{
+    /// <summary>
+    /// The tools on a frozen image (J13), the M and PW measures (J14), the bladder volume (J15)
+    /// and the annotation (J17), as the scan screen offers them.
+    /// </summary>
+    public class MeasureJobTests
+    {
+        static void Mouse(Control surface, string method, PointF at)
+        {
+            surface.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(MouseEventArgs) }, null)
+                .Invoke(surface, new object[] { new MouseEventArgs(MouseButtons.Left, 1, (int)at.X, (int)at.Y, 0) });
+        }
+
+        static void Drag(Control surface, PointF from, PointF to)
+        {
+            Mouse(surface, "OnMouseDown", from);
+            Mouse(surface, "OnMouseMove", to);
+            Mouse(surface, "OnMouseUp", to);
+        }
+
+        /// <summary>
+        /// Where an image pixel of pane view shows on its surface.
+        /// </summary>
+        static PointF OnSurface(UsImageView view, PointF imagePoint)
+        {
+            Control surface = view.GetUsImage();
+            return new PointF(imagePoint.X * surface.Width / LibManager.libGetImageWidthPx(), imagePoint.Y * surface.Height / LibManager.libGetImageHeightPx());
+        }
+
+        /// <summary>
+        /// A line's length in cm: its surface pixels times the depth over the surface height.
+        /// </summary>
+        static double Cm(UsImageView view, Point p1, Point p2)
+        {
+            PointF a = OnSurface(view, p1);
+            PointF b = OnSurface(view, p2);
+            return Math.Sqrt(Math.Pow(a.X - b.X, 2) + Math.Pow(a.Y - b.Y, 2)) * LibManager.libGetDepth() / view.GetUsImage().Height;
+        }
+
+        /// <summary>
+        /// Starts an exam with the screen's pointer off the scan screen, so that only the mouse
+        /// events the test sends reach the image.
+        /// </summary>
+        static MainActivity2 StartExam()
+        {
+            Cursor.Position = Point.Empty;
+            return ProgramDriver.StartExam(new DeviceConnActivity());
+        }
+
+        static void Menu(MainActivity2 scan, string item)
+        {
+            ProgramDriver.Click(scan, "label_freeze_Measure");
+            ProgramDriver.Click(scan, item);
+        }
+
+        static void SwitchMode(MainActivity2 scan, string button, EnumMode mode)
+        {
+            ProgramDriver.Click(scan, button);
+            Assert.True(ProgramDriver.PumpUntil(() => LibManager.libGetMode() == mode && !scan.isShowLoading));
+        }
+
+        /// <summary>
+        /// What the surface shows.
+        /// </summary>
+        static Bitmap Shown(Control surface)
+        {
+            Bitmap shown = new Bitmap(surface.Width, surface.Height);
+            surface.DrawToBitmap(shown, new Rectangle(Point.Empty, surface.Size));
+            return shown;
+        }
+
+        [Fact]
+        public void ADistanceOnTheFrozenImageFollowsTheDragAndClearAllRemovesIt()
+        {
+            ProgramDriver.OnUiThread(() =>
+            {
+                MainActivity2 scan = StartExam();
+                ProgramDriver.Click(scan, "button_Freeze");
+                Menu(scan, "measureViewItem_distance");
+                UsImageView main = ProgramDriver.View(scan, 0);
+                DistanceView distance = ProgramDriver.Field<List<DistanceView>>(main, "distances").Single();
+
+                Point start = distance.GetDistancePoint2();
+                PointF end = OnSurface(main, start);
+                Drag(main.GetUsImage(), end, new PointF(end.X + 80, end.Y + 120));
+                Assert.NotEqual(start, distance.GetDistancePoint2());
+                string shown = Cm(main, distance.GetDistancePoint1(), distance.GetDistancePoint2()).ToString("0.000", CultureInfo.InvariantCulture);
+                Assert.True(ProgramDriver.PumpUntil(() => distance.GetReportDistance() == shown), distance.GetReportDistance() + " for " + shown);
+
+                Menu(scan, "measureViewItem_clear");
+                Assert.Empty(ProgramDriver.Field<List<DistanceView>>(main, "distances"));
+                ProgramDriver.Close(scan);
+            });
+        }
+        [Fact]
+        public void TypedTextIsPlacedOnTheFrozenImage()
+        {
+            ProgramDriver.OnUiThread(() =>
+            {
+                MainActivity2 scan = StartExam();
+                ProgramDriver.Click(scan, "button_Freeze");
+                ProgramDriver.Click(scan, "label_freeze_Annotation");
+                UsImageView main = ProgramDriver.View(scan, 0);
+                Assert.True(main.textBox_annotation.Visible);
+                Rectangle box = main.textBox_annotation.Bounds;
+                box.Offset(-main.GetUsImage().Left, -main.GetUsImage().Top);
+                Bitmap before = Shown(main.GetUsImage());
+
+                main.textBox_annotation.Text = "Liver";
+                ProgramDriver.Click(main.mUsImageFull, "button_OK");
+                Assert.False(main.textBox_annotation.Visible);
+                Bitmap after = Shown(main.GetUsImage());
+                Assert.Contains(Enumerable.Range(0, box.Width * box.Height), i => before.GetPixel(box.X + i % box.Width, box.Y + i / box.Width) != after.GetPixel(box.X + i % box.Width, box.Y + i / box.Width));
+                ProgramDriver.Close(scan);
+            });
+        }
+        [Fact]
+        public void TheBladderLinesOfBothViewsGiveTheVolume()
+        {
+            ProgramDriver.OnUiThread(() =>
+            {
+                MainActivity2 scan = StartExam();
+                UsImageView main = ProgramDriver.View(scan, 0);
+                UsImageView second = ProgramDriver.View(scan, 1);
+                ProgramDriver.Click(main.mUsImageFull, "pictureBox_BP");
+                Control bladder = scan.Controls.Find("PanelPreset_button_preset", true).Single(b => b.Text == "Bladder Meas.");
+                bladder.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(bladder, new object[] { EventArgs.Empty });
+                UIFeature feature = ProgramDriver.Field<UIFeature>(scan, "mUIFeature");
+                Assert.True(ProgramDriver.PumpUntil(() => feature.GetScreenMode() == UIFeature.ScreenMode.MODE_BLADDER_SINGLE && !scan.isShowLoading));
+                // The transverse view, then the longitudinal one, which freezes both.
+                ProgramDriver.Click(scan, "pictureBox_bladder_meas");
+                ProgramDriver.Click(scan, "pictureBox_bladder_meas");
+                Assert.Equal(UIFeature.ScreenMode.MODE_BLADDER_FREEZE, feature.GetScreenMode());
+
+                Menu(scan, "bladderMeasViewItem_L");
+                Menu(scan, "bladderMeasViewItem_L");
+                Menu(scan, "bladderMeasViewItem_R");
+                List<VolumeLeftView> lines = ProgramDriver.Field<List<VolumeLeftView>>(second, "volumeLefts").Concat(ProgramDriver.Field<List<VolumeLeftView>>(main, "volumeRights")).ToList();
+                Assert.Equal(3, lines.Count);
+                // The R line made longer than the L lines.
+                Control surface = main.GetUsImage();
+                Drag(surface, new PointF(surface.Width / 3 + 100, surface.Height / 3), new PointF(surface.Width / 3 + 160, surface.Height / 3 + 80));
+                Func<string> volume = () => (lines.Aggregate(0.52, (product, line) => product * double.Parse(line.GetReportDistance(), CultureInfo.InvariantCulture))).ToString("0.000", CultureInfo.InvariantCulture);
+                Assert.True(ProgramDriver.PumpUntil(() => lines[2].GetReportDistance() != lines[0].GetReportDistance() && ProgramDriver.Field<string>(second, "bladderVolText") == volume()));
+                ProgramDriver.Close(scan);
+            });
+        }
+        [Fact]
+        public void TheVesselDiameterDrivesTheAutoMeasureReadoutAndThePIMeasure()
+        {
+            ProgramDriver.OnUiThread(() =>
+            {
+                MainActivity2 scan = StartExam();
+                SwitchMode(scan, "button_CF", EnumMode.MODE_C);
+                ProgramDriver.Click(scan, "button_PW");
+                SwitchMode(scan, "button_PW_Enter", EnumMode.MODE_PW);
+                ProgramDriver.Click(scan, "button_PW_Auto_Measure");
+                ProgramDriver.Click(scan, "button_Freeze");
+                UsImageView main = ProgramDriver.View(scan, 0);
+                Label diameter = ProgramDriver.Field<Label>(scan, "label_RP_Diam");
+                Assert.True(diameter.Visible);
+
+                // The auto measure line across the vessel, dragged longer: the readout follows it.
+                DistanceView line = ProgramDriver.Field<DistanceView>(main, "pwDiam");
+                PointF end = OnSurface(main, line.GetDistancePoint2());
+                Drag(main.GetUsImage(), end, new PointF(end.X, end.Y + 60));
+                Func<string> shown = () => "Diam: " + (Cm(main, line.GetDistancePoint1(), line.GetDistancePoint2()) * 10).ToString("f") + " mm";
+                Assert.True(ProgramDriver.PumpUntil(() => diameter.Text == shown()), diameter.Text + " for " + shown());
+
+                // PI computes the flow with the diameter of the line it puts on the image.
+                Menu(scan, "measureViewItem_pwMeasurePI");
+                PWMeasureView pi = ProgramDriver.View(scan, 5).pwMeasureView;
+                Assert.True(ProgramDriver.PumpUntil(() => main.GetDiameter() > 0 && ProgramDriver.Field<float>(pi, "diameter") == main.GetDiameter()));
+                ProgramDriver.Close(scan);
+            });
+        }
+        [Fact]
+        public void EachToolStopsAtItsMaxCountAndClearAllStartsAgainAtSlotZero()
+        {
+            ProgramDriver.OnUiThread(() =>
+            {
+                MainActivity2 scan = StartExam();
+                ProgramDriver.Click(scan, "button_Freeze");
+                UsImageView main = ProgramDriver.View(scan, 0);
+                for (int i = 0; i < 5; i++)
+                {
+                    Menu(scan, "measureViewItem_distance");
+                    Menu(scan, "measureViewItem_mark");
+                }
+                Assert.Equal(main.distanceMaxNum, ProgramDriver.Field<List<DistanceView>>(main, "distances").Count);
+                Assert.Equal(main.distanceMaxNum - 1, main.GetDistanceIndex());
+                Assert.Equal(main.markImageName.Length, ProgramDriver.Field<IList>(main, "marks").Count);
+
+                Menu(scan, "measureViewItem_clear");
+                Assert.Empty(ProgramDriver.Field<IList>(main, "marks"));
+                Menu(scan, "measureViewItem_distance");
+                Assert.Single(ProgramDriver.Field<List<DistanceView>>(main, "distances"));
+                Assert.Equal(0, main.GetDistanceIndex());
+                ProgramDriver.Close(scan);
+            });
+        }
+
+        [Fact]
+        public void AnEllipseShowsTheAreaAndCircumferenceOfItsBox()
+        {
+            ProgramDriver.OnUiThread(() =>
+            {
+                MainActivity2 scan = StartExam();
+                ProgramDriver.Click(scan, "button_Freeze");
+                Menu(scan, "measureViewItem_ellipse");
+                UsImageView main = ProgramDriver.View(scan, 0);
+                object ellipse = ProgramDriver.Field<IList>(main, "ellipses")[0];
+                PointF[] corners = ProgramDriver.Field<PointF[]>(ellipse, "points");
+
+                // The second corner dragged to make the box a 100 px square: a circle.
+                PointF first = OnSurface(main, corners[0]);
+                Drag(main.GetUsImage(), OnSurface(main, corners[1]), new PointF(first.X + 100, first.Y + 100));
+                // Semi-axes of nearly 50 px, for which the circumference is π(a + b).
+                double cmPerPx = LibManager.libGetDepth() / main.GetUsImage().Height;
+                double a = Math.Abs(OnSurface(main, corners[1]).X - OnSurface(main, corners[0]).X) / 2 * cmPerPx;
+                double b = Math.Abs(OnSurface(main, corners[1]).Y - OnSurface(main, corners[0]).Y) / 2 * cmPerPx;
+                string shown = string.Format(CultureInfo.InvariantCulture, "Ellipse {0:0.000}cm² {1:0.000}cm", Math.PI * a * b, Math.PI * (a + b));
+                Assert.True(ProgramDriver.PumpUntil(() => ProgramDriver.Field<string>(ellipse, "text") == shown), ProgramDriver.Field<string>(ellipse, "text") + " for " + shown);
+                ProgramDriver.Close(scan);
+            });
+        }
+
+        [Fact]
+        public void ALongPressOffersTheDeleteAndThePressOnItRemovesTheTool()
+        {
+            ProgramDriver.OnUiThread(() =>
+            {
+                MainActivity2 scan = StartExam();
+                ProgramDriver.Click(scan, "button_Freeze");
+                Menu(scan, "measureViewItem_distance");
+                UsImageView main = ProgramDriver.View(scan, 0);
+                Control surface = main.GetUsImage();
+                DistanceView distance = ProgramDriver.Field<List<DistanceView>>(main, "distances").Single();
+                PointF p1 = OnSurface(main, distance.GetDistancePoint1());
+                PointF p2 = OnSurface(main, distance.GetDistancePoint2());
+
+                Mouse(surface, "OnMouseDown", new PointF((p1.X + p2.X) / 2, (p1.Y + p2.Y) / 2));
+                Assert.True(ProgramDriver.PumpUntil(() => ProgramDriver.Field<bool>(distance, "canDelete")));
+                Mouse(surface, "OnMouseUp", new PointF((p1.X + p2.X) / 2, (p1.Y + p2.Y) / 2));
+                // A level line offers the delete on its second end.
+                Mouse(surface, "OnMouseDown", p2);
+                Assert.Empty(ProgramDriver.Field<List<DistanceView>>(main, "distances"));
+                Assert.Equal(-1, main.GetDistanceIndex());
+                ProgramDriver.Close(scan);
+            });
+        }
+    }
+}
