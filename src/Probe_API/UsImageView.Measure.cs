@@ -78,6 +78,7 @@ namespace Probe_API
         /// Draws the M or PW measure on the strip; null while none is on.
         /// </summary>
         private Action<PaintEventArgs, float[]> pwMeasureDraw;
+        private bool isPWMeasureShown;
         private bool isPWMeasureInit;
 
         private bool isBladderVolumeShown;
@@ -296,6 +297,15 @@ namespace Probe_API
         public void StopPWMeasure() { pwMeasureDraw = null; Surface.Invalidate(); }
 
         /// <summary>
+        /// Shows or hides the strip's PW or M measure; starting one shows it.
+        /// </summary>
+        public void SetVisible(bool visible)
+        {
+            isPWMeasureShown = visible;
+            Surface.Invalidate();
+        }
+
+        /// <summary>
         /// Removes every measure from the strip, the velocity line too.
         /// </summary>
         public void ClearPWMeasure()
@@ -386,6 +396,7 @@ namespace Probe_API
             pwMeasureView.SetBmodeFrameRate(LibManager.libGetFrameRateBmode());
             start(Surface.Width, Surface.Height);
             pwMeasureDraw = draw;
+            isPWMeasureShown = true;
             Surface.Invalidate();
         }
 
@@ -501,7 +512,7 @@ namespace Probe_API
             {
                 yield return pwManualDiam;
             }
-            if (pwMeasureDraw != null)
+            if (pwMeasureDraw != null && isPWMeasureShown)
             {
                 yield return pwMeasureView;
             }
@@ -692,7 +703,10 @@ namespace Probe_API
                         break;
                 }
             }
-            pwMeasureDraw?.Invoke(e, m);
+            if (isPWMeasureShown)
+            {
+                pwMeasureDraw?.Invoke(e, m);
+            }
             if (isBladderVolumeShown)
             {
                 double volume = 1;

@@ -624,10 +624,6 @@ namespace Probe_API
             button_unfold.Text = isDualScrUnfolded ? "Fold" : "Unfold";
         }
 
-        public void SetVisible(bool visible)
-        {
-        }
-
         /// <summary>
         /// The depth of the multi-focus zone, in percent of the image height, marked at the image's
         /// edge while multi focus is on.
