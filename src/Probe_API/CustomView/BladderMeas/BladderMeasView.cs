@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using Probe_API.CustomView.Measure_Window;
 
 namespace Probe_API.CustomView.BladderMeas
 {
@@ -46,20 +47,7 @@ namespace Probe_API.CustomView.BladderMeas
         /// </summary>
         private void AddItem(string tag, string text)
         {
-            Label item = new Label();
-            item.Name = tag;
-            item.Font = new Font(FontFamily.GenericSansSerif, 16f, GraphicsUnit.Pixel);
-            item.Tag = tag;
-            item.Text = text;
-            item.ForeColor = Color.White;
-            item.BackColor = Color.Black;
-            item.BorderStyle = BorderStyle.FixedSingle;
-            item.TextAlign = ContentAlignment.MiddleCenter;
-            item.Size = new Size(100, 60);
-            item.Margin = new Padding(6);
-            item.Cursor = Cursors.Hand;
-            item.Click += BladderMeasViewItem_Click;
-            flowLayoutPanel_bladder_meas.Controls.Add(item);
+            flowLayoutPanel_bladder_meas.Controls.Add(MeasureWindowView.NewItem(tag, text, BladderMeasViewItem_Click));
         }
 
         private void BladderMeasViewItem_Click(object sender, EventArgs e)

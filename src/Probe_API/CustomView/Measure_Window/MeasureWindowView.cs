@@ -74,6 +74,17 @@ namespace Probe_API.CustomView.Measure_Window
         /// </summary>
         private Label AddItem(string tag, string text)
         {
+            Label item = NewItem(tag, text, MeasureViewItem_Click);
+            flowLayoutPanel_measure.Controls.Add(item);
+            return item;
+        }
+
+        /// <summary>
+        /// A framed menu item whose Name and Tag are <paramref name="tag"/>; the bladder menu's
+        /// items are made the same way.
+        /// </summary>
+        internal static Label NewItem(string tag, string text, EventHandler click)
+        {
             Label item = new Label();
             item.Name = tag;
             item.Font = new Font(FontFamily.GenericSansSerif, 16f, GraphicsUnit.Pixel);
@@ -86,8 +97,7 @@ namespace Probe_API.CustomView.Measure_Window
             item.Size = new Size(100, 60);
             item.Margin = new Padding(6);
             item.Cursor = Cursors.Hand;
-            item.Click += MeasureViewItem_Click;
-            flowLayoutPanel_measure.Controls.Add(item);
+            item.Click += click;
             return item;
         }
 
