@@ -197,9 +197,12 @@ namespace Probe_API.Tests
 
                 BodymarkView mark = ProgramDriver.View(scan, 0).mUsImageFull.mBodymarkView;
                 Assert.True(mark.Visible);
-                Bitmap drawn = new Bitmap(mark.Width, mark.Height);
-                mark.DrawToBitmap(drawn, new Rectangle(0, 0, mark.Width, mark.Height));
-                Assert.Contains(Enumerable.Range(0, drawn.Width * drawn.Height), i => drawn.GetPixel(i % drawn.Width, i / drawn.Width).ToArgb() == Color.White.ToArgb());
+                // The pane as it is saved shows the mark, with its white indicator, at its place.
+                UsImageView view = ProgramDriver.View(scan, 0);
+                Bitmap drawn = new Bitmap(view.Width, view.Height);
+                view.DrawToBitmap(drawn, new Rectangle(0, 0, view.Width, view.Height));
+                Assert.Equal(mark.BackColor.ToArgb(), drawn.GetPixel(mark.Left + 1, mark.Top + 1).ToArgb());
+                Assert.Contains(Enumerable.Range(0, mark.Width * mark.Height), i => drawn.GetPixel(mark.Left + i % mark.Width, mark.Top + i / mark.Width).ToArgb() == Color.White.ToArgb());
 
                 ProgramDriver.Click(freezePanel, "label_freeze_Body mark");
                 ProgramDriver.Click(scan.mBodymarkSelectView, "BodymarkSelectView_button_clear");
@@ -320,6 +323,40 @@ namespace Probe_API.Tests
                 ProgramDriver.Click(bar, "ControlSeekBar_button_close");
                 Assert.False(bar.Visible);
                 Assert.True(ProgramDriver.PumpUntil(() => LibManager.libLelGetParam(0, 45) == 20f));
+                ProgramDriver.Close(scan);
+            });
+        }
+
+        [Fact]
+        public void AClickBesideTheThumbMovesItOneStepWhileTheLoadingHoldsTheMouse()
+        {
+            ProgramDriver.OnUiThread(() =>
+            {
+                MainActivity2 scan = ProgramDriver.StartExam(new DeviceConnActivity());
+                ControlSeekBar bar = ProgramDriver.Field<ControlSeekBar>(scan, "CSBar");
+                ProgramDriver.Click(scan, "button_multifocus_depth");
+                TrackBar thumb = bar.Controls.OfType<TrackBar>().Single();
+                int start = thumb.Value;
+                // The press focuses the bar, which keeps it open; the bar is painted before it.
+                thumb.Focus();
+                ProgramDriver.Pump(200);
+
+                // The press's first step sends the depth and shows the loading, which holds the
+                // mouse; the release still reaches the bar, as the message loop filters it.
+                MouseEventArgs mouse = new MouseEventArgs(MouseButtons.Left, 1, thumb.Width * 9 / 10, thumb.Height / 2, 0);
+                Cursor.Position = thumb.PointToScreen(mouse.Location);
+                Raise(thumb, "OnMouseDown", mouse);
+                Assert.True(scan.isShowLoading);
+                Message release = Message.Create(thumb.Handle, 0x0202, IntPtr.Zero, IntPtr.Zero);
+                if (!Application.FilterMessage(ref release))
+                {
+                    Raise(thumb, "OnMouseUp", mouse);
+                }
+                ProgramDriver.Pump(1500);
+                Assert.Equal(start + 1, thumb.Value);
+                float depth = LibManager.libLelGetParam(0, 45);
+                Assert.Equal("Multi Focus Depth : " + depth + " %", bar.label_name.Text);
+                Assert.True(ProgramDriver.PumpUntil(() => !scan.isShowLoading));
                 ProgramDriver.Close(scan);
             });
         }

@@ -137,7 +137,12 @@ namespace Probe_API.Tests
                 ProgramDriver.Click(scan, "button_Freeze");
                 ProgramDriver.Click(scan, "pictureBox_freeze_Make video");
                 Assert.Equal("Under construction", Toast(scan));
-                Assert.True(ProgramDriver.Field<Label>(scan, "toastLabel").Visible);
+                Label toast = ProgramDriver.Field<Label>(scan, "toastLabel");
+                Assert.True(toast.Visible);
+                // The words are drawn: light text on the toast's grey.
+                Bitmap drawn = new Bitmap(toast.Width, toast.Height);
+                toast.DrawToBitmap(drawn, new Rectangle(Point.Empty, toast.Size));
+                Assert.Contains(Enumerable.Range(0, drawn.Width * drawn.Height), i => drawn.GetPixel(i % drawn.Width, i / drawn.Width).R > 150);
                 ProgramDriver.Close(scan);
             });
         }

@@ -106,6 +106,7 @@ namespace Probe_API.Tests
             {
                 MainActivity2 scan = ProgramDriver.StartExam(new DeviceConnActivity());
                 ComboBox depth = ProgramDriver.Field<ComboBox>(scan, "comboBox_depth");
+                Assert.True(depth.Visible && scan.ClientRectangle.Contains(depth.Bounds), "the depth combo is not on screen");
                 depth.Text = "20";
                 Assert.True(ProgramDriver.PumpUntil(() => ProgramDriver.Field<float>(ProgramDriver.View(scan, 0), "mDepth") == 20f));
                 Assert.Equal(20f, LibManager.libLelGetParam(0, 3));

@@ -88,6 +88,8 @@ namespace Probe_API
         {
             alpha_ToastLabel = 255;
             toastLabel.Text = message;
+            // Sized to its text at the current width, as ToastLabel.ShowToast does.
+            toastLabel.Height = toastLabel.GetPreferredSize(new System.Drawing.Size(toastLabel.Width, 0)).Height;
             toastLabel.Visible = true;
             toastLabel.BringToFront();
             timer_toast.Start();

@@ -155,7 +155,9 @@ namespace Probe_API
                 pictureBox_split_screen.BackgroundImage = Image.FromFile("Resource/icon - Dual.png");
             }
 
-            comboBox_depth.Location = new Point(panel_Modes.Width + (Width - panel_Modes.Width - flowLayoutPanel_Right_Panel.Width) / 20, comboBox_depth.Location.Y);
+            // Y: where its Bottom anchor keeps it, 37 px above the client area's bottom as in the
+            // Designer (client height 845, combo bottom 808); Mono does not apply that anchor here.
+            comboBox_depth.Location = new Point(panel_Modes.Width + (Width - panel_Modes.Width - flowLayoutPanel_Right_Panel.Width) / 20, ClientSize.Height - 37 - comboBox_depth.Height);
             comboBox_depth.BringToFront();
             comboBox_depth.Visible = true;
 

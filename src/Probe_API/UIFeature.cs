@@ -18,8 +18,9 @@ namespace Probe_API
         /// </summary>
         public enum ScreenMode
         {
-            F_SCR = 0,
             MODE_SINGLE = 1,
+            // The single full-screen layout.
+            F_SCR = MODE_SINGLE,
             MODE_DUAL = 2,
             MODE_DUAL_UNFOLD = 3,
             MODE_QUARTER = 4,

@@ -131,12 +131,14 @@ namespace Probe_API
             button_OK.Text = "OK";
             button_OK.ForeColor = Color.White;
             button_OK.FlatStyle = FlatStyle.Flat;
+            button_OK.AutoSize = true;
             button_OK.Visible = false;
             button_Cancel = new Button();
             button_Cancel.Name = "button_Cancel";
             button_Cancel.Text = "Cancel";
             button_Cancel.ForeColor = Color.White;
             button_Cancel.FlatStyle = FlatStyle.Flat;
+            button_Cancel.AutoSize = true;
             button_Cancel.Visible = false;
             mUsImageFull.Controls.Add(textBox_annotation);
             mUsImageFull.Controls.Add(button_OK);
@@ -275,7 +277,8 @@ namespace Probe_API
 
         /// <summary>
         /// Draws the pane as it shows (the image with what is painted over it) into bitmap at
-        /// targetBounds; Control.DrawToBitmap under Mono paints only the pane's own background.
+        /// targetBounds, with the small body mark; Control.DrawToBitmap under Mono paints only the
+        /// pane's own background.
         /// </summary>
         public new void DrawToBitmap(Bitmap bitmap, Rectangle targetBounds)
         {
@@ -286,6 +289,17 @@ namespace Probe_API
                 g.SetClip(targetBounds);
                 g.TranslateTransform(targetBounds.X + surface.Left, targetBounds.Y + surface.Top);
                 us_image_full_Paint(surface, new PaintEventArgs(g, new Rectangle(Point.Empty, surface.Size)));
+                // The small body mark placed on the image, at its place on the pane.
+                Control mark = mUsImageFull.mBodymarkView;
+                if (mark.Visible)
+                {
+                    using (Bitmap markBitmap = new Bitmap(mark.Width, mark.Height))
+                    {
+                        mark.DrawToBitmap(markBitmap, new Rectangle(Point.Empty, mark.Size));
+                        g.ResetTransform();
+                        g.DrawImage(markBitmap, targetBounds.X + mark.Left, targetBounds.Y + mark.Top);
+                    }
+                }
             }
         }
 
@@ -320,8 +334,9 @@ namespace Probe_API
             }
             if (index < 4)
             {
-                // The probe's orientation mark sits on the side of the first scan line.
-                float markX = isMirror ? surface.Width - 20 : 8;
+                // The probe's orientation mark sits on the side of the first scan line; on the left
+                // it stays right of the preset button, which covers the pane's top-left corner.
+                float markX = isMirror ? surface.Width - 20 : mUsImageFull.pictureBox_BP.Right + 8 - surface.Left;
                 g.FillEllipse(Brushes.LightGreen, markX, 8, 10, 10);
             }
             if (isCenterLineOn && index < 4)
