@@ -3,9 +3,11 @@
  *
  * The probe is a device and cannot be had here, so this library simulates one convex probe
  * (type 70, real id 0x46). It was written from what LibManager.cs declares and what its callers
- * (MainActivity2*.cs, PatientInfo.cs, RoiView.cs, UsLineView.cs, PWMeasureView.cs) expect, and
- * implements only the entry points they call. Events reach the callbacks given to Initialize
- * from the library's own thread; images are generated from the current parameters.
+ * (MainActivity2*.cs, PanelPreset.cs, PatientInfo.cs, RoiView.cs, UsLineView.cs, PWMeasureView.cs)
+ * expect, and implements only the entry points they call. Events reach the callbacks given to
+ * Initialize from the library's own thread; images are generated from the current parameters.
+ * The probe's presets each set their own depth and gain when applied. The battery starts full
+ * and runs down while scanning; it never charges.
  * No licence is ever granted: GetSoftwareLicenceAvailable answers false for every licence.
  */
 #define _POSIX_C_SOURCE 200809L
@@ -111,6 +113,7 @@ static int connected, scanning, cur_mode, mirror, m_scanline = ELEMENTS / 2;
 static int pw_baseline = 50, pw_reverse, pw_env_on;
 static float pw_scanline = 0.5f, pw_depth = 0.5f, color_init = 0.5f, roi[4];
 static int has_roi;
+static float scanned;   /* seconds of frames sent, which run the battery down */
 static struct timespec t0, next_frame;
 static uint32_t frame_no;
 static Param params[MAX_PARAMS];
@@ -244,6 +247,17 @@ static void pset(int mode, int id, float v)
         p->has_value = 1;
     }
 }
+
+/* The probe's presets as GetPresetOptions lists them (partId, probeId, settingId, title, icon
+ * file), the default of applyLelDefaultSetting first, and the depth (cm) and B gain each sets. */
+#define PRESETS 4
+static const char *const preset_rows[PRESETS * 5] = {
+    "4600", "70", "46100", "Abodomen", "",
+    "4601", "70", "46101", "OB", "",
+    "4602", "70", "46102", "Kidney", "",
+    "4603", "70", "46103", "Bladder Meas.", "",
+};
+static const float preset_values[PRESETS][2] = { { 12, 60 }, { 16, 55 }, { 14, 68 }, { 12, 50 } };
 
 /* ---- Geometry: a convex fan of fixed height whose width follows the depth ---- */
 
@@ -532,7 +546,7 @@ static void handle(const Cmd *c)
         cur_mode = c->a;
         clear_lines();
         break;
-    case CMD_PRESET: {   /* a preset puts the imaging parameters back to their defaults */
+    case CMD_PRESET: {   /* a preset puts the imaging parameters back to their defaults, then sets its own */
         int j = 0;
         for (int i = 0; i < n_params; i++) {
             if (params[i].mode >= MODE_B && params[i].mode <= MODE_PD && params[i].id < 200)
@@ -542,6 +556,11 @@ static void handle(const Cmd *c)
         }
         n_params = j;
         has_roi = 0;
+        for (int i = 0; i < PRESETS; i++)
+            if (atoi(preset_rows[5 * i + 2]) == c->a) {
+                pset(MODE_B, 3, preset_values[i][0]);
+                pset(MODE_B, 7, preset_values[i][1]);
+            }
         break;
     }
     }
@@ -570,6 +589,7 @@ static void *worker(void *arg)
         } else if (seconds(&next_frame, &n) < 0) {
             pthread_cond_timedwait(&cond, &mtx, &next_frame);
         } else {
+            scanned += 1.0f / frame_rate();
             next_frame.tv_nsec += (long)(1e9f / frame_rate());
             next_frame.tv_sec += next_frame.tv_nsec / 1000000000L;
             next_frame.tv_nsec %= 1000000000L;
@@ -676,9 +696,19 @@ void *GetSettingParamsById(int32_t id, int32_t *len)
 
 int32_t applyParamsOfModes(int32_t mode, int32_t set_id, float *buf)
 {
-    (void)mode; (void)set_id; (void)buf;
-    post(CMD_PRESET, 0, 0);
+    (void)mode; (void)buf;
+    post(CMD_PRESET, set_id, 0);
     return 1;
+}
+
+/* The preset table, kept in static storage: rows of five strings, as listed above. */
+char **GetPresetOptions(int32_t *rows, int32_t *cols)
+{
+    if (rows)
+        *rows = PRESETS;
+    if (cols)
+        *cols = 5;
+    return (char **)preset_rows;
 }
 
 int32_t GetMode(void) { lock(); int m = cur_mode; unlock(); return m; }
@@ -698,7 +728,7 @@ char *GetProbeUniqueID(void) { return (char *)"SIM000001"; }
 float LelGetParam(int32_t mode, int32_t id)
 {
     lock();
-    float v = pget(id == 3 ? MODE_B : mode, id);
+    float v = pget(id == 3 ? MODE_B : id == 26 || id == 28 ? MODE_PW : mode, id);
     unlock();
     return v;
 }
@@ -734,6 +764,8 @@ void LelSetParam(int32_t mode, int32_t id, float value, int32_t callback_id)
         mode = MODE_B;
         value = clampf(value, 2.0f, 30.0f);
     }
+    if (id == 26 || id == 28)   /* the PW gate and angle, set while placing the gate in colour mode */
+        mode = MODE_PW;
     if (id == 21 && value >= 10000.0f)   /* "method + 10000" turns THI off */
         value -= 10000.0f;
     pset(mode, id, value);
@@ -1014,7 +1046,7 @@ void *GetPWMeasureVolumeValues_Ex(float diam_mm)
     return v;
 }
 
-intptr_t GetBatteryLevel(void) { return 85; }
+intptr_t GetBatteryLevel(void) { lock(); int b = 100 - (int)(scanned / 3.0f); unlock(); return b > 0 ? b : 0; }   /* 1 % every 3 s */
 intptr_t GetTemperature(void) { lock(); int t = scanning ? 36 : 31; unlock(); return t; }
 int32_t GetGaugeSOH(void) { return 96; }
 int32_t GetSoftwareLicenceAvailable(int32_t which) { (void)which; return 0; }

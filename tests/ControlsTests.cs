@@ -84,6 +84,19 @@ namespace Probe_API.Tests
                 Assert.Equal(70f, LibManager.libLelGetParam(0, 7));
                 Assert.Equal("70", ProgramDriver.Field<Label>(scan, "label_RP_Gain").Text);
                 Assert.Equal("Gain : 70", bar.label_name.Text);
+
+                // A PW gate set while the gate is placed, still in colour mode, holds after Enter.
+                ProgramDriver.Click(scan, "button_CF");
+                Assert.True(ProgramDriver.PumpUntil(() => LibManager.libGetMode() == Listner.EnumMode.MODE_C && !scan.isShowLoading));
+                ProgramDriver.Click(scan, "button_PW");
+                ProgramDriver.Click(scan, "button_PW_Gate");
+                MoveSeekBar(scan, 4);
+                Assert.Equal("Gate : 1.8mm", bar.label_name.Text);
+                ProgramDriver.Click(scan, "button_PW_Enter");
+                Assert.True(ProgramDriver.PumpUntil(() => LibManager.libGetMode() == Listner.EnumMode.MODE_PW && !scan.isShowLoading));
+                bar.Hide();
+                ProgramDriver.Click(scan, "button_PW_Gate");
+                Assert.Equal("Gate : 1.8 mm", bar.label_name.Text);
                 ProgramDriver.Close(scan);
             });
         }
@@ -221,10 +234,16 @@ namespace Probe_API.Tests
 
                 Control preset = panel.Controls.Find("PanelPreset_button_preset", true).Single(c => c.Text == "OB");
                 Bitmap shown = ProgramDriver.ShownImage(scan, 0);
+                Label depth = ProgramDriver.Field<Label>(scan, "label_RP_Depth");
+                Label gain = ProgramDriver.Field<Label>(scan, "label_RP_Gain");
+                string[] before = { depth.Text, gain.Text };
                 Raise(preset, "OnClick", EventArgs.Empty);
                 Assert.False(panel.Visible);
                 Assert.True(ProgramDriver.PumpUntil(() => ProgramDriver.Field<Label>(scan, "label_RP_Curr_Preset").Text == "OB"));
                 Assert.Equal(((SetInfo)preset.Tag).settingId, MainActivity2.mSettingId);
+                // The preset's own depth and gain reach the readouts.
+                Assert.True(ProgramDriver.PumpUntil(() => depth.Text != before[0] && gain.Text != before[1]));
+                Assert.Equal(LibManager.libLelGetParam(0, 3) + " cm", depth.Text);
                 Assert.True(ProgramDriver.PumpUntil(() => ProgramDriver.ShownImage(scan, 0) != shown));
                 ProgramDriver.Close(scan);
             });

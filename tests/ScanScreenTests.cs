@@ -116,6 +116,9 @@ namespace Probe_API.Tests
                 Label toast = ProgramDriver.Field<Label>(scan, "toastLabel");
                 Assert.True(toast.Visible);
                 Assert.Equal("Hello", toast.Text);
+                // The battery runs down while scanning.
+                int level = (int)LibManager.libGetBatteryLevel();
+                Assert.True(ProgramDriver.PumpUntil(() => (int)LibManager.libGetBatteryLevel() < level, 5000));
                 Assert.True(ProgramDriver.PumpUntil(() => !toast.Visible, 10000));
                 ProgramDriver.Close(scan);
             });

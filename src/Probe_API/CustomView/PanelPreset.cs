@@ -1,7 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
-using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Probe_API.Model;
 using Probe_API.Tools;
@@ -24,66 +23,6 @@ namespace Probe_API.CustomView
         public event PanelPresetSetProbeByPresetIDAfterBmodeHandler eventPanelPresetSetProbeByPresetIDAfterBmodeHandler;
 
         private static readonly Color CurrentColor = Color.FromArgb(92, 172, 0);
-
-        private static readonly string[] ConvexTitles = { "Abodomen", "OB", "Kidney", "Bladder Meas." };
-        private static readonly string[] LinearTitles = { "Carotid", "MSK", "Small Parts", "Vascular" };
-        private static readonly string[] PhasedTitles = { "Cardiac", "Abodomen" };
-        private static readonly string[] EndoTitles = { "Pelvis", "OB" };
-        private static readonly string[] VetTitles = { "Large Canine", "VetMiddle", "Small Canine" };
-
-        /// <summary>
-        /// The preset table PreSettings.Init reads: five columns per row (partId, probeId,
-        /// settingId, title, icon file; no icons are used). Each probe real id that
-        /// MainActivity2.applyLelDefaultSetting knows gets the default preset it applies there
-        /// first, then the other presets of its kind, numbered on from the default's ids.
-        /// </summary>
-        private static readonly string[] PresetTable = BuildPresetTable();
-
-        private static string[] BuildPresetTable()
-        {
-            List<string> rows = new List<string>();
-            // Convex probes.
-            AddProbe(rows, 70, 46100, 4600, "Abodomen", ConvexTitles);
-            AddProbe(rows, 326, 14600, 14600, "Abodomen", ConvexTitles);
-            AddProbe(rows, 71, 47100, 4700, "Abodomen", ConvexTitles);
-            AddProbe(rows, 66, 4200, 4200, "Abodomen", ConvexTitles);
-            AddProbe(rows, 67, 43100, 4300, "Abodomen", ConvexTitles);
-            AddProbe(rows, 327, 14700, 14700, "Abodomen", ConvexTitles);
-            // Linear probes.
-            AddProbe(rows, 72, 4817, 4817, "Carotid", LinearTitles);
-            AddProbe(rows, 73, 49117, 4917, "Carotid", LinearTitles);
-            AddProbe(rows, 329, 14917, 14917, "Carotid", LinearTitles);
-            AddProbe(rows, 1281, 50117, 5017, "Carotid", LinearTitles);
-            AddProbe(rows, 81, 5117, 5117, "Carotid", LinearTitles);
-            AddProbe(rows, 83, 5317, 5317, "Carotid", LinearTitles);
-            // Phased array probes.
-            AddProbe(rows, 1089, 44100, 4400, "Cardiac", PhasedTitles);
-            AddProbe(rows, 69, 45104, 4504, "Cardiac", PhasedTitles);
-            AddProbe(rows, 33, 2104, 2104, "Cardiac", PhasedTitles);
-            AddProbe(rows, 34, 2204, 2204, "Cardiac", PhasedTitles);
-            AddProbe(rows, 35, 2304, 2304, "Cardiac", PhasedTitles);
-            AddProbe(rows, 291, 12304, 12304, "Cardiac", PhasedTitles);
-            // Endocavity probes.
-            AddProbe(rows, 87, 5700, 5700, "Pelvis", EndoTitles);
-            AddProbe(rows, 343, 15700, 15700, "Pelvis", EndoTitles);
-            // Veterinary probes.
-            AddProbe(rows, 32838, 804600, 804600, "VetMiddle", VetTitles);
-            AddProbe(rows, 32834, 804200, 804200, "Large Canine", VetTitles);
-            AddProbe(rows, 32835, 804300, 804300, "Large Canine", VetTitles);
-            AddProbe(rows, 32841, 804900, 804900, "Small Canine", VetTitles);
-            AddProbe(rows, 32803, 802310, 802310, "VetMiddle", VetTitles);
-            AddProbe(rows, 32855, 805711, 805711, "Pelvis", VetTitles);
-            return rows.ToArray();
-        }
-
-        private static void AddProbe(List<string> rows, int probeRealId, int settingId, int partId, string defaultTitle, string[] kindTitles)
-        {
-            string[] titles = new[] { defaultTitle }.Concat(kindTitles.Where(t => t != defaultTitle)).ToArray();
-            for (int n = 0; n < titles.Length; n++)
-            {
-                rows.AddRange(new[] { (partId + n).ToString(), probeRealId.ToString(), (settingId + n).ToString(), titles[n], "" });
-            }
-        }
 
         private Label label_title;
         private FlowLayoutPanel flowLayoutPanel_presets;
@@ -126,11 +65,20 @@ namespace Probe_API.CustomView
         }
 
         /// <summary>
-        /// Fills the list with the presets of the probe <paramref name="probeRealId"/>.
+        /// Fills the list with the presets of the probe <paramref name="probeRealId"/>, from the
+        /// library's preset table: rows x cols strings, five columns per row (partId, probeId,
+        /// settingId, title, icon file; no icons are used), which the library keeps.
         /// </summary>
-        public void InitPresetInfo(int probeRealId)
+        public unsafe void InitPresetInfo(int probeRealId)
         {
-            preSettings.Init(probeRealId, PresetTable, SharedPreferences.prefs);
+            int rows = 0, cols = 0;
+            char** table = LibManager.libGetPresetOptions(ref rows, ref cols);
+            string[] data = new string[rows * cols];
+            for (int i = 0; i < data.Length; i++)
+            {
+                data[i] = Marshal.PtrToStringAnsi((IntPtr)table[i]);
+            }
+            preSettings.Init(probeRealId, data, SharedPreferences.prefs);
             Control[] previous = new Control[flowLayoutPanel_presets.Controls.Count];
             flowLayoutPanel_presets.Controls.CopyTo(previous, 0);
             flowLayoutPanel_presets.Controls.Clear();
