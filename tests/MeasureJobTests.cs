@@ -51,6 +51,17 @@ namespace Probe_API.Tests
         }
 
         /// <summary>
+        /// The part of the surface that the pane shows below the cine bar, in surface pixels.
+        /// </summary>
+        static Rectangle Visible(UsImageView view)
+        {
+            Control surface = view.GetUsImage();
+            Control cine = view.mUsImageFull.Controls["panel_cine"];
+            int top = cine.Visible ? cine.Bottom : 0;
+            return Rectangle.Intersect(new Rectangle(-surface.Left, top - surface.Top, view.Width, view.Height - top), new Rectangle(Point.Empty, surface.Size));
+        }
+
+        /// <summary>
         /// Starts an exam with the screen's pointer off the scan screen, so that only the mouse
         /// events the test sends reach the image.
         /// </summary>
@@ -151,13 +162,52 @@ namespace Probe_API.Tests
                 List<VolumeLeftView> lines = ProgramDriver.Field<List<VolumeLeftView>>(second, "volumeLefts").Concat(ProgramDriver.Field<List<VolumeLeftView>>(main, "volumeRights")).ToList();
                 Assert.Equal(3, lines.Count);
                 // The R line made longer than the L lines.
+                // The bladder freeze zooms the panes; the line starts a third into what the pane shows.
                 Control surface = main.GetUsImage();
-                Drag(surface, new PointF(surface.Width / 3 + 100, surface.Height / 3), new PointF(surface.Width / 3 + 160, surface.Height / 3 + 80));
+                Rectangle visible = Visible(main);
+                PointF end = new PointF(visible.X + visible.Width / 3 + 100, visible.Y + visible.Height / 3);
+                Drag(surface, end, new PointF(end.X + 60, end.Y + 80));
                 Func<string> volume = () => (lines.Aggregate(0.52, (product, line) => product * double.Parse(line.GetReportDistance(), CultureInfo.InvariantCulture))).ToString("0.000", CultureInfo.InvariantCulture);
                 Assert.True(ProgramDriver.PumpUntil(() => lines[2].GetReportDistance() != lines[0].GetReportDistance() && ProgramDriver.Field<string>(second, "bladderVolText") == volume()));
                 ProgramDriver.Close(scan);
             });
         }
+        [Fact]
+        public void OnAZoomedImageANewDistanceAndItsValueAreInThePaneAndItsLengthIsTrue()
+        {
+            ProgramDriver.OnUiThread(() =>
+            {
+                MainActivity2 scan = StartExam();
+                UsImageView main = ProgramDriver.View(scan, 0);
+                Control surface = main.GetUsImage();
+                SizeF fitted = surface.Size;
+                TrackBar zoom = ProgramDriver.Field<TrackBar>(scan, "trackBar_zoom");
+                zoom.Value = 40;
+                Mouse(zoom, "OnMouseDown", PointF.Empty);
+                zoom.GetType().GetMethod("OnScroll", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(zoom, new object[] { EventArgs.Empty });
+                Mouse(zoom, "OnMouseUp", PointF.Empty);
+                Assert.True(surface.Left < 0 && surface.Top < 0);
+                ProgramDriver.Click(scan, "button_Freeze");
+                Menu(scan, "measureViewItem_distance");
+                DistanceView distance = ProgramDriver.Field<List<DistanceView>>(main, "distances").Single();
+
+                Point p1 = distance.GetDistancePoint1();
+                Point p2 = distance.GetDistancePoint2();
+                Assert.True(Visible(main).Contains(Point.Round(OnSurface(main, p1))) && Visible(main).Contains(Point.Round(OnSurface(main, p2))));
+                // Its value is written at the top left of what the pane shows, in the slot's yellow.
+                Bitmap pane = new Bitmap(main.Width, main.Height);
+                main.DrawToBitmap(pane, new Rectangle(Point.Empty, main.Size));
+                Point corner = Visible(main).Location + (Size)surface.Location;
+                Assert.Contains(Enumerable.Range(0, 200 * 40), i => pane.GetPixel(corner.X + 60 + i % 200, corner.Y + 25 + i / 200).ToArgb() == Color.Yellow.ToArgb());
+                // The same two image points on the fitted image.
+                double dx = (p1.X - p2.X) * fitted.Width / LibManager.libGetImageWidthPx();
+                double dy = (p1.Y - p2.Y) * fitted.Height / LibManager.libGetImageHeightPx();
+                Assert.True(ProgramDriver.PumpUntil(() => distance.GetReportDistance() != null));
+                Assert.Equal(Math.Sqrt(dx * dx + dy * dy) * LibManager.libGetDepth() / fitted.Height, double.Parse(distance.GetReportDistance(), CultureInfo.InvariantCulture), 2);
+                ProgramDriver.Close(scan);
+            });
+        }
+
         [Fact]
         public void TheVesselDiameterDrivesTheAutoMeasureReadoutAndThePIMeasure()
         {

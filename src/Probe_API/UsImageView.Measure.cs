@@ -14,8 +14,9 @@ namespace Probe_API
     /// <summary>
     /// The measurement tools of the image pane. MainActivity2 picks a slot with Set*Index and
     /// starts the tool there; Stop* removes every tool of that kind. The first commit's tool
-    /// classes keep their points in image pixels and map them with ImageMatrix, so a tool stays on
-    /// its tissue as the image zooms; the M and PW strips (panes 4 and 5) measure in their own
+    /// classes keep their points in image pixels and map them with ToolMatrix onto the canvas, the
+    /// part of the image the pane shows, so a tool stays on its tissue as the image zooms and pans
+    /// while its value stays in the pane; the M and PW strips (panes 4 and 5) measure in their own
     /// pixels. The ellipse, mark, arrow, text and PW velocity line, which no tool class draws, are
     /// Shapes drawn here.
     /// </summary>
@@ -94,6 +95,21 @@ namespace Probe_API
             get { return mUsImageFull.us_image_full; }
         }
 
+        /// <summary>
+        /// The tools' canvas: the part of the surface that the pane shows below the cine bar, in
+        /// surface pixels. A zoomed image is larger than the pane and placed at a negative place,
+        /// so the tools start, and draw their values, inside the pane; ToolMatrix maps image pixels
+        /// to this canvas.
+        /// </summary>
+        private Rectangle Canvas
+        {
+            get
+            {
+                int top = mUsImageFull.panel_cine.Visible ? mUsImageFull.panel_cine.Bottom : 0;
+                return Rectangle.Intersect(new Rectangle(-Surface.Left, top - Surface.Top, Width, Height - top), new Rectangle(Point.Empty, Surface.Size));
+            }
+        }
+
         //--------------------------------------------------------general tools--------------------------------------------------------
 
         public int GetDistanceIndex() { return distanceIndex; }
@@ -102,7 +118,7 @@ namespace Probe_API
         public void StartDistance()
         {
             DistanceView distance = NewDistance(0, distanceIndex);
-            distance.StartDistance(Surface.Width, Surface.Height, ToolMatrix());
+            distance.StartDistance(Canvas.Width, Canvas.Height, ToolMatrix());
             Put(distances, distanceIndex, distance);
         }
 
@@ -114,7 +130,7 @@ namespace Probe_API
         public void StartImportDistance(int index, int p1x, int p1y, int p2x, int p2y, int type, int color)
         {
             DistanceView distance = NewDistance(type, index);
-            distance.StartImportDistance(Surface.Width, Surface.Height, p1x, p1y, p2x, p2y);
+            distance.StartImportDistance(Canvas.Width, Canvas.Height, p1x, p1y, p2x, p2y);
             distance.SetDistanceColor(Color.FromArgb(255, Color.FromArgb(color)));
             Put(distances, index, distance);
         }
@@ -141,7 +157,7 @@ namespace Probe_API
         {
             AngleView angle = new AngleView();
             angle.Init();
-            angle.StartAngle(Surface.Width, Surface.Height, ToolMatrix(), false);
+            angle.StartAngle(Canvas.Width, Canvas.Height, ToolMatrix(), false);
             angle.SetAngleColor(slotColors[angleIndex % slotColors.Length]);
             Put(angles, angleIndex, angle);
         }
@@ -155,7 +171,7 @@ namespace Probe_API
         {
             PolygonView polygon = new PolygonView();
             polygon.Init(0);
-            polygon.StartPolygon(Surface.Width, Surface.Height, ToolMatrix());
+            polygon.StartPolygon(Canvas.Width, Canvas.Height, ToolMatrix());
             polygon.SetPolygonColor(slotColors[polygonIndex % slotColors.Length]);
             Put(polygons, polygonIndex, polygon);
         }
@@ -170,7 +186,7 @@ namespace Probe_API
         public void StartVolumeLeft()
         {
             VolumeLeftView line = NewVolumeLine(volumeLeftIndex);
-            line.StartVolumeLeft(Surface.Width, Surface.Height, ToolMatrix());
+            line.StartVolumeLeft(Canvas.Width, Canvas.Height, ToolMatrix());
             Put(volumeLefts, volumeLeftIndex, line);
         }
 
@@ -190,7 +206,7 @@ namespace Probe_API
         public void StartVolumeRight()
         {
             VolumeLeftView line = NewVolumeLine(volumeRightIndex);
-            line.StartVolumeLeft(Surface.Width, Surface.Height, ToolMatrix());
+            line.StartVolumeLeft(Canvas.Width, Canvas.Height, ToolMatrix());
             Put(volumeRights, volumeRightIndex, line);
         }
 
@@ -256,7 +272,7 @@ namespace Probe_API
                 button_Cancel_Click(sender, e);
                 return;
             }
-            Shape annotation = NewShape(ShapeKind.Annotation, annotateIndex, textBox_annotation.Location - (Size)Surface.Location);
+            Shape annotation = NewShape(ShapeKind.Annotation, annotateIndex, textBox_annotation.Location - (Size)Surface.Location - (Size)Canvas.Location);
             annotation.text = textBox_annotation.Text;
             Put(annotations, annotateIndex, annotation);
             HideAnnotateInput();
@@ -339,7 +355,7 @@ namespace Probe_API
         public void StartDistancePWDiam()
         {
             pwDiam = NewDistance(10, 0);
-            pwDiam.StartDistance(Surface.Width, Surface.Height, ToolMatrix());
+            pwDiam.StartDistance(Canvas.Width, Canvas.Height, ToolMatrix());
             reportedAutoDiameter = -1f;
             Surface.Invalidate();
         }
@@ -352,7 +368,7 @@ namespace Probe_API
         public void StartDistancePWManualDiam()
         {
             pwManualDiam = NewDistance(32, 0);
-            pwManualDiam.StartDistance(Surface.Width, Surface.Height, ToolMatrix());
+            pwManualDiam.StartDistance(Canvas.Width, Canvas.Height, ToolMatrix());
             reportedDiameter = -1f;
             Surface.Invalidate();
         }
@@ -430,11 +446,14 @@ namespace Probe_API
         }
 
         /// <summary>
-        /// Image pixels to surface pixels; the strips measure in their own pixels.
+        /// Image pixels to canvas pixels; the strips measure in their own pixels.
         /// </summary>
         private float[] ToolMatrix()
         {
-            return index >= 4 ? Enumerable.Range(0, 9).Select(Utils.Matrix.getValues).ToArray() : ImageMatrix();
+            float[] m = index >= 4 ? Enumerable.Range(0, 9).Select(Utils.Matrix.getValues).ToArray() : ImageMatrix();
+            m[Utils.Matrix.MTRANS_X] -= Canvas.X;
+            m[Utils.Matrix.MTRANS_Y] -= Canvas.Y;
+            return m;
         }
 
         /// <summary>
@@ -465,22 +484,22 @@ namespace Probe_API
         private VolumeLeftView ImportVolumeLine(int slot, int p1x, int p1y, int p2x, int p2y, int color)
         {
             VolumeLeftView line = NewVolumeLine(slot);
-            line.StartImportVolumeLeft(Surface.Width, Surface.Height, p1x, p1y, p2x, p2y);
+            line.StartImportVolumeLeft(Canvas.Width, Canvas.Height, p1x, p1y, p2x, p2y);
             line.SetVolumeLeftColor(Color.FromArgb(255, Color.FromArgb(color)));
             return line;
         }
 
         /// <summary>
-        /// The point that fraction x across and fraction y down the surface; the shapes start
+        /// The point that fraction x across and fraction y down the canvas; the shapes start
         /// below the tool classes' lines, which start a third of the way down.
         /// </summary>
         private Point At(float x, float y)
         {
-            return new Point((int)(Surface.Width * x), (int)(Surface.Height * y));
+            return new Point((int)(Canvas.Width * x), (int)(Canvas.Height * y));
         }
 
         /// <summary>
-        /// A shape with its points given in surface pixels.
+        /// A shape with its points given in canvas pixels.
         /// </summary>
         private Shape NewShape(ShapeKind kind, int slot, params Point[] points)
         {
@@ -527,6 +546,7 @@ namespace Probe_API
         /// </summary>
         private bool MeasureTouch(MouseEventArgs e, MotionEvent motion)
         {
+            e = new MouseEventArgs(e.Button, e.Clicks, e.X - Canvas.X, e.Y - Canvas.Y, e.Delta);
             float[] m = ToolMatrix();
             if (motion == MotionEvent.Down)
             {
@@ -580,7 +600,7 @@ namespace Probe_API
 
         /// <summary>
         /// A press within 20 px of a point drags it (the velocity line: of its level); the point
-        /// stays on the surface.
+        /// stays on the canvas.
         /// </summary>
         private bool ShapeTouch(Shape shape, MouseEventArgs e, MotionEvent motion, float[] m)
         {
@@ -595,8 +615,8 @@ namespace Probe_API
             }
             else if (shape.dragged >= 0)
             {
-                float x = Math.Max(0, Math.Min(Surface.Width, e.X));
-                float y = Math.Max(0, Math.Min(Surface.Height, e.Y));
+                float x = Math.Max(0, Math.Min(Canvas.Width, e.X));
+                float y = Math.Max(0, Math.Min(Canvas.Height, e.Y));
                 shape.points[shape.dragged] = new PointF((x - transX) / scaleX, (y - transY) / scaleY);
             }
             bool taken = shape.dragged >= 0;
@@ -671,6 +691,8 @@ namespace Probe_API
         /// </summary>
         private void DrawMeasures(PaintEventArgs e)
         {
+            GraphicsState surfaceState = e.Graphics.Save();
+            e.Graphics.TranslateTransform(Canvas.X, Canvas.Y);
             float[] m = ToolMatrix();
             double cmPerPx = CmPerPx();
             float textY = 30;
@@ -731,6 +753,7 @@ namespace Probe_API
                     }
                 }
             }
+            e.Graphics.Restore(surfaceState);
             if (pwManualDiam != null && pwManualDiam.GetDistance() != reportedDiameter)
             {
                 reportedDiameter = pwManualDiam.GetDistance();
