@@ -451,8 +451,9 @@ namespace Probe_API
         private float[] ToolMatrix()
         {
             float[] m = index >= 4 ? Enumerable.Range(0, 9).Select(Utils.Matrix.getValues).ToArray() : ImageMatrix();
-            m[Utils.Matrix.MTRANS_X] -= Canvas.X;
-            m[Utils.Matrix.MTRANS_Y] -= Canvas.Y;
+            Point canvas = Canvas.Location;
+            m[Utils.Matrix.MTRANS_X] -= canvas.X;
+            m[Utils.Matrix.MTRANS_Y] -= canvas.Y;
             return m;
         }
 
@@ -546,7 +547,8 @@ namespace Probe_API
         /// </summary>
         private bool MeasureTouch(MouseEventArgs e, MotionEvent motion)
         {
-            e = new MouseEventArgs(e.Button, e.Clicks, e.X - Canvas.X, e.Y - Canvas.Y, e.Delta);
+            Point canvas = Canvas.Location;
+            e = new MouseEventArgs(e.Button, e.Clicks, e.X - canvas.X, e.Y - canvas.Y, e.Delta);
             float[] m = ToolMatrix();
             if (motion == MotionEvent.Down)
             {
@@ -692,7 +694,8 @@ namespace Probe_API
         private void DrawMeasures(PaintEventArgs e)
         {
             GraphicsState surfaceState = e.Graphics.Save();
-            e.Graphics.TranslateTransform(Canvas.X, Canvas.Y);
+            Point canvas = Canvas.Location;
+            e.Graphics.TranslateTransform(canvas.X, canvas.Y);
             float[] m = ToolMatrix();
             double cmPerPx = CmPerPx();
             float textY = 30;
