@@ -87,6 +87,20 @@ namespace Probe_API.Tests
                 ProgramDriver.Click(scan, "button_PW");
                 Assert.True(ProgramDriver.Field<bool>(main, "isUsLineOn"));
                 Assert.Equal(EnumMode.MODE_PW, main.usLineView.mode);
+                // Dragged past the fan's side and let go, the gate keeps the last line inside it.
+                float radius = (LibManager.libGetRPx() + LibManager.libGetImageHeightPx() - LibManager.libGetOriginYPx()) / 2;
+                Func<double, Point> fan = theta => new Point((int)((LibManager.libGetOriginXPx() + radius * Math.Sin(theta)) * matrix[0]), (int)((LibManager.libGetOriginYPx() + radius * Math.Cos(theta)) * matrix[4]));
+                Point inside = fan(LibManager.libGetTheta() / 2), outside = fan(LibManager.libGetTheta() * 1.5);
+                Mouse(surface, "OnMouseDown", inside.X, inside.Y);
+                Mouse(surface, "OnMouseUp", inside.X, inside.Y);
+                ProgramDriver.Pump(300);
+                float scanLine = LibManager.libGetScanlinePWmode();
+                Assert.True(scanLine > 0.5 && scanLine < 1);
+                Mouse(surface, "OnMouseDown", inside.X, inside.Y);
+                Mouse(surface, "OnMouseMove", outside.X, outside.Y);
+                Mouse(surface, "OnMouseUp", outside.X, outside.Y);
+                ProgramDriver.Pump(300);
+                Assert.Equal(scanLine, LibManager.libGetScanlinePWmode(), 3);
                 SwitchMode(scan, "button_PW_Enter", EnumMode.MODE_PW);
                 Assert.True(ProgramDriver.PumpUntil(() => ProgramDriver.ShownImage(scan, 5) != null));
                 Assert.Equal(ProgramDriver.View(scan, 0).Bottom, ProgramDriver.View(scan, 5).Top);

@@ -86,6 +86,14 @@ namespace Probe_API.Tests
             Touch(view.OnTouchEvent, AppConstant.MotionEvent.Up, 600, 200, matrix);
             Assert.Equal(new PointF(600, 200), view.GetAngleRight());
             Assert.Equal(146, view.GetReportAngle());
+
+            // The right end dragged onto the peak: an arm of no length shows 0 degrees, and the
+            // arc is drawn.
+            Touch(view.OnTouchEvent, AppConstant.MotionEvent.Down, 600, 200, matrix);
+            Touch(view.OnTouchEvent, AppConstant.MotionEvent.Move, 450, 200, matrix);
+            Touch(view.OnTouchEvent, AppConstant.MotionEvent.Up, 450, 200, matrix);
+            Draw(e => view.OnDraw(e, matrix));
+            Assert.Equal(0, view.GetReportAngle());
         }
 
         [Fact]
@@ -112,6 +120,22 @@ namespace Probe_API.Tests
             Draw(e => view.OnDraw(e, matrix, 0.01));
             Assert.Equal(10000f, view.GetArea(), 0);
             Assert.Equal("1.000", view.GetReportArea());
+        }
+
+        [Fact]
+        public void ThePolygonsPointIconsAreTintedOpaque()
+        {
+            using (Bitmap white = new Bitmap(4, 4))
+            {
+                using (Graphics graphics = Graphics.FromImage(white))
+                {
+                    graphics.Clear(Color.White);
+                }
+                using (Bitmap tinted = PolygonView.TintBitmap(white, Color.LimeGreen))
+                {
+                    Assert.Equal(Color.LimeGreen.ToArgb(), tinted.GetPixel(2, 2).ToArgb());
+                }
+            }
         }
     }
 }

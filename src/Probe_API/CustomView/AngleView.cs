@@ -686,8 +686,8 @@ namespace Probe_API.CustomView
         }
 
         /// <summary>
-        /// Returns the angle at pointPeak, 0 to 180 degrees. If either arm has zero length,
-        /// cosValue is NaN.
+        /// Returns the angle at pointPeak, 0 to 180 degrees. An arm of zero length has no
+        /// direction and gives 0.
         /// </summary>
         private int CalculateAngleWithVector(PointF pointPeak, PointF pointLeft, PointF pointRight)
         {
@@ -700,7 +700,8 @@ namespace Probe_API.CustomView
             double dotValue = DotProduct(peakToLeft, peakToRight);
             
             double cosValue = dotValue / (offsetLeft * offsetRight);
-            double angleRad = Math.Acos(cosValue);
+            // Rounding can put the cosine of collinear arms just past 1 or -1.
+            double angleRad = double.IsNaN(cosValue) ? 0 : Math.Acos(Math.Max(-1, Math.Min(1, cosValue)));
             double angleDegrees = angleRad * 180 / Math.PI;
 
             // Truncates rather than rounds, so 112.6 becomes 112.

@@ -599,7 +599,7 @@ namespace Probe_API.CustomView
                 using (ImageAttributes attributes = new ImageAttributes())
                 {
                     ColorMatrix matrix = new ColorMatrix();
-                    matrix.Matrix33 = 0;
+                    matrix.Matrix33 = 1;
                     attributes.SetColorMatrix(matrix);
 
                     ColorMap[] map = new ColorMap[1];

@@ -377,9 +377,8 @@ namespace Probe_API.CustomView
                     float fTouchX = (e.X - MTRANS_X) / MSCALE_X;
                     float fTouchY = (e.Y - MTRANS_Y) / MSCALE_Y;
 
-                    // In the convex case IsInside calls CalcTheta, so lineTheta, sinTheta and
-                    // cosTheta now reflect the raw touch. The test runs before the PW offset below
-                    // is applied.
+                    // The test runs on the raw touch, before the PW offset below is applied. A
+                    // touch outside leaves lineTheta, sinTheta and cosTheta as they were.
                     if (IsInside(fTouchX, fTouchY, values))
                     {
                         if (mode == Listner.EnumMode.MODE_M)
@@ -581,9 +580,7 @@ namespace Probe_API.CustomView
 
                 if (dist < minR || dist > maxR) return false;
 
-                CalcTheta(x, y);
-
-                if (Math.Abs(lineTheta) > maxTheta) return false;
+                if (Math.Abs(AtanF((x - convexOrigin.X) / Math.Abs(y - convexOrigin.Y))) > maxTheta) return false;
 
                 return true;
             }
@@ -652,6 +649,10 @@ namespace Probe_API.CustomView
                         // Inverse of the scan-line mapping: 0.5 gives 0, 1 gives maxTheta, 0 gives
                         // −maxTheta.
                         lineTheta = maxTheta * (LibManager.libGetScanlinePWmode() * 2 - 1);
+                        // The middle point sits at that depth on that line, where Start and the
+                        // release measure middleR from.
+                        pointMiddle.X = convexOrigin.X + middleR * SinF((float)lineTheta);
+                        pointMiddle.Y = convexOrigin.Y + middleR * CosF((float)lineTheta);
                     }
                 }
                 sinTheta = SinF((float)lineTheta);
