@@ -22,11 +22,12 @@ namespace Probe_API.CustomView
         {
             this.id = id;
             Assembly assembly = Assembly.GetExecutingAssembly();
-            // The resource name must be the full manifest name; the stream is disposed as soon as
-            // the bitmap has been built.
+            // The resource name must be the full manifest name. A bitmap needs its stream while it
+            // lives, so a copy is kept and the stream disposed.
             using (Stream stream = assembly.GetManifestResourceStream(resourceName))
+            using (Bitmap loaded = new Bitmap(stream))
             {
-                bitmap = new Bitmap(stream);
+                bitmap = new Bitmap(loaded);
             }
             this.point = point;
         }
@@ -50,8 +51,10 @@ namespace Probe_API.CustomView
         {
             Assembly assembly = Assembly.GetExecutingAssembly();
             using (Stream stream = assembly.GetManifestResourceStream(resourceName))
+            using (Bitmap loaded = new Bitmap(stream))
             {
-                bitmap = new Bitmap(stream);
+                bitmap.Dispose();
+                bitmap = new Bitmap(loaded);
             }
         }
 

@@ -99,8 +99,9 @@ namespace Probe_API.CustomView
             {
                 Assembly assembly = Assembly.GetExecutingAssembly();
                 using (System.IO.Stream stream = assembly.GetManifestResourceStream(resourceName))
+                using (Bitmap loaded = new Bitmap(stream))
                 {
-                    this.bitmap = new Bitmap(stream);
+                    this.bitmap = new Bitmap(loaded);
                 }
                 this.point = point;
             }
@@ -119,8 +120,10 @@ namespace Probe_API.CustomView
             {
                 Assembly assembly = Assembly.GetExecutingAssembly();
                 using (System.IO.Stream stream = assembly.GetManifestResourceStream(resourceName))
+                using (Bitmap loaded = new Bitmap(stream))
                 {
-                    this.bitmap = new Bitmap(stream);
+                    this.bitmap.Dispose();
+                    this.bitmap = new Bitmap(loaded);
                 }
             }
 
@@ -581,6 +584,8 @@ namespace Probe_API.CustomView
             
             //Restore the canvas
             graphics.Transform = canvasMatrix;
+            canvasMatrix.Dispose();
+            matrixTrislate.Dispose();
         }
 
         /* Draw the dotted line */
@@ -746,7 +751,9 @@ namespace Probe_API.CustomView
             if (distancePeak <= mRadius + 20)
             {
                 pointDelete = new PointF();
-                // Each long press builds a new icon and reloads the resource.
+                // Each long press builds a new icon and reloads the resource; the last one's
+                // bitmap is released.
+                deleteBall?.bitmap.Dispose();
                 deleteBall = new DeleteIcons("Probe_API.Resources.delete_icon.png", pointDelete);
                 canDelete = true;
                 if (mTriangle.mEndPointLeft.Y < mTriangle.mEndPointRight.Y)

@@ -496,6 +496,8 @@ namespace Probe_API.CustomView
 
                             mScrollX = plusIcon.GetX();
                             mScrollY = plusIcon.GetY();
+                            // A press on either endpoint settles a pending delete button.
+                            canDelete = false;
                             break;
                         }
                     }
@@ -645,6 +647,7 @@ namespace Probe_API.CustomView
             if (sqrt < plusIcons[0].GetWidthOfBall() * 2)
             {
                 pointDelete = new Point();
+                deleteBall?.bitmap.Dispose();
                 deleteBall = new DeleteIcons("Probe_API.Resources.delete_icon.png", pointDelete);
                 canDelete = true;
                 if (point1.Y < point2.Y)
@@ -824,7 +827,8 @@ namespace Probe_API.CustomView
                 }
 
                 using (Stream _imageStream = _assembly.GetManifestResourceStream(resourceName))
-                    bitmap = new Bitmap(_imageStream);
+                using (Bitmap loaded = new Bitmap(_imageStream))
+                    bitmap = new Bitmap(loaded);
 
                 this.point = point;
                 Console.WriteLine("PlusIcons this.point x" + this.point.X + ",this.point y" + this.point.Y);
@@ -853,7 +857,11 @@ namespace Probe_API.CustomView
             {
                 Assembly _assembly = Assembly.GetExecutingAssembly();
                 using (Stream _imageStream = _assembly.GetManifestResourceStream(resourceName))
-                    bitmap = new Bitmap(_imageStream);
+                using (Bitmap loaded = new Bitmap(_imageStream))
+                {
+                    bitmap.Dispose();
+                    bitmap = new Bitmap(loaded);
+                }
             }
 
             public int GetX()
@@ -893,7 +901,8 @@ namespace Probe_API.CustomView
                 Assembly _assembly = Assembly.GetExecutingAssembly();
 
                 using (Stream _imageStream = _assembly.GetManifestResourceStream(resourceName))
-                    bitmap = new Bitmap(_imageStream);
+                using (Bitmap loaded = new Bitmap(_imageStream))
+                    bitmap = new Bitmap(loaded);
 
                 this.point = point;
             }
@@ -916,7 +925,11 @@ namespace Probe_API.CustomView
             {
                 Assembly _assembly = Assembly.GetExecutingAssembly();
                 using (Stream _imageStream = _assembly.GetManifestResourceStream(resourceName))
-                    bitmap = new Bitmap(_imageStream);
+                using (Bitmap loaded = new Bitmap(_imageStream))
+                {
+                    bitmap.Dispose();
+                    bitmap = new Bitmap(loaded);
+                }
             }
 
             public int GetX()

@@ -401,9 +401,15 @@ namespace Probe_API.CustomView
 
             Bitmap whiteBitmap;
             using (var whiteStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Probe_API.Resources.pw_measure_pointer.png"))
+            using (var loaded = new Bitmap(whiteStream))
             {
-                whiteBitmap = new Bitmap(whiteStream);
+                whiteBitmap = new Bitmap(loaded);
             }
+            // The point icons of an earlier start are released.
+            whitePointIcon?.Dispose();
+            greenPointIcon?.Dispose();
+            bluePointIcon?.Dispose();
+            yellowPointIcon?.Dispose();
             whitePointIcon = whiteBitmap;
             // Here green and blue get the same tint, so the PSV and EDV markers share a colour
             // until one is selected.
@@ -415,8 +421,9 @@ namespace Probe_API.CustomView
             if (mouseIcon == null)
             {
                 using (var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Probe_API.Resources.mouse_cursor.png"))
+                using (var loaded = new Bitmap(stream))
                 {
-                    mouseIcon = new Bitmap(stream);
+                    mouseIcon = new Bitmap(loaded);
                 }
                 mousePressIcon = TintBitmap(mouseIcon, Color.Yellow);
             }
@@ -453,9 +460,15 @@ namespace Probe_API.CustomView
             measureMousePoint = new PointF(80, 80);
             Bitmap whiteBitmap;
             using (var whiteStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Probe_API.Resources.pw_measure_pointer.png"))
+            using (var loaded = new Bitmap(whiteStream))
             {
-                whiteBitmap = new Bitmap(whiteStream);
+                whiteBitmap = new Bitmap(loaded);
             }
+            // The point icons of an earlier start are released.
+            whitePointIcon?.Dispose();
+            greenPointIcon?.Dispose();
+            bluePointIcon?.Dispose();
+            yellowPointIcon?.Dispose();
             whitePointIcon = whiteBitmap;
             greenPointIcon = PWMeasureView.TintBitmap(whiteBitmap, ColorTranslator.FromHtml("#00FFFF"));
             bluePointIcon = PWMeasureView.TintBitmap(whiteBitmap, ColorTranslator.FromHtml("#00FFFF"));
@@ -464,8 +477,9 @@ namespace Probe_API.CustomView
             if (mouseIcon == null)
             {
                 using (var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Probe_API.Resources.mouse_cursor.png"))
+                using (var loaded = new Bitmap(stream))
                 {
-                    mouseIcon = new Bitmap(stream);
+                    mouseIcon = new Bitmap(loaded);
                 }
                 mousePressIcon = TintBitmap(mouseIcon, Color.Yellow);
             }
@@ -502,16 +516,17 @@ namespace Probe_API.CustomView
             if (mouseIcon == null)
             {
                 using (var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Probe_API.Resources.mouse_cursor.png"))
+                using (var loaded = new Bitmap(stream))
                 {
-                    mouseIcon = new Bitmap(stream);
+                    mouseIcon = new Bitmap(loaded);
                 }
                 mousePressIcon = TintBitmap(mouseIcon, Color.Yellow);
             }
             if (pointIcon == null)
             {
                 using (var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Probe_API.Resources.measure_point.png"))
+                using (var tmpIcon = new Bitmap(stream))
                 {
-                    var tmpIcon = new Bitmap(stream);
                     pointIcon = TintBitmap(tmpIcon, Color.Yellow);
                 }
             }
@@ -537,9 +552,15 @@ namespace Probe_API.CustomView
             measureMousePoint = new PointF(80, 80);
             Bitmap whiteBitmap;
             using (var whiteStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Probe_API.Resources.pw_measure_pointer.png"))
+            using (var loaded = new Bitmap(whiteStream))
             {
-                whiteBitmap = new Bitmap(whiteStream);
+                whiteBitmap = new Bitmap(loaded);
             }
+            // The point icons of an earlier start are released.
+            whitePointIcon?.Dispose();
+            greenPointIcon?.Dispose();
+            bluePointIcon?.Dispose();
+            yellowPointIcon?.Dispose();
             whitePointIcon = whiteBitmap;
             greenPointIcon = PWMeasureView.TintBitmap(whiteBitmap, Color.LimeGreen);
             bluePointIcon = PWMeasureView.TintBitmap(whiteBitmap, ColorTranslator.FromHtml("#00FFFF"));
@@ -548,8 +569,9 @@ namespace Probe_API.CustomView
             if (mouseIcon == null)
             {
                 using (var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Probe_API.Resources.mouse_cursor.png"))
+                using (var loaded = new Bitmap(stream))
                 {
-                    mouseIcon = new Bitmap(stream);
+                    mouseIcon = new Bitmap(loaded);
                 }
                 mousePressIcon = TintBitmap(mouseIcon, Color.Yellow);
             }
@@ -1253,8 +1275,10 @@ namespace Probe_API.CustomView
 
             double measure_y = point2.Y - point1.Y;
 
-            // A new dashed pen replaces the one from Init on every paint. The width and colour
-            // changes made below for the vertical dash line stay on this pen only.
+            // A new dashed pen replaces the one from Init on every paint, and the old one is
+            // released. The width and colour changes made below for the vertical dash line stay
+            // on this pen only.
+            paint.Dispose();
             paint = new Pen(Color.LimeGreen, 3);
             paint.DashStyle = System.Drawing.Drawing2D.DashStyle.Custom;
             float[] pattern = { 3f, 3f };
@@ -2235,7 +2259,7 @@ namespace Probe_API.CustomView
                             EARatioMeasureStartPoint = measureMousePoint;
                             var newPointY = baselineY;
                             var newPointX = measurePosition.X;
-                            newPointY = Math.Min(newPointY, canvasWidth - 5);
+                            newPointY = Math.Min(newPointY, canvasHeight - 5);
                             measureMousePoint = new PointF(newPointX, newPointY);
                         }
                         else if (!measureDTPoint.HasValue)
@@ -2584,8 +2608,9 @@ namespace Probe_API.CustomView
                 else
                 {
                     using (Stream stream = assembly.GetManifestResourceStream(resourceName))
+                    using (Bitmap loaded = new Bitmap(stream))
                     {
-                        bitmap = new Bitmap(stream);
+                        bitmap = new Bitmap(loaded);
                     }
                 }
 
@@ -2647,8 +2672,9 @@ namespace Probe_API.CustomView
             {
                 var assembly = Assembly.GetExecutingAssembly();
                 using (Stream stream = assembly.GetManifestResourceStream(resourceName))
+                using (Bitmap loaded = new Bitmap(stream))
                 {
-                    bitmap = new Bitmap(stream);
+                    bitmap = new Bitmap(loaded);
                 }
                 this.point = point;
             }
@@ -2670,8 +2696,10 @@ namespace Probe_API.CustomView
             {
                 var assembly = Assembly.GetExecutingAssembly();
                 using (Stream stream = assembly.GetManifestResourceStream(resourceName))
+                using (Bitmap loaded = new Bitmap(stream))
                 {
-                    bitmap = new Bitmap(stream);
+                    bitmap.Dispose();
+                    bitmap = new Bitmap(loaded);
                 }
             }
 

@@ -194,8 +194,9 @@ namespace Probe_API.CustomView
             {
                 Assembly assembly = Assembly.GetExecutingAssembly();
                 using (System.IO.Stream stream = assembly.GetManifestResourceStream("Probe_API.Resources.delete_icon.png"))
+                using (Bitmap loaded = new Bitmap(stream))
                 {
-                    deletePointIcon = new Bitmap(stream);
+                    deletePointIcon = new Bitmap(loaded);
                 }
             }
 
@@ -204,8 +205,9 @@ namespace Probe_API.CustomView
                 Assembly assembly = Assembly.GetExecutingAssembly();
                 Bitmap defaultIcon;
                 using (System.IO.Stream stream = assembly.GetManifestResourceStream("Probe_API.Resources.measure_point.png"))
+                using (Bitmap loaded = new Bitmap(stream))
                 {
-                    defaultIcon = new Bitmap(stream);
+                    defaultIcon = new Bitmap(loaded);
                 }
 
                 whitePointIcon = defaultIcon;
@@ -218,8 +220,9 @@ namespace Probe_API.CustomView
             {
                 Assembly assembly = Assembly.GetExecutingAssembly();
                 using (System.IO.Stream stream = assembly.GetManifestResourceStream("Probe_API.Resources.pw_measure_pointer.png"))
+                using (Bitmap loaded = new Bitmap(stream))
                 {
-                    mouseIcon = new Bitmap(stream);
+                    mouseIcon = new Bitmap(loaded);
                 }
                 mousePressIcon = TintBitmap(mouseIcon, Color.Yellow);
             }
@@ -354,7 +357,7 @@ namespace Probe_API.CustomView
                                 // Converts the screen corner from GetArea to image coordinates
                                 // because DrawIcon maps it back through the same transform.
                                 deletePoint.X = (deleteX - tranX) / scaleX;
-                                deletePoint.Y = (deleteY - tranY) / scaleX;
+                                deletePoint.Y = (deleteY - tranY) / scaleY;
                                 canDelete = true;
                             }
                         }
@@ -402,7 +405,7 @@ namespace Probe_API.CustomView
             else
             {
                 deletePoint.X = (deleteX - tranX) / scaleX;
-                deletePoint.Y = (deleteY - tranY) / scaleX;
+                deletePoint.Y = (deleteY - tranY) / scaleY;
                 canDelete = true;
                 return true;
             }
@@ -448,6 +451,7 @@ namespace Probe_API.CustomView
                     sumY += tmpy;
                 }
                 canvasPW.DrawPath(measurePaint, currentPath);
+                currentPath.Dispose();
 
                 GraphicsPath currentPathDash = new GraphicsPath();
                 currentPathDash.Reset();
@@ -463,6 +467,7 @@ namespace Probe_API.CustomView
                 {
                     canvasPW.DrawPath(measurePaint, currentPathDash);
                 }
+                currentPathDash.Dispose();
                 // The area appears once the outline is finished or has more than 20 points. At
                 // exactly 20 the hint already says "Click End", but no area is shown yet.
                 if (isfinish || polygonPoints.Count > 20)

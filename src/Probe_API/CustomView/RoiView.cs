@@ -650,6 +650,7 @@ namespace Probe_API.CustomView
                         drawBalls.Add(ball3);
                     }
                     canvas.DrawPath(paint, path);
+                    path.Dispose();
 
                 }
                 else if (LibManager.libGetColorAngleTan() < 0)
@@ -687,6 +688,7 @@ namespace Probe_API.CustomView
                         drawBalls.Add(ball3);
                     }
                     canvas.DrawPath(paint, path);
+                    path.Dispose();
 
                 }
 
@@ -1017,7 +1019,7 @@ namespace Probe_API.CustomView
                             {
                                 // Bottom-right handle. ball0 is the anchor, and the bottom row
                                 // follows the pointer while staying below the top row.
-                                minHeight2 = minDragHeight * canvasScaleY + canvasY;
+                                minHeight2 = minDragHeight + canvasY;
                                 minHeight3 = minHeight;
                                 if (touchY < minHeight2) touchY = minHeight2;
                                 else if (touchY > minHeight3) touchY = minHeight3;
@@ -1066,7 +1068,7 @@ namespace Probe_API.CustomView
 
                                 // Bottom-left handle. ball1 is the anchor; otherwise this mirrors
                                 // the ball2 case.
-                                minHeight2 = minDragHeight * canvasScaleY + canvasY;
+                                minHeight2 = minDragHeight + canvasY;
                                 minHeight3 = minHeight;
                                 if (touchY < minHeight2) touchY = minHeight2;
                                 else if (touchY > minHeight3) touchY = minHeight3;

@@ -62,6 +62,7 @@ namespace Probe_API.CustomView
             // Rebuilt on every paint, so the rounded clip follows resizes. A radius above half the
             // width or height makes the corner arcs overlap.
             this.Region = new Region(path);
+            path.Dispose();
             base.OnPaint(e);
         }
 

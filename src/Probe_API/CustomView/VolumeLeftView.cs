@@ -69,8 +69,9 @@ namespace Probe_API.CustomView
 
                 var _assembly = Assembly.GetExecutingAssembly();
                 using (Stream _imageStream = _assembly.GetManifestResourceStream(resourceName))
+                using (Bitmap loaded = new Bitmap(_imageStream))
                 {
-                    bitmap = new Bitmap(_imageStream);
+                    bitmap = new Bitmap(loaded);
                 }
                 this.point = point;
             }
@@ -96,8 +97,10 @@ namespace Probe_API.CustomView
             {
                 var _assembly = Assembly.GetExecutingAssembly();
                 using (Stream _imageStream = _assembly.GetManifestResourceStream(resourceName))
+                using (Bitmap loaded = new Bitmap(_imageStream))
                 {
-                    bitmap = new Bitmap(_imageStream);
+                    bitmap.Dispose();
+                    bitmap = new Bitmap(loaded);
                 }
             }
 
@@ -139,8 +142,9 @@ namespace Probe_API.CustomView
             {
                 var _assembly = Assembly.GetExecutingAssembly();
                 using (Stream _imageStream = _assembly.GetManifestResourceStream(resourceName))
+                using (Bitmap loaded = new Bitmap(_imageStream))
                 {
-                    bitmap = new Bitmap(_imageStream);
+                    bitmap = new Bitmap(loaded);
                 }
                 this.point = point;
             }
@@ -159,8 +163,10 @@ namespace Probe_API.CustomView
             {
                 var _assembly = Assembly.GetExecutingAssembly();
                 using (Stream _imageStream = _assembly.GetManifestResourceStream(resourceName))
+                using (Bitmap loaded = new Bitmap(_imageStream))
                 {
-                    bitmap = new Bitmap(_imageStream);
+                    bitmap.Dispose();
+                    bitmap = new Bitmap(loaded);
                 }
             }
 
@@ -315,7 +321,7 @@ namespace Probe_API.CustomView
             float centerMidY = (pointMid.Y * mScaleY) + mTransY;
             // The middle icon is drawn at half size, so a quarter of the full size centres it.
             centerMidX -= (volLeftIconSize * mScaleX) / 4f;
-            centerMidY -= (volLeftIconSize * mScaleX) / 4f;
+            centerMidY -= (volLeftIconSize * mScaleY) / 4f;
             canvas.DrawImage(midBall.GetBitmap(), (float)centerMidX, (float)centerMidY, volLeftIconSize / 2f * mScaleX, volLeftIconSize / 2f * mScaleY);
 
             if (canDelete)
@@ -330,8 +336,8 @@ namespace Probe_API.CustomView
 
                 float centerDeleteX = (pointDelete.X * mScaleX) + mTransX;
                 float centerDeleteY = (pointDelete.Y * mScaleY) + mTransY;
-                centerDeleteX -= (volLeftIconSize / 4f);
-                centerDeleteY -= (volLeftIconSize / 4f);
+                centerDeleteX -= (volLeftIconSize * mScaleX) / 4f;
+                centerDeleteY -= (volLeftIconSize * mScaleY) / 4f;
 
                 canvas.DrawImage(deleteBall.GetBitmap(), centerDeleteX, centerDeleteY, volLeftIconSize / 2f * mScaleX, volLeftIconSize / 2f * mScaleY);
             }
