@@ -97,6 +97,14 @@ namespace Probe_API.Tests
                 bar.Hide();
                 ProgramDriver.Click(scan, "button_PW_Gate");
                 Assert.Equal("Gate : 1.8 mm", bar.label_name.Text);
+
+                // The baseline reaches the probe and leaves the gain readout as it was.
+                string gain = ProgramDriver.Field<Label>(scan, "label_RP_Gain").Text;
+                bar.Hide();
+                ProgramDriver.Click(scan, "button_PW_Baseline");
+                MoveSeekBar(scan, 30);
+                Assert.Equal(30, LibManager.libGetBaselinePWmode());
+                Assert.Equal(gain, ProgramDriver.Field<Label>(scan, "label_RP_Gain").Text);
                 ProgramDriver.Close(scan);
             });
         }

@@ -605,7 +605,6 @@ namespace Probe_API
             {
                 // The reverse state is passed as 1 or 0 together with the baseline position.
                 LibManager.libSetBaselinePWmode((int)data, (bBaselineReversePWmode == true ? 1 : 0));
-                label_RP_Gain.Text = data.ToString();
             }
             else if (CSBar.label_name.Text.Contains("Density"))//Line density
             {
