@@ -9,6 +9,11 @@ namespace Probe_API.Tests
     /// </summary>
     public class ScanScreenTests
     {
+        static void Raise(Form form, string method)
+        {
+            typeof(Form).GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(form, new object[] { System.EventArgs.Empty });
+        }
+
         [Fact]
         public void StartingAnExamShowsAMovingImageWithItsReadouts()
         {
@@ -44,6 +49,18 @@ namespace Probe_API.Tests
                 Control rightPanel = ProgramDriver.Field<Control>(scan, "flowLayoutPanel_Right_Panel");
                 Assert.Equal(scan.Width - modes.Width - rightPanel.Width, view.Width);
                 Assert.Equal(modes.Width, view.Left);
+
+                // After a resize, and after a drag of the window's border, the form still lays
+                // out its controls.
+                int layouts = 0;
+                scan.Layout += (s, e) => layouts++;
+                scan.PerformLayout();
+                Assert.Equal(1, layouts);
+                Raise(scan, "OnResizeBegin");
+                Raise(scan, "OnResizeEnd");
+                layouts = 0;
+                scan.PerformLayout();
+                Assert.Equal(1, layouts);
 
                 ProgramDriver.Click(scan, "label_end_exam");
                 Assert.True(ProgramDriver.PumpUntil(() => scan.IsDisposed));

@@ -484,7 +484,7 @@ namespace Probe_API
 
             mBladderMeasSave2ndImage.Hide();
 
-            this.PerformLayout();
+            this.ResumeLayout();
         }
 
         private void MainActivity2_ResizeBegin(object sender, EventArgs e)
@@ -495,7 +495,7 @@ namespace Probe_API
 
         private void MainActivity2_ResizeEnd(object sender, EventArgs e)
         {
-            this.PerformLayout();
+            this.ResumeLayout();
             Console.WriteLine("Form1_ResizeEnd");
         }
 
