@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -49,6 +50,28 @@ namespace Probe_API.Tests
                 }
             }
             return count == 0 ? -1 : (int)(sum / count);
+        }
+
+        /// <summary>
+        /// Types <paramref name="path"/> into the next file dialog once it is open and presses
+        /// its Open button.
+        /// </summary>
+        static void ChooseFile(string path)
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm");
+                if (box != null)
+                {
+                    timer.Dispose();
+                    FileDialog dialog = ProgramDriver.Field<FileDialog>(box, "owner");
+                    BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = path;
+                    typeof(FileDialog).GetMethod("OnClickOpenSaveButton", flags).Invoke(dialog, new object[] { null, EventArgs.Empty });
+                }
+            };
+            timer.Start();
         }
 
         [Fact]
@@ -172,6 +195,22 @@ namespace Probe_API.Tests
                 Assert.NotEqual(saved, listed);
                 string file = listed.Substring(listed.LastIndexOf(',') + 1);
                 Assert.True(System.IO.Directory.GetFiles(DeviceConnActivity.DBDestDir, file, System.IO.SearchOption.AllDirectories).Length == 1);
+
+                // An imported image with no raw counterpart is shown on the second screen once
+                // confirmed.
+                string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "import", "DualScreenImportImage");
+                System.IO.Directory.CreateDirectory(folder);
+                string picked = System.IO.Path.Combine(folder, "picked.png");
+                using (Bitmap image = new Bitmap(64, 48))
+                {
+                    image.Save(picked, System.Drawing.Imaging.ImageFormat.Png);
+                }
+                ChooseFile(picked);
+                ProgramDriver.Click(second, "button_Import");
+                Assert.True(UsImageView.isLoadedToSplit2Screen);
+                Mouse(ProgramDriver.Field<Control>(scan, "pictureBox_dual_screen_import_smallImage_confirm"), "OnMouseClick", 5, 5);
+                Assert.Equal(new Size(64, 48), ProgramDriver.ShownImage(scan, 1).Size);
+                UsImageView.isLoadedToSplit2Screen = false;
 
                 ProgramDriver.Click(second, "button_Unfold");
                 ProgramDriver.Pump(300);

@@ -64,8 +64,7 @@ namespace Probe_API
 
             string filePath = DeviceConnActivity.DBDestDir + "/" + FolderName;
 
-            // A failure to create the folder is only logged. The save below still runs, and the
-            // toast still reports the path.
+            // A failure to create the folder is logged and shown, and nothing is saved.
             try
             {
                 System.IO.Directory.CreateDirectory(filePath);
@@ -74,6 +73,8 @@ namespace Probe_API
             catch (Exception ex)
             {
                 System.Console.WriteLine("An error occurred: " + ex.Message);
+                AddToastLabel("An error occurred: " + ex.Message);
+                return;
             }
 
             // The screen mode is passed as its int value, and images are written as bmp.
@@ -166,6 +167,8 @@ namespace Probe_API
                     gra.DrawLine(penDraw1, bimage_dual_import_smallImage.Width, 0, bimage_dual_import_smallImage.Width, bimage_dual_import_smallImage.Height);
                     gra.DrawLine(penDraw1, bimage_dual_import_smallImage.Width, bimage_dual_import_smallImage.Height, 0, bimage_dual_import_smallImage.Height);
                     gra.DrawLine(penDraw1, 0, bimage_dual_import_smallImage.Height, 0, 0);
+                    penDraw1.Dispose();
+                    gra.Dispose();
 
                     // The preview is 80% of the form height and keeps the image's aspect ratio.
                     // For example, an 800x600 image gives a ratio of 1.333; with a form height of
@@ -177,6 +180,7 @@ namespace Probe_API
                     pictureBox_dual_screen_import_smallImage.Location = new Point(this.Width / 2 - pictureBox_dual_screen_import_smallImage.Width / 2, this.Height / 2 - pictureBox_dual_screen_import_smallImage.Height / 2);
                     pictureBox_dual_screen_import_smallImage.BringToFront();
 
+                    pictureBox_dual_screen_import_smallImage_close.Image?.Dispose();
                     pictureBox_dual_screen_import_smallImage_close.Image = Image.FromFile("Resource/close_icon45_45.png");
                     // The close icon is a square 8% of the preview height. Its location is in its
                     // parent's coordinates, and X is the preview width minus the icon width.
@@ -184,12 +188,14 @@ namespace Probe_API
                     pictureBox_dual_screen_import_smallImage_close.Location = new Point(pictureBox_dual_screen_import_smallImage.Width - pictureBox_dual_screen_import_smallImage_close.Width, 0);
                     pictureBox_dual_screen_import_smallImage_close.BringToFront();
 
+                    pictureBox_dual_screen_import_smallImage_confirm.Image?.Dispose();
                     pictureBox_dual_screen_import_smallImage_confirm.Image = Image.FromFile("Resource/ic_done_black.png");
                     // The confirm icon is a square 10% of the preview height, centred across the
                     // preview width and placed 85% of the way down.
                     pictureBox_dual_screen_import_smallImage_confirm.Size = new Size((int)(pictureBox_dual_screen_import_smallImage.Height * 0.1), (int)(pictureBox_dual_screen_import_smallImage.Height * 0.1));
                     pictureBox_dual_screen_import_smallImage_confirm.Location = new Point(pictureBox_dual_screen_import_smallImage.Width / 2 - pictureBox_dual_screen_import_smallImage_confirm.Width / 2, (int)(pictureBox_dual_screen_import_smallImage.Height * 0.85));
                     pictureBox_dual_screen_import_smallImage_confirm.BringToFront();
+                    img.Dispose();
 
                 }
 
@@ -219,12 +225,13 @@ namespace Probe_API
         {
             // Confirm loads a different file from the one previewed. It opens the same name under
             // a DualScreenImportImageRaw folder, and Replace changes every occurrence of the
-            // folder name in the path. If the path does not contain it, the previewed file itself
-            // is opened. This relies on a preceding successful import, because the close handler
-            // empties the path.
+            // folder name in the path. If the path does not contain it, or no such raw file
+            // exists, the previewed file itself is opened. This relies on a preceding successful
+            // import, because the close handler empties the path.
             string selectedFilePath = strSelectedImportDisplayImageFilePath.Replace("DualScreenImportImage", "DualScreenImportImageRaw");
+            if (!File.Exists(selectedFilePath))
+                selectedFilePath = strSelectedImportDisplayImageFilePath;
             pictureBox_dual_screen_import_smallImage.Visible = false;
-            // FileMode.Open throws if the raw counterpart does not exist.
             using (FileStream fss = new FileStream(selectedFilePath, FileMode.Open))
             {
                 Bitmap img1 = new Bitmap(fss);
@@ -235,6 +242,7 @@ namespace Probe_API
                     gg.DrawImage(img1, Point.Empty);
                     gg.Flush();
                 }
+                img1.Dispose();
                 // Only the second flag differs between a frozen and a live display.
                 if (bIsFreeze)
                 {
