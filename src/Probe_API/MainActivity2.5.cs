@@ -234,10 +234,9 @@ namespace Probe_API
                 // Both GetResult calls fill the same aiResult. The T view reads index 2 and the
                 // up2/down2 fields at index 2; the L view reads index 3.
                 int result_T = LibManager.aiResult.GetResult(aiResult, "BladderT");
-                int result_L = LibManager.aiResult.GetResult(aiResult, "BladderL");
-                // The L result is checked before T. If both are 1 on the same tick, only the L
-                // branch runs and the timer stops at the end, so the T lines are never drawn. T is
-                // drawn only on a tick where L is still pending.
+                // A return code is handed back once, so L is left for the next tick while T is
+                // drawn. The L result is checked before T.
+                int result_L = result_T == 1 ? 0 : LibManager.aiResult.GetResult(aiResult, "BladderL");
                 if (result_L == 1)
                 {
                     System.Console.WriteLine("BladderL AI processed completedly with result = {0}", result_L);
@@ -384,6 +383,11 @@ namespace Probe_API
                     {
                         System.Console.WriteLine("AI processed completedly with error = {0}", result_T);
                         AddToastLabel("AI: AI processed with error: " + result_T);
+                        // A pending L result is still polled; it closes the loading overlay.
+                        if (result_L == 0)
+                        {
+                            return;
+                        }
                     }
                     else
                     {
@@ -556,6 +560,7 @@ namespace Probe_API
                         {
                             AddToastLabel("Auto-measurement function has already been turned ON");
                             mMeasureWindowView.Hide();
+                            showMeasureWindow = false;
                             return;
                         }
                         else
