@@ -138,8 +138,8 @@ namespace Probe_API.Model
         }
 
         /// <summary>
-        /// Returns null when the library reports no strings. Strings are decoded as ANSI here but
-        /// as UTF-8 in getPatientInfo, so non-ASCII text can read differently between the two.
+        /// Returns null when the library reports no strings. Strings are decoded as UTF-8, as in
+        /// getPatientInfo.
         /// </summary>
         public unsafe PatientModel getPatientInfoByOffset(int offset)
         {
@@ -156,7 +156,11 @@ namespace Probe_API.Model
                 {
                     // Strings start at position arrStringLength in the pointer table. With a count
                     // of 41, pointers 41 through 81 are read and the first 41 are skipped.
-                    tmpS[idx] = Marshal.PtrToStringAnsi((IntPtr)(*(str_ptinfo + (arrStringLength + idx))));
+                    byte* byte_ptinfo = (byte*)(*(str_ptinfo + (arrStringLength + idx)));
+                    int len = 0;
+                    while (byte_ptinfo[len] != 0)
+                        ++len;
+                    tmpS[idx] = Encoding.UTF8.GetString(byte_ptinfo, len);
                 }
             }
 
