@@ -1383,14 +1383,16 @@ namespace Probe_API
                 // The native return value doubles as the completion flag. GetResult copies the
                 // coordinates out only when it is greater than zero, so a zero or negative return
                 // makes every coordinate read back as zero.
-                nUpdateCompleted[nIndex] = aiInferenceCSharp(new StringBuilder(mission),
+                int nCompleted = aiInferenceCSharp(new StringBuilder(mission),
                                             out col_up,  out row_up,  out col_down, out row_down, out col_up2, out row_up2, out col_down2, out row_down2);
 
 
                 // GetResult reads the coordinates under this same lock, so the eight values a
-                // reader sees for one slot always come from a single run.
+                // reader sees for one slot always come from a single run. The flag is set with
+                // them, so the previous run's coordinates are never handed out as the new ones.
                 lock (_lock)
                 {
+                    nUpdateCompleted[nIndex] = nCompleted;
                     Result.col_up[nIndex] = col_up;
                     Result.row_up[nIndex] = row_up;
                     Result.col_down[nIndex] = col_down;
