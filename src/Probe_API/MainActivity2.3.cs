@@ -292,6 +292,7 @@ namespace Probe_API
 				// For example, 463 becomes 63, which shows the 75 charging icon.
 				nBatteryLevel = nBatteryLevel - 400;
 				
+				pictureBox_Battery.BackgroundImage?.Dispose();
 				if (nBatteryLevel > 75)
 					pictureBox_Battery.BackgroundImage = Image.FromFile("Resource/icon_battery_100_charging.png");
 				else if (nBatteryLevel > 50)
@@ -358,6 +359,7 @@ namespace Probe_API
 				}
 
 				// 76 to 100 shows the full icon, and 0 or below shows the empty icon.
+				pictureBox_Battery.BackgroundImage?.Dispose();
 				if (nBatteryLevel > 75)
 					pictureBox_Battery.BackgroundImage = Image.FromFile("Resource/icon_battery_100.png");
 				else if (nBatteryLevel > 50)
@@ -385,6 +387,7 @@ namespace Probe_API
 			int nTemperature = (int)LibManager.libGetTemperature();
 
 			// Below 40 is lowest, 40 to 49 low, 50 to 59 high, and 60 or above highest.
+			pictureBox_Temperature.BackgroundImage?.Dispose();
 			if (nTemperature < 40)
 				pictureBox_Temperature.BackgroundImage = Image.FromFile("Resource/temp_lowest.png");
 			else if (nTemperature < 50)

@@ -55,6 +55,9 @@ namespace Probe_API
             button_PW_Auto_Measure.Visible = false;
             button_Steering_Angle.Visible = false;
             button_RegRW.Visible = false;
+            label_fps.Visible = false;
+            timer_fps.Enabled = false;
+            label_socketPort.Visible = false;
             pictureBox_CenterLine.Visible = false;
             button_lineDensity.Visible = false;
             pictureBox_screenShot.Visible = false;
