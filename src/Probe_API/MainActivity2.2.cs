@@ -671,7 +671,7 @@ namespace Probe_API
             // copy of the parameters, so a later event replaces values an earlier one delivered.
             mParamScanListener = (Listner.ParamScanListener)Marshal.PtrToStructure(PtrParamScanListener, typeof(Listner.ParamScanListener));
 
-            if (unEvent_ID == 401u)
+            if (unEvent_ID == Listner.ON_CONNECTION_SUCCESS)
             {
                 bOnConnectionSuccessNotification = true;
                 bDevice_connected = true;
@@ -679,27 +679,27 @@ namespace Probe_API
 
                 Console.WriteLine("Listner.ON_CONNECTION_SUCCESS");
             }
-            else if (unEvent_ID == 402u)
+            else if (unEvent_ID == Listner.ON_SCAN_STARTED)
             {
                 bOnScanStartedNotification = true;
                 bPause_on = false;
 
                 Console.WriteLine("Listner.ON_SCAN_STARTED");
             }
-            else if (unEvent_ID == 404u)
+            else if (unEvent_ID == Listner.ON_SCAN_STOPPED)
             {
                 bOnScanStoppedNotification = true;
                 bPause_on = true;
 
                 Console.WriteLine("Listner.ON_SCAN_STOPPED");
             }
-            else if (unEvent_ID == 455u)
+            else if (unEvent_ID == Listner.ON_PRESET_APPLY)
             {
                 bOnPresetApplyNotification = true;
 
                 Console.WriteLine("Listner.ON_PRESET_APPLY");
             }
-            else if (unEvent_ID == 405u)
+            else if (unEvent_ID == Listner.ON_NEW_RAW_IMAGE_READY)
             {
                 nDisplayBufferWidth_tmp = mParamScanListener.DisplayBufferWidth;
                 nDisplayBufferHeight_tmp = mParamScanListener.DisplayBufferHeight;
@@ -710,23 +710,23 @@ namespace Probe_API
 
                 bOnNewRawImageReadyNotification = true;
             }
-            else if (unEvent_ID == 406u)
+            else if (unEvent_ID == Listner.ON_NEW_PW_READY)
             {
                 bOnNewPWImageReadyNotification = true;
             }
-            else if (unEvent_ID == 407u)
+            else if (unEvent_ID == Listner.ON_MODE_SWITCHED)
             {
                 bOnModeSwitchedNotification = true;
             }
-            else if (unEvent_ID == 411u)
+            else if (unEvent_ID == Listner.ON_DEPTH_SET)
             {
                 bOnDepthSetNotification = true;
             }
-            else if (unEvent_ID == 421u)
+            else if (unEvent_ID == Listner.ON_COLORANGLE_SET)
             {
                 bOnColorAngleSetNotification = true;
             }
-            else if (unEvent_ID == 456u)
+            else if (unEvent_ID == Listner.ON_UI_EVENT_DONE)
             {
                 // Only done IDs 1, 2, 4 and 6 raise a flag. Any other ID under event 456 is
                 // ignored.
@@ -759,21 +759,21 @@ namespace Probe_API
             // Battery and overheat events (200, 201) are only logged and raise no flag.
             mParamInfoListener = (Listner.ParamInfoListener)Marshal.PtrToStructure(PtrParamInfoListener, typeof(Listner.ParamInfoListener));
 
-            if (unEvent_ID == 200u)
+            if (unEvent_ID == Listner.ON_BATTERY_LEVEL_TOO_LOW_ERROR)
             {
                 Console.WriteLine("Listner.ON_BATTERY_LEVEL_TOO_LOW_ERROR");
             }
-            else if (unEvent_ID == 201u)
+            else if (unEvent_ID == Listner.ON_TEMPERATURE_OVERHEAT_ERROR)
             {
                 Console.WriteLine("Listner.ON_TEMPERATURE_OVERHEAT_ERROR");
             }
-            else if (unEvent_ID == 203u)
+            else if (unEvent_ID == Listner.ON_BUTTON_PRESSED)
             {
                 bOnFreezeButtonPressedNotification = true;
 
                 Console.WriteLine("Listner.ON_BUTTON_PRESSED");
             }
-            else if (unEvent_ID == 205u)
+            else if (unEvent_ID == Listner.ON_GSENSOR_RECEIVE)
             {
                 nGsensorFreeze = mParamInfoListener.uchNewGSensor;
                 bOnGsensorReceiveNotification = true;
