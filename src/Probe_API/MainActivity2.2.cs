@@ -391,16 +391,16 @@ namespace Probe_API
                 // ratio.
                 switch (m.WParam.ToInt32())
                 {
-                    case 1:
-                    case 2:
+                    case WMSZ_LEFT:
+                    case WMSZ_RIGHT:
                         // Width leads and height follows. With X 1600 and Y 900, dragging to width
                         // 1200 gives scale 0.75 and a height of 675.
                         newScale = newScaleX;
                         lRECT.Bottom = lRECT.Top + (int)(Y * newScale);
                         lRECT.Right = lRECT.Left + nForm_w;
                         break;
-                    case 3:
-                    case 6:
+                    case WMSZ_TOP:
+                    case WMSZ_BOTTOM:
                         // Height leads and width follows. With the same X and Y, a height of 450
                         // gives a width of 800.
                         newScale = newScaleY;
