@@ -38,24 +38,24 @@ namespace Probe_API
                 // exact Top|Left anchor is moved. Top|Right and Bottom|Left keep their location
                 // and are only resized, and any other anchor combination is left as it is.
                 if (c.Name.ToString() == "pictureBox_loading")
-                    c.Size = new Size((int)((float)c.Size.Width * ScrScaleFactor.GetScrResFactor(ScrScaleFactor.EnumResCtrl.LEFT_X_SCALING)),
-                                      (int)((float)c.Size.Height * ScrScaleFactor.GetScrResFactor(ScrScaleFactor.EnumResCtrl.TOP_Y_SCALING)));
+                    c.Size = new Size((int)(c.Size.Width * ScrScaleFactor.GetScrResFactor(ScrScaleFactor.EnumResCtrl.LEFT_X_SCALING)),
+                                      (int)(c.Size.Height * ScrScaleFactor.GetScrResFactor(ScrScaleFactor.EnumResCtrl.TOP_Y_SCALING)));
                 else
                 {
                     //Top anchors : TL & TR . move coordinates to scale
                     if (c.Anchor == (AnchorStyles.Left | AnchorStyles.Top))
                     {
-                        c.Location = new Point((int)((float)c.Location.X * ScrScaleFactor.GetScrResFactor(ScrScaleFactor.EnumResCtrl.LEFT_X_SCALING)),
-                                               (int)((float)c.Location.Y * ScrScaleFactor.GetScrResFactor(ScrScaleFactor.EnumResCtrl.TOP_Y_SCALING)));
-                        c.Size = new Size((int)((float)c.Size.Width * ScrScaleFactor.GetScrResFactor(ScrScaleFactor.EnumResCtrl.LEFT_X_SCALING)),
-                                          (int)((float)c.Size.Height * ScrScaleFactor.GetScrResFactor(ScrScaleFactor.EnumResCtrl.TOP_Y_SCALING)));
+                        c.Location = new Point((int)(c.Location.X * ScrScaleFactor.GetScrResFactor(ScrScaleFactor.EnumResCtrl.LEFT_X_SCALING)),
+                                               (int)(c.Location.Y * ScrScaleFactor.GetScrResFactor(ScrScaleFactor.EnumResCtrl.TOP_Y_SCALING)));
+                        c.Size = new Size((int)(c.Size.Width * ScrScaleFactor.GetScrResFactor(ScrScaleFactor.EnumResCtrl.LEFT_X_SCALING)),
+                                          (int)(c.Size.Height * ScrScaleFactor.GetScrResFactor(ScrScaleFactor.EnumResCtrl.TOP_Y_SCALING)));
                     }
                     else if (c.Anchor == (AnchorStyles.Right | AnchorStyles.Top))
-                        c.Size = new Size((int)((float)c.Size.Width * ScrScaleFactor.GetScrResFactor(ScrScaleFactor.EnumResCtrl.LEFT_X_SCALING)),
-                                          (int)((float)c.Size.Height * ScrScaleFactor.GetScrResFactor(ScrScaleFactor.EnumResCtrl.TOP_Y_SCALING)));
+                        c.Size = new Size((int)(c.Size.Width * ScrScaleFactor.GetScrResFactor(ScrScaleFactor.EnumResCtrl.LEFT_X_SCALING)),
+                                          (int)(c.Size.Height * ScrScaleFactor.GetScrResFactor(ScrScaleFactor.EnumResCtrl.TOP_Y_SCALING)));
                     else if (c.Anchor == (AnchorStyles.Bottom | AnchorStyles.Left))
-                        c.Size = new Size((int)((float)c.Size.Width * ScrScaleFactor.GetScrResFactor(ScrScaleFactor.EnumResCtrl.LEFT_X_SCALING)),
-                                          (int)((float)c.Size.Height * ScrScaleFactor.GetScrResFactor(ScrScaleFactor.EnumResCtrl.TOP_Y_SCALING)));
+                        c.Size = new Size((int)(c.Size.Width * ScrScaleFactor.GetScrResFactor(ScrScaleFactor.EnumResCtrl.LEFT_X_SCALING)),
+                                          (int)(c.Size.Height * ScrScaleFactor.GetScrResFactor(ScrScaleFactor.EnumResCtrl.TOP_Y_SCALING)));
                 }
                 if (c.Controls.Count > 0)
                 {
@@ -440,7 +440,7 @@ namespace Probe_API
                 mResizeControl.SetTag(this);
             }
             if (X > 0 && Y > 0)
-                mResizeControl.SetControls((float)this.Width / X, (float)this.Height / Y, this);
+                mResizeControl.SetControls(this.Width / X, this.Height / Y, this);
 
             ClearMeasurement();
             UIOnModeSwitched();
