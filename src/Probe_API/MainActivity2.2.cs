@@ -526,10 +526,9 @@ namespace Probe_API
             
             // Update table PatientInfo
             PatientInfo patientInfo = new PatientInfo(); //=> new instance
-            long l = DeviceConnActivity.curPM.get_patientId();
             // The finished exam is saved under its own id before the next patient is created with
             // that id plus one. For example, id 41 is updated and 42 is created.
-            patientInfo.updatePatientInfo(l, DeviceConnActivity.curPM);
+            patientInfo.updatePatientInfo(DeviceConnActivity.curPM.get_patientId(), DeviceConnActivity.curPM);
 
             // Create New Patient
             patientInfo.createCurrentPatient((DeviceConnActivity.curPM.get_patientId() + 1));
