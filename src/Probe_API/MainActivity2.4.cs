@@ -57,13 +57,13 @@ namespace Probe_API
 
             // ---------------------------------------------------------------------------------------------------
             // 7.
-            string[] _mimi = new string[2];
+            string[] miti = new string[2];
 
-            // _mimi[0] receives MI and _mimi[1] receives TI.
-            mUIFeature.getMiTi((int)LibManager.libGetMode(), _mimi);
+            // miti[0] receives MI and miti[1] receives TI.
+            mUIFeature.getMiTi((int)LibManager.libGetMode(), miti);
 
-            label_RP_MI.Text = _mimi[0];
-            label_RP_TI.Text = _mimi[1];
+            label_RP_MI.Text = miti[0];
+            label_RP_TI.Text = miti[1];
             label_RP_Gain.Text = (LibManager.libLelGetParam((int)LibManager.libGetMode(), 7)).ToString();
 
             //--------------- Freq -----------------------------
