@@ -37,7 +37,7 @@ namespace Probe_API
                 // pictureBox_loading is resized but never moved. Of the other controls, only an
                 // exact Top|Left anchor is moved. Top|Right and Bottom|Left keep their location
                 // and are only resized, and any other anchor combination is left as it is.
-                if (c.Name.ToString() == "pictureBox_loading")
+                if (c.Name == "pictureBox_loading")
                     c.Size = new Size((int)(c.Size.Width * ScrScaleFactor.GetScrResFactor(ScrScaleFactor.EnumResCtrl.LEFT_X_SCALING)),
                                       (int)(c.Size.Height * ScrScaleFactor.GetScrResFactor(ScrScaleFactor.EnumResCtrl.TOP_Y_SCALING)));
                 else

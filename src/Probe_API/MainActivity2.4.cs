@@ -633,7 +633,7 @@ namespace Probe_API
         {
 
             // The tag only has to contain the enum name, not equal it.
-            if (Tag.ToString().Contains(AIModeTag.aiMeasureViewItem_fat_measure.ToString()))
+            if (Tag.Contains(AIModeTag.aiMeasureViewItem_fat_measure.ToString()))
             {
                 if (isAIMeasureON)
                 {
@@ -661,7 +661,7 @@ namespace Probe_API
                     ShowUltraSoundImage(false, UsImageView.isShowTrackerBar, false, false, false, false, false, false);
                 }
             }
-            else if (Tag.ToString().Contains(AIModeTag.aiMeasureViewItem_imt_measure.ToString()))
+            else if (Tag.Contains(AIModeTag.aiMeasureViewItem_imt_measure.ToString()))
             {
                 if (isAIMeasureON)
                 {
@@ -681,7 +681,7 @@ namespace Probe_API
                     ShowUltraSoundImage(false, UsImageView.isShowTrackerBar, false, false, false, false, false, false);
                 }
             }
-            else if (Tag.ToString().Contains(AIModeTag.aiMeasureViewItem_bladder_measure.ToString()))
+            else if (Tag.Contains(AIModeTag.aiMeasureViewItem_bladder_measure.ToString()))
             {
                 if (isAIMeasureON)
                 {
