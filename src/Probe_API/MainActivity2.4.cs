@@ -26,7 +26,7 @@ namespace Probe_API
             float _zoomImgSize = 0.0f;
 
 
-            _zoomImgSize = (float)Math.Round((double)(LibManager.libGetDepth() * 100f)) / 100;
+            _zoomImgSize = (float)Math.Round(LibManager.libGetDepth() * 100f) / 100;
 
 
 
