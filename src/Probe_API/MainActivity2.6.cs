@@ -146,8 +146,8 @@ namespace Probe_API
                     {
                         string my_file = strSelectedImportDisplayImageFilePath.Replace("DualScreenImportImage", "DualScreenImportImageData");
                         string strImportJsonPath = my_file.Replace(".png", ".json");
-                        int nImportImageWidth = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, 221);
-                        int nImportImageHeight = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, 222);
+                        int nImportImageWidth = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, (int)Listner.ParamId.JSON_WIDTHPX);
+                        int nImportImageHeight = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, (int)Listner.ParamId.JSON_HEIGHTPX);
 
                         mZoomList[1].InitZoomSetting(mUsImgVList[1].Width, mUsImgVList[1].Height, nImportImageWidth, nImportImageHeight);
                     }
@@ -302,8 +302,8 @@ namespace Probe_API
                     {
                         string my_file = strSelectedImportDisplayImageFilePath.Replace("DualScreenImportImage", "DualScreenImportImageData");
                         string strImportJsonPath = my_file.Replace(".png", ".json");
-                        int nImportImageWidth = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, 221);
-                        int nImportImageHeight = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, 222);
+                        int nImportImageWidth = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, (int)Listner.ParamId.JSON_WIDTHPX);
+                        int nImportImageHeight = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, (int)Listner.ParamId.JSON_HEIGHTPX);
                         mZoomList[1].InitZoomSetting(mUsImgVList[1].Width, mUsImgVList[1].Height, nImportImageWidth, nImportImageHeight);
                     }
                     else
@@ -378,8 +378,8 @@ namespace Probe_API
                     {
                         string my_file = strSelectedImportDisplayImageFilePath.Replace("DualScreenImportImage", "DualScreenImportImageData");
                         string strImportJsonPath = my_file.Replace(".png", ".json");
-                        int nImportImageWidth = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, 221);
-                        int nImportImageHeight = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, 222);
+                        int nImportImageWidth = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, (int)Listner.ParamId.JSON_WIDTHPX);
+                        int nImportImageHeight = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, (int)Listner.ParamId.JSON_HEIGHTPX);
                         mZoomList[1].InitZoomSetting(mUsImgVList[1].Width, mUsImgVList[1].Height, nImportImageWidth, nImportImageHeight);
                     }
                     else
