@@ -144,8 +144,7 @@ namespace Probe_API
                     // display buffer size, even for an imported image.
                     if (UsImageView.isLoadedToSplit2Screen)
                     {
-                        string my_file = strSelectedImportDisplayImageFilePath.Replace("DualScreenImportImage", "DualScreenImportImageData");
-                        string strImportJsonPath = my_file.Replace(".png", ".json");
+                        string strImportJsonPath = strSelectedImportDisplayImageFilePath.Replace("DualScreenImportImage", "DualScreenImportImageData").Replace(".png", ".json");
                         int nImportImageWidth = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, (int)Listner.ParamId.JSON_WIDTHPX);
                         int nImportImageHeight = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, (int)Listner.ParamId.JSON_HEIGHTPX);
 
@@ -300,8 +299,7 @@ namespace Probe_API
                     mUsImgVList[1].Height = mZoomList[1].nInitial_BG_height;
                     if (UsImageView.isLoadedToSplit2Screen)
                     {
-                        string my_file = strSelectedImportDisplayImageFilePath.Replace("DualScreenImportImage", "DualScreenImportImageData");
-                        string strImportJsonPath = my_file.Replace(".png", ".json");
+                        string strImportJsonPath = strSelectedImportDisplayImageFilePath.Replace("DualScreenImportImage", "DualScreenImportImageData").Replace(".png", ".json");
                         int nImportImageWidth = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, (int)Listner.ParamId.JSON_WIDTHPX);
                         int nImportImageHeight = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, (int)Listner.ParamId.JSON_HEIGHTPX);
                         mZoomList[1].InitZoomSetting(mUsImgVList[1].Width, mUsImgVList[1].Height, nImportImageWidth, nImportImageHeight);
@@ -376,8 +374,7 @@ namespace Probe_API
                     mUsImgVList[1].Height = mZoomList[1].nInitial_BG_height;
                     if (UsImageView.isLoadedToSplit2Screen)
                     {
-                        string my_file = strSelectedImportDisplayImageFilePath.Replace("DualScreenImportImage", "DualScreenImportImageData");
-                        string strImportJsonPath = my_file.Replace(".png", ".json");
+                        string strImportJsonPath = strSelectedImportDisplayImageFilePath.Replace("DualScreenImportImage", "DualScreenImportImageData").Replace(".png", ".json");
                         int nImportImageWidth = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, (int)Listner.ParamId.JSON_WIDTHPX);
                         int nImportImageHeight = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, (int)Listner.ParamId.JSON_HEIGHTPX);
                         mZoomList[1].InitZoomSetting(mUsImgVList[1].Width, mUsImgVList[1].Height, nImportImageWidth, nImportImageHeight);
