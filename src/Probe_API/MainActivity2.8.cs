@@ -639,12 +639,12 @@ namespace Probe_API
             // The gain table holds 101 entries, 0 through 100 in steps of 1.
             float mMax_Gain = (100);
             float[] chgVal = new float[(int)mMax_Gain + 1];
-            for (int i = ((int)0); i <= (int)mMax_Gain; i++)
+            for (int i = 0; i <= (int)mMax_Gain; i++)
             {
-                chgVal[i] = (float)i;
+                chgVal[i] = i;
             }
             // Parameter 7 is read for whichever mode is current.
-            float tempText = (float)LibManager.libLelGetParam(
+            float tempText = LibManager.libLelGetParam(
                 (int)LibManager.libGetMode(), 7);
 
 
@@ -768,7 +768,7 @@ namespace Probe_API
 
         private void comboBox_depth_SelectedIndexChanged(object sender, EventArgs e)
         {
-            float depth = LibManager.libLelGetParam((int)0, 3);
+            float depth = LibManager.libLelGetParam(0, 3);
             // The write is skipped when the text matches the float's ToString. A depth of 8
             // matches "8", but "8.0" would still be written. Parameter 3 is always read and
             // written for mode 0, whatever mode is current.
@@ -780,7 +780,7 @@ namespace Probe_API
             {
                 // float.Parse throws FormatException if the combo text is not a number in the
                 // current culture.
-                LibManager.LelSetParam((int)0, 3, float.Parse(comboBox_depth.Text), (int)0);
+                LibManager.LelSetParam(0, 3, float.Parse(comboBox_depth.Text), 0);
                 label_RP_Depth.Text = comboBox_depth.Text + " cm";
             }
          }
