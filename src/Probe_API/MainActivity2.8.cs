@@ -644,14 +644,14 @@ namespace Probe_API
                 chgVal[i] = i;
             }
             // Parameter 7 is read for whichever mode is current.
-            float tempText = LibManager.libLelGetParam(
+            float getGain = LibManager.libLelGetParam(
                 (int)LibManager.libGetMode(), 7);
 
 
             // A second click on Gain hides the bar instead of reopening it.
             if (CSBar.Visible == false)
             {
-                CSBar.SetParam("Gain : ", tempText, chgVal, false, "", tempText, 1);
+                CSBar.SetParam("Gain : ", getGain, chgVal, false, "", getGain, 1);
                 CSBar.isInitial = true;
                 CSBar.BringToFront();
                 CSBar.Show();
