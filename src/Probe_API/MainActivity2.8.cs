@@ -72,14 +72,14 @@ namespace Probe_API
                 pictureBox_CenterLine.Visible = true;
                 // A value of 1 or more in B-mode parameter 44 means multi-focus is on. Only then
                 // is parameter 45 read and passed as the focus-point percentage.
-                int isMultiMultiFocusPercentage = (int)LibManager.libLelGetParam(
+                int nMultiFocus = (int)LibManager.libLelGetParam(
                     (int)Listner.EnumMode.MODE_B, 44);
                 if (mUIFeature != null)
                 {
                     if(mUIFeature.isMultiFocus())
                     {
                         button_multifocus.Visible = true;
-                        if (isMultiMultiFocusPercentage >= 1)
+                        if (nMultiFocus >= 1)
                         {
                             button_multifocus.Text = "Multi Focus (ON)";
                             button_multifocus.ForeColor = Color.Blue;
@@ -122,7 +122,7 @@ namespace Probe_API
                 else
                     button_THI.Visible = false;
 
-                if (mUIFeature != null && mUIFeature.isMultiFocus() && isMultiMultiFocusPercentage >= 1)
+                if (mUIFeature != null && mUIFeature.isMultiFocus() && nMultiFocus >= 1)
                 {
                     button_Spatial_Compd.ForeColor = Color.Gray;
                 }
