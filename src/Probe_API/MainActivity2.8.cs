@@ -73,7 +73,7 @@ namespace Probe_API
                 // A value of 1 or more in B-mode parameter 44 means multi-focus is on. Only then
                 // is parameter 45 read and passed as the focus-point percentage.
                 int nMultiFocus = (int)LibManager.libLelGetParam(
-                    (int)Listner.EnumMode.MODE_B, 44);
+                    (int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_MULTI_FOCUS);
                 if (mUIFeature != null)
                 {
                     if(mUIFeature.isMultiFocus())
@@ -85,7 +85,7 @@ namespace Probe_API
                             button_multifocus.ForeColor = Color.Blue;
                             button_multifocus_depth.Visible = true;
                             mUsImgVList[0].SetMultiFocusPointPercentage((int)
-                            LibManager.libLelGetParam((int)Listner.EnumMode.MODE_B, 45));
+                            LibManager.libLelGetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_MULTI_FOCUS_POINT));
                         }
                         else
                         {
@@ -645,7 +645,7 @@ namespace Probe_API
             }
             // Parameter 7 is read for whichever mode is current.
             float getGain = LibManager.libLelGetParam(
-                (int)LibManager.libGetMode(), 7);
+                (int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_GAIN);
 
 
             // A second click on Gain hides the bar instead of reopening it.
@@ -768,7 +768,7 @@ namespace Probe_API
 
         private void comboBox_depth_SelectedIndexChanged(object sender, EventArgs e)
         {
-            float depth = LibManager.libLelGetParam(0, 3);
+            float depth = LibManager.libLelGetParam(0, (int)Listner.ParamId.PARAM_DEPTH);
             // The write is skipped when the text matches the float's ToString. A depth of 8
             // matches "8", but "8.0" would still be written. Parameter 3 is always read and
             // written for mode 0, whatever mode is current.
@@ -780,7 +780,7 @@ namespace Probe_API
             {
                 // float.Parse throws FormatException if the combo text is not a number in the
                 // current culture.
-                LibManager.LelSetParam(0, 3, float.Parse(comboBox_depth.Text), 0);
+                LibManager.LelSetParam(0, (int)Listner.ParamId.PARAM_DEPTH, float.Parse(comboBox_depth.Text), 0);
                 label_RP_Depth.Text = comboBox_depth.Text + " cm";
             }
          }
