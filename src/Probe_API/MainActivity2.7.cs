@@ -173,7 +173,7 @@ namespace Probe_API
                     // The preview is 80% of the form height and keeps the image's aspect ratio.
                     // For example, an 800x600 image gives a ratio of 1.333; with a form height of
                     // 1000 the preview is 1066x800.
-                    float aspect_ratio = (float)img.Width / (float)img.Height;
+                    float aspect_ratio = (float)img.Width / img.Height;
                     pictureBox_dual_screen_import_smallImage.Visible = true;
                     pictureBox_dual_screen_import_smallImage.Size = new Size((int)(Height * 0.8 * aspect_ratio), (int)(Height * 0.8));
                     // Centres the preview in the form.
