@@ -416,37 +416,37 @@ namespace Probe_API
             // Tags are matched by substring in this order, and the first hit wins. A new tag that
             // contains an earlier key would be routed to that earlier branch. A null Tag throws
             // here.
-            if (Tag.ToString().Contains("measureViewItem_clear"))
+            if (Tag.Contains("measureViewItem_clear"))
             {
                 // View 5 is told the PW slide started before everything is cleared.
                 mUsImgVList[5].OnPWSlideStarted();
                 GeneralMeasureViewClearAll_Click();
             }
-            else if (Tag.ToString().Contains("measureViewItem_ellipse"))
+            else if (Tag.Contains("measureViewItem_ellipse"))
             {
                 GeneralMeasureViewEllipse_Click();
             }
-            else if (Tag.ToString().Contains("measureViewItem_distance"))
+            else if (Tag.Contains("measureViewItem_distance"))
             {
                 GeneralMeasureViewDist_Click();
             }
-            else if (Tag.ToString().Contains("measureViewItem_arrow"))
+            else if (Tag.Contains("measureViewItem_arrow"))
             {
                 GeneralMeasureViewArrow_Click();
             }
-            else if (Tag.ToString().Contains("measureViewItem_mark"))
+            else if (Tag.Contains("measureViewItem_mark"))
             {
                 GeneralMeasureViewStar_Click();
             }
-            else if (Tag.ToString().Contains("measureViewItem_angle"))
+            else if (Tag.Contains("measureViewItem_angle"))
             {
                 GeneralMeasureViewAngle_Click();
             }
-            else if (Tag.ToString().Contains("measureViewItem_polygon"))
+            else if (Tag.Contains("measureViewItem_polygon"))
             {
                 GeneralMeasureViewPolygon_Click();
             }
-            else if (Tag.ToString().Contains("measureViewItem_pwMeasureSTHR"))
+            else if (Tag.Contains("measureViewItem_pwMeasureSTHR"))
             {
                 // Each PW item first stops view 0's manual diameter tool. Only PI starts it again,
                 // and that must happen before GetDiameter so view 5 receives the diameter from the
@@ -464,7 +464,7 @@ namespace Probe_API
                 showMeasureWindow = false;
                 mMeasureWindowView.Hide();
             }
-            else if (Tag.ToString().Contains("measureViewItem_pwMeasureRPE"))
+            else if (Tag.Contains("measureViewItem_pwMeasureRPE"))
             {
                 mUsImgVList[0].StopDistancePWManualDiam();
 
@@ -475,7 +475,7 @@ namespace Probe_API
                 showMeasureWindow = false;
                 mMeasureWindowView.Hide();
             }
-            else if (Tag.ToString().Contains("measureViewItem_pwMeasurePI"))
+            else if (Tag.Contains("measureViewItem_pwMeasurePI"))
             {
                 mUsImgVList[0].StopDistancePWManualDiam();
                 mUsImgVList[0].StartDistancePWManualDiam();
@@ -488,7 +488,7 @@ namespace Probe_API
                 showMeasureWindow = false;
                 mMeasureWindowView.Hide();
             }
-            else if (Tag.ToString().Contains("measureViewItem_pwMeasureVTI"))
+            else if (Tag.Contains("measureViewItem_pwMeasureVTI"))
             {
                 mUsImgVList[0].StopDistancePWManualDiam();
 
@@ -499,7 +499,7 @@ namespace Probe_API
                 showMeasureWindow = false;
                 mMeasureWindowView.Hide();
             }
-            else if (Tag.ToString().Contains("measureViewItem_pwMeasureEARatio"))
+            else if (Tag.Contains("measureViewItem_pwMeasureEARatio"))
             {
                 mUsImgVList[0].StopDistancePWManualDiam();
 
@@ -510,7 +510,7 @@ namespace Probe_API
                 showMeasureWindow = false;
                 mMeasureWindowView.Hide();
             }
-            else if (Tag.ToString().Contains("measureViewItem_mMeasure"))
+            else if (Tag.Contains("measureViewItem_mMeasure"))
             {
                 // M-mode measure runs on view 4, which is made visible for it.
                 mUsImgVList[4].StartPWMeasure();
