@@ -411,42 +411,42 @@ namespace Probe_API
             timer_inference.Enabled = false;
         }
 
-        private void MeasureWindowView_Click(string Tag)
+        private void MeasureWindowView_Click(string tag)
         {
             // Tags are matched by substring in this order, and the first hit wins. A new tag that
-            // contains an earlier key would be routed to that earlier branch. A null Tag throws
+            // contains an earlier key would be routed to that earlier branch. A null tag throws
             // here.
-            if (Tag.Contains("measureViewItem_clear"))
+            if (tag.Contains("measureViewItem_clear"))
             {
                 // View 5 is told the PW slide started before everything is cleared.
                 mUsImgVList[5].OnPWSlideStarted();
                 GeneralMeasureViewClearAll_Click();
             }
-            else if (Tag.Contains("measureViewItem_ellipse"))
+            else if (tag.Contains("measureViewItem_ellipse"))
             {
                 GeneralMeasureViewEllipse_Click();
             }
-            else if (Tag.Contains("measureViewItem_distance"))
+            else if (tag.Contains("measureViewItem_distance"))
             {
                 GeneralMeasureViewDist_Click();
             }
-            else if (Tag.Contains("measureViewItem_arrow"))
+            else if (tag.Contains("measureViewItem_arrow"))
             {
                 GeneralMeasureViewArrow_Click();
             }
-            else if (Tag.Contains("measureViewItem_mark"))
+            else if (tag.Contains("measureViewItem_mark"))
             {
                 GeneralMeasureViewStar_Click();
             }
-            else if (Tag.Contains("measureViewItem_angle"))
+            else if (tag.Contains("measureViewItem_angle"))
             {
                 GeneralMeasureViewAngle_Click();
             }
-            else if (Tag.Contains("measureViewItem_polygon"))
+            else if (tag.Contains("measureViewItem_polygon"))
             {
                 GeneralMeasureViewPolygon_Click();
             }
-            else if (Tag.Contains("measureViewItem_pwMeasureSTHR"))
+            else if (tag.Contains("measureViewItem_pwMeasureSTHR"))
             {
                 // Each PW item first stops view 0's manual diameter tool. Only PI starts it again,
                 // and that must happen before GetDiameter so view 5 receives the diameter from the
@@ -464,7 +464,7 @@ namespace Probe_API
                 showMeasureWindow = false;
                 mMeasureWindowView.Hide();
             }
-            else if (Tag.Contains("measureViewItem_pwMeasureRPE"))
+            else if (tag.Contains("measureViewItem_pwMeasureRPE"))
             {
                 mUsImgVList[0].StopDistancePWManualDiam();
 
@@ -475,7 +475,7 @@ namespace Probe_API
                 showMeasureWindow = false;
                 mMeasureWindowView.Hide();
             }
-            else if (Tag.Contains("measureViewItem_pwMeasurePI"))
+            else if (tag.Contains("measureViewItem_pwMeasurePI"))
             {
                 mUsImgVList[0].StopDistancePWManualDiam();
                 mUsImgVList[0].StartDistancePWManualDiam();
@@ -488,7 +488,7 @@ namespace Probe_API
                 showMeasureWindow = false;
                 mMeasureWindowView.Hide();
             }
-            else if (Tag.Contains("measureViewItem_pwMeasureVTI"))
+            else if (tag.Contains("measureViewItem_pwMeasureVTI"))
             {
                 mUsImgVList[0].StopDistancePWManualDiam();
 
@@ -499,7 +499,7 @@ namespace Probe_API
                 showMeasureWindow = false;
                 mMeasureWindowView.Hide();
             }
-            else if (Tag.Contains("measureViewItem_pwMeasureEARatio"))
+            else if (tag.Contains("measureViewItem_pwMeasureEARatio"))
             {
                 mUsImgVList[0].StopDistancePWManualDiam();
 
@@ -510,7 +510,7 @@ namespace Probe_API
                 showMeasureWindow = false;
                 mMeasureWindowView.Hide();
             }
-            else if (Tag.Contains("measureViewItem_mMeasure"))
+            else if (tag.Contains("measureViewItem_mMeasure"))
             {
                 // M-mode measure runs on view 4, which is made visible for it.
                 mUsImgVList[4].StartPWMeasure();
