@@ -144,10 +144,9 @@ namespace Probe_API
                     // display buffer size, even for an imported image.
                     if (UsImageView.isLoadedToSplit2Screen)
                     {
-                        string my_file = strSelectedImportDisplayImageFilePath.Replace("DualScreenImportImage", "DualScreenImportImageData");
-                        string strImportJsonPath = my_file.Replace(".png", ".json");
-                        int nImportImageWidth = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, 221);
-                        int nImportImageHeight = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, 222);
+                        string strImportJsonPath = strSelectedImportDisplayImageFilePath.Replace("DualScreenImportImage", "DualScreenImportImageData").Replace(".png", ".json");
+                        int nImportImageWidth = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, (int)Listner.ParamId.JSON_WIDTHPX);
+                        int nImportImageHeight = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, (int)Listner.ParamId.JSON_HEIGHTPX);
 
                         mZoomList[1].InitZoomSetting(mUsImgVList[1].Width, mUsImgVList[1].Height, nImportImageWidth, nImportImageHeight);
                     }
@@ -300,10 +299,9 @@ namespace Probe_API
                     mUsImgVList[1].Height = mZoomList[1].nInitial_BG_height;
                     if (UsImageView.isLoadedToSplit2Screen)
                     {
-                        string my_file = strSelectedImportDisplayImageFilePath.Replace("DualScreenImportImage", "DualScreenImportImageData");
-                        string strImportJsonPath = my_file.Replace(".png", ".json");
-                        int nImportImageWidth = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, 221);
-                        int nImportImageHeight = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, 222);
+                        string strImportJsonPath = strSelectedImportDisplayImageFilePath.Replace("DualScreenImportImage", "DualScreenImportImageData").Replace(".png", ".json");
+                        int nImportImageWidth = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, (int)Listner.ParamId.JSON_WIDTHPX);
+                        int nImportImageHeight = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, (int)Listner.ParamId.JSON_HEIGHTPX);
                         mZoomList[1].InitZoomSetting(mUsImgVList[1].Width, mUsImgVList[1].Height, nImportImageWidth, nImportImageHeight);
                     }
                     else
@@ -376,10 +374,9 @@ namespace Probe_API
                     mUsImgVList[1].Height = mZoomList[1].nInitial_BG_height;
                     if (UsImageView.isLoadedToSplit2Screen)
                     {
-                        string my_file = strSelectedImportDisplayImageFilePath.Replace("DualScreenImportImage", "DualScreenImportImageData");
-                        string strImportJsonPath = my_file.Replace(".png", ".json");
-                        int nImportImageWidth = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, 221);
-                        int nImportImageHeight = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, 222);
+                        string strImportJsonPath = strSelectedImportDisplayImageFilePath.Replace("DualScreenImportImage", "DualScreenImportImageData").Replace(".png", ".json");
+                        int nImportImageWidth = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, (int)Listner.ParamId.JSON_WIDTHPX);
+                        int nImportImageHeight = (int)LibManager.libLelGetParamFromJsonFile(strImportJsonPath, 0, (int)Listner.ParamId.JSON_HEIGHTPX);
                         mZoomList[1].InitZoomSetting(mUsImgVList[1].Width, mUsImgVList[1].Height, nImportImageWidth, nImportImageHeight);
                     }
                     else

@@ -72,20 +72,20 @@ namespace Probe_API
                 pictureBox_CenterLine.Visible = true;
                 // A value of 1 or more in B-mode parameter 44 means multi-focus is on. Only then
                 // is parameter 45 read and passed as the focus-point percentage.
-                int isMultiMultiFocusPercentage = (int)LibManager.libLelGetParam(
-                    (int)Listner.EnumMode.MODE_B, 44);
+                int nMultiFocus = (int)LibManager.libLelGetParam(
+                    (int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_MULTI_FOCUS);
                 if (mUIFeature != null)
                 {
                     if(mUIFeature.isMultiFocus())
                     {
                         button_multifocus.Visible = true;
-                        if (isMultiMultiFocusPercentage >= 1)
+                        if (nMultiFocus >= 1)
                         {
                             button_multifocus.Text = "Multi Focus (ON)";
                             button_multifocus.ForeColor = Color.Blue;
                             button_multifocus_depth.Visible = true;
                             mUsImgVList[0].SetMultiFocusPointPercentage((int)
-                            LibManager.libLelGetParam((int)Listner.EnumMode.MODE_B, 45));
+                            LibManager.libLelGetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_MULTI_FOCUS_POINT));
                         }
                         else
                         {
@@ -122,7 +122,7 @@ namespace Probe_API
                 else
                     button_THI.Visible = false;
 
-                if (mUIFeature != null && mUIFeature.isMultiFocus() && isMultiMultiFocusPercentage >= 1)
+                if (mUIFeature != null && mUIFeature.isMultiFocus() && nMultiFocus >= 1)
                 {
                     button_Spatial_Compd.ForeColor = Color.Gray;
                 }
@@ -639,19 +639,19 @@ namespace Probe_API
             // The gain table holds 101 entries, 0 through 100 in steps of 1.
             float mMax_Gain = (100);
             float[] chgVal = new float[(int)mMax_Gain + 1];
-            for (int i = ((int)0); i <= (int)mMax_Gain; i++)
+            for (int i = 0; i <= (int)mMax_Gain; i++)
             {
-                chgVal[i] = (float)i;
+                chgVal[i] = i;
             }
             // Parameter 7 is read for whichever mode is current.
-            float tempText = (float)LibManager.libLelGetParam(
-                (int)LibManager.libGetMode(), 7);
+            float getGain = LibManager.libLelGetParam(
+                (int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_GAIN);
 
 
             // A second click on Gain hides the bar instead of reopening it.
             if (CSBar.Visible == false)
             {
-                CSBar.SetParam("Gain : ", tempText, chgVal, false, "", tempText, 1);
+                CSBar.SetParam("Gain : ", getGain, chgVal, false, "", getGain, 1);
                 CSBar.isInitial = true;
                 CSBar.BringToFront();
                 CSBar.Show();
@@ -768,7 +768,7 @@ namespace Probe_API
 
         private void comboBox_depth_SelectedIndexChanged(object sender, EventArgs e)
         {
-            float depth = LibManager.libLelGetParam((int)0, 3);
+            float depth = LibManager.libLelGetParam(0, (int)Listner.ParamId.PARAM_DEPTH);
             // The write is skipped when the text matches the float's ToString. A depth of 8
             // matches "8", but "8.0" would still be written. Parameter 3 is always read and
             // written for mode 0, whatever mode is current.
@@ -780,7 +780,7 @@ namespace Probe_API
             {
                 // float.Parse throws FormatException if the combo text is not a number in the
                 // current culture.
-                LibManager.LelSetParam((int)0, 3, float.Parse(comboBox_depth.Text), (int)0);
+                LibManager.LelSetParam(0, (int)Listner.ParamId.PARAM_DEPTH, float.Parse(comboBox_depth.Text), 0);
                 label_RP_Depth.Text = comboBox_depth.Text + " cm";
             }
          }
