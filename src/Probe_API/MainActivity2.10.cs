@@ -371,7 +371,7 @@ namespace Probe_API
                 }
                 else
                 {
-                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 16, (float)data, 0);
+                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 16, data, 0);
                     CSBar.label_name.Text = "Color Gain : " + (Array.IndexOf(colorGainArray, data) + 1).ToString();
                 }
             }
@@ -382,18 +382,18 @@ namespace Probe_API
                     // In THI (param 21 equals 4) the engine gets half the slider value while the
                     // panel shows the full value with an "H" prefix. For example, slider 10 sends
                     // 5 and shows "H 10".
-                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 0, (float)(data / 2), 0);
+                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 0, data / 2, 0);
                     label_RP_Freq.Text = "H " + data.ToString();
                 }
                 else  //non-THI
                 {
-                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 0, (float)data, 0);
+                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 0, data, 0);
                     label_RP_Freq.Text = data.ToString();
                 }
             }
             else if (CSBar.label_name.Text.Contains("Enhancement"))
             {
-                LibManager.libLelSetParam((int)LibManager.libGetMode(), 4, (float)data, 0);
+                LibManager.libLelSetParam((int)LibManager.libGetMode(), 4, data, 0);
             }
             else if (CSBar.label_name.Text.Contains("FPS"))
             {
@@ -419,7 +419,7 @@ namespace Probe_API
                 }
                 else
                 {
-                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 12, (float)data, 0);
+                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 12, data, 0);
                     int index = Array.IndexOf(frameRateBmodeArray, data);
                     frameRateBmode = data;
                     if (index == 0)
@@ -438,12 +438,12 @@ namespace Probe_API
             }
             else if (CSBar.label_name.Text.Contains("Dynamic Range"))
             {
-                LibManager.libLelSetParam((int)LibManager.libGetMode(), 5, (float)data, 0);
+                LibManager.libLelSetParam((int)LibManager.libGetMode(), 5, data, 0);
                 label_RP_Dynamic_Range.Text = data.ToString();
             }
             else if (CSBar.label_name.Text.Contains("Gray Map"))
             {
-                LibManager.libLelSetParam((int)LibManager.libGetMode(), 6, (float)data, 0);
+                LibManager.libLelSetParam((int)LibManager.libGetMode(), 6, data, 0);
                 label_RP_GrayMap.Text = data.ToString();
             }
             else if (CSBar.label_name.Text.Contains("Persistence"))
@@ -469,7 +469,7 @@ namespace Probe_API
                 }
                 else
                 {
-                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 22, (float)data, 0);
+                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 22, data, 0);
                     int index = Array.IndexOf(voltageArray, data);
                     if (index == 0)
                     {
@@ -485,7 +485,7 @@ namespace Probe_API
             }
             else if (CSBar.label_name.Text.Contains("M PRF"))
             {
-                LibManager.libLelSetParam((int)LibManager.libGetMode(), 9, (float)data, 0);
+                LibManager.libLelSetParam((int)LibManager.libGetMode(), 9, data, 0);
             }
             else if (CSBar.label_name.Text.Contains("Freeze Timer"))//freeze timer
             {
@@ -500,7 +500,7 @@ namespace Probe_API
                     if (result == DialogResult.Yes)
                     {
                         freezeTimerValue = LibManager.libLelGetParam((int)LibManager.libGetMode(), 203);
-                        LibManager.libLelSetParam((int)LibManager.libGetMode(), 203, (float)data, 0);
+                        LibManager.libLelSetParam((int)LibManager.libGetMode(), 203, data, 0);
                         Properties.Settings.Default.freezeTimer = data;
                         Properties.Settings.Default.Save();
                         CSBar.SetParam("Freeze Timer : ", freezeTimerValue, freezeTimerArray, false, "", freezeTimerValue);
@@ -510,7 +510,7 @@ namespace Probe_API
                         Properties.Settings.Default.freezeTimer = data;
                         Properties.Settings.Default.Save();
                         freezeTimerValue = data;
-                        LibManager.libLelSetParam((int)LibManager.libGetMode(), 203, (float)data, 0);
+                        LibManager.libLelSetParam((int)LibManager.libGetMode(), 203, data, 0);
                     }
                 }
                 else
@@ -520,7 +520,7 @@ namespace Probe_API
                     Properties.Settings.Default.freezeTimer = data;
                     Properties.Settings.Default.Save();
                     freezeTimerValue = data;
-                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 203, (float)data, 0);
+                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 203, data, 0);
                 }
             }
             else if (CSBar.label_name.Text.Contains("Color Wall Filter"))//color Wall Filter
@@ -532,7 +532,7 @@ namespace Probe_API
                 }
                 else
                 {
-                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 25, (float)data, 0);
+                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 25, data, 0);
                     CSBar.label_name.Text = "Color Wall Filter : " + data.ToString() + " Hz";
                 }
             }
@@ -545,21 +545,21 @@ namespace Probe_API
                 }
                 else
                 {
-                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 25, (float)data, 0);
+                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 25, data, 0);
                     CSBar.label_name.Text = "Wall Filter : " + data.ToString() + " Hz";
                 }
             }
             else if (CSBar.label_name.Text.Contains("Color PRF"))//color PRF
             {
-                LibManager.libLelSetParam((int)LibManager.libGetMode(), 9, (float)data, 0);
+                LibManager.libLelSetParam((int)LibManager.libGetMode(), 9, data, 0);
             }
             else if (CSBar.label_name.Text.Contains("PRF"))//PRF
             {
-                LibManager.libLelSetParam((int)LibManager.libGetMode(), 9, (float)data, 0);
+                LibManager.libLelSetParam((int)LibManager.libGetMode(), 9, data, 0);
             }
             else if (CSBar.label_name.Text.Contains("Gain"))    //gain    
             {
-                LibManager.libLelSetParam((int)LibManager.libGetMode(), 7, (float)data, 0);
+                LibManager.libLelSetParam((int)LibManager.libGetMode(), 7, data, 0);
                 label_RP_Gain.Text = data.ToString();
             }
             else if (CSBar.label_name.Text.Contains("Color Threshold"))//color threshold
@@ -571,17 +571,17 @@ namespace Probe_API
                 }
                 else
                 {
-                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 17, (float)data, 0);
+                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 17, data, 0);
                     CSBar.label_name.Text = "Color Threshold : " + (Array.IndexOf(colorThresholdArray, data) + 1).ToString();
                 }
             }
             else if (CSBar.label_name.Text.Contains("Steering Angle"))//Steering Angle
             {
-                LibManager.libLelSetParam((int)LibManager.libGetMode(), 15, (float)data, 0);
+                LibManager.libLelSetParam((int)LibManager.libGetMode(), 15, data, 0);
             }
             else if (CSBar.label_name.Text.Contains("Angle"))//自訂Angle.
             {
-                LibManager.libLelSetParam((int)LibManager.libGetMode(), 28, (float)data, 0);
+                LibManager.libLelSetParam((int)LibManager.libGetMode(), 28, data, 0);
                 mUsImgVList[0].UpdateUsLineGateAngle();
             }
             else if (CSBar.label_name.Text.Contains("Gate"))//自訂Gate
@@ -628,7 +628,7 @@ namespace Probe_API
                 }
                 else
                 {
-                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 20, (float)data, 0);
+                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 20, data, 0);
                     int index = Array.IndexOf(lineDensityArray, data);
                     lineDensityValue = data;
                     if (index == 0)
