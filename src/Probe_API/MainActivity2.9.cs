@@ -283,7 +283,7 @@ namespace Probe_API
             {
                 ShowLoading();
 
-                int DfValue = (int)LibManager.libLelGetParam((int)0, 44);
+                int DfValue = (int)LibManager.libLelGetParam(0, 44);
 
                 // A stored value of 1 or more means multi focus is on, so this branch turns it off
                 // and hides the depth button.
@@ -295,7 +295,7 @@ namespace Probe_API
                     button_multifocus_depth.Visible = false;
                     button_Spatial_Compd.ForeColor = Color.White;
 
-                    LibManager.libLelSetParam((int)0, 44, 0, 4);
+                    LibManager.libLelSetParam(0, 44, 0, 4);
                 }
                 else
                 {
@@ -304,7 +304,7 @@ namespace Probe_API
 
                     button_multifocus_depth.Visible = true;
                     button_Spatial_Compd.ForeColor = Color.Gray;
-                    LibManager.libLelSetParam((int)0, 44, 1, 4);
+                    LibManager.libLelSetParam(0, 44, 1, 4);
                 }
             }
         }
@@ -314,7 +314,7 @@ namespace Probe_API
             CSBar.isInitial = false;
 
             insertButtonName("button_multifocus_depth");
-            float DfValue = LibManager.libLelGetParam((int)0, 45);
+            float DfValue = LibManager.libLelGetParam(0, 45);
             int len = 0;
 
             float[] Df_DrawingArray = new float[101];
@@ -323,7 +323,7 @@ namespace Probe_API
                 Df_DrawingArray[i] = i;
             }
 
-            LibManager.libLelGetParamArray((int)0, 45, Df_DrawingArray, ref len);
+            LibManager.libLelGetParamArray(0, 45, Df_DrawingArray, ref len);
 
             Array.Resize(ref Df_DrawingArray, len);
             // The depth list is copied into the field multiFocusArray and cut to whole numbers;
