@@ -757,7 +757,7 @@ namespace Probe_API
             {
                 // While showing is disabled, the incoming side is still stored. The next R or L
                 // callback after re-enabling shows the full product.
-                mUsImgVList[1].SetBladderVol(((double)0.0f).ToString("0.000", CultureInfo.InvariantCulture));
+                mUsImgVList[1].SetBladderVol(0.0.ToString("0.000", CultureInfo.InvariantCulture));
             }
         }
 
@@ -770,7 +770,7 @@ namespace Probe_API
             }
             else
             {
-                mUsImgVList[1].SetBladderVol(((double)0.0f).ToString("0.000", CultureInfo.InvariantCulture));
+                mUsImgVList[1].SetBladderVol(0.0.ToString("0.000", CultureInfo.InvariantCulture));
             }
         }
 
@@ -781,7 +781,7 @@ namespace Probe_API
             {
                 // Disabling clears the readout and turns off the volume overlay on both views.
                 // Re-enabling does not redraw the volume until the next R or L callback.
-                mUsImgVList[1].SetBladderVol(((double)0.0f).ToString("0.000", CultureInfo.InvariantCulture));
+                mUsImgVList[1].SetBladderVol(0.0.ToString("0.000", CultureInfo.InvariantCulture));
                 mUsImgVList[0].ToggleBladderVolume(false);
                 mUsImgVList[1].ToggleBladderVolume(false);
             }
