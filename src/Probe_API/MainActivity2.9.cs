@@ -1075,7 +1075,7 @@ namespace Probe_API
 
                 // The BP button returns only while live, not frozen: on view 0 in single and
                 // unfold, on view 1 in dual.
-                if ((int)mUIFeature.GetScreenMode() == (int)UIFeature.ScreenMode.MODE_SINGLE && !bIsFreeze)
+                if (mUIFeature.GetScreenMode() == UIFeature.ScreenMode.MODE_SINGLE && !bIsFreeze)
                 {
                     mUsImgVList[0].mUsImageFull.pictureBox_BP.Visible = true;
                     mUsImgVList[1].mUsImageFull.pictureBox_BP.Visible = false;
