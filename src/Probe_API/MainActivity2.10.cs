@@ -844,8 +844,8 @@ namespace Probe_API
                 DeviceConnActivity.curPM.set_date(localTimeStr);
                 DeviceConnActivity.curPM.set_time(localHour);
 
-                Model.PatientInfo self = new Model.PatientInfo();
-                self.updatePatientInfo(id, DeviceConnActivity.curPM);
+                Model.PatientInfo patientInfo = new Model.PatientInfo();
+                patientInfo.updatePatientInfo(id, DeviceConnActivity.curPM);
             }
         }
 
@@ -1006,9 +1006,9 @@ namespace Probe_API
             string reviewReEditInfo = "N";
             DeviceConnActivity.curPM.addReviewReEditInfo(reviewReEditInfo);
 
-            Model.PatientInfo self = new Model.PatientInfo();
+            Model.PatientInfo patientInfo = new Model.PatientInfo();
             // This writes all appended image entries for the patient back to the exam record.
-            self.updatePatientInfo(id, DeviceConnActivity.curPM);
+            patientInfo.updatePatientInfo(id, DeviceConnActivity.curPM);
         }
     }
 }
