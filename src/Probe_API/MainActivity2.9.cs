@@ -340,8 +340,7 @@ namespace Probe_API
             {
                 // The slider position uses the depth truncated toward zero, while the exact
                 // DfValue is passed as the displayed value.
-                float math_round_DFvalue = (int)DfValue;
-                CSBar.SetParam("Multi Focus Depth : ", math_round_DFvalue, multiFocusArray, false, "%", DfValue, 0.8);
+                CSBar.SetParam("Multi Focus Depth : ", (int)DfValue, multiFocusArray, false, "%", DfValue, 0.8);
 
                 CSBar.BringToFront();
                 CSBar.Show();
