@@ -812,8 +812,6 @@ namespace Probe_API
             float getPWSos = LibManager.libLelGetParam(3, 29); // Speed of Sound
             float getNumOfSamples = LibManager.libGetSampleNum();
             float getDepth = LibManager.libGetDepth();
-            float getPWTotalGate = getPWGate * getPWSos * getDepth * 10 / getNumOfSamples;
-            float getPWTotalGate2 = 1;
 
             LibManager.libLelGetParamArray((int)LibManager.libGetMode(), 26, pwGateArray, ref len);
             Array.Resize(ref pwGateArray, len); // Resize based on actual length
