@@ -95,15 +95,15 @@ namespace Probe_API
 
             // Baseline positions are the 101 whole values from 0 to 100.
             float[] arr = new float[101];
-            float focus2show;
+            float currentValue;
             for (int i = 0; i <= 100; i++)
             {
                 arr[i] = i;
             }
-            focus2show = LibManager.libGetBaselinePWmode();
+            currentValue = LibManager.libGetBaselinePWmode();
             if (CSBar.Visible == false)
             {
-                CSBar.SetParam("Baseline : ", focus2show, arr, false, "", focus2show);
+                CSBar.SetParam("Baseline : ", currentValue, arr, false, "", currentValue);
                 CSBar.isInitial = true;
                 CSBar.BringToFront();
                 CSBar.Show();
@@ -139,7 +139,7 @@ namespace Probe_API
             insertButtonName("button_PW_Wall_Filter");
 
             float[] arr = new float[101];
-            float focus2show;
+            float currentValue;
             int validSize;
             for (int i = 0; i <= 100; i++)
             {
@@ -149,7 +149,7 @@ namespace Probe_API
             validSize = 0;
             // Param 25 is the same id the Wall Filter and Color Wall Filter branches write when
             // the slider changes. The value read here is the bar's starting position.
-            focus2show = LibManager.libLelGetParam((int)LibManager.libGetMode(), 25);
+            currentValue = LibManager.libLelGetParam((int)LibManager.libGetMode(), 25);
             LibManager.libLelGetParamArray((int)LibManager.libGetMode(), 25, arr, ref validSize);
             // The buffer holds 101 floats. validSize is how many entries the engine filled, and
             // the array is trimmed to that count. If validSize is 0, the bar receives an empty
@@ -158,7 +158,7 @@ namespace Probe_API
 
             if (CSBar.Visible == false)
             {
-                CSBar.SetParam("Wall Filter : ", focus2show, arr, false, "Hz", focus2show);
+                CSBar.SetParam("Wall Filter : ", currentValue, arr, false, "Hz", currentValue);
                 CSBar.BringToFront();
                 CSBar.Show();
             }
@@ -295,16 +295,16 @@ namespace Probe_API
                 arr[i] = i;
             }
 
-            float focus2show;
+            float currentValue;
             int validSize;
             validSize = 0;
-            focus2show = LibManager.libLelGetParam((int)LibManager.libGetMode(), 15);
+            currentValue = LibManager.libLelGetParam((int)LibManager.libGetMode(), 15);
             LibManager.libLelGetParamArray((int)LibManager.libGetMode(), 15, arr, ref validSize);
             Array.Resize<float>(ref arr, validSize);
 
             if (CSBar.Visible == false)
             {
-                CSBar.SetParam("Steering Angle : ", focus2show, arr, false, "", focus2show);
+                CSBar.SetParam("Steering Angle : ", currentValue, arr, false, "", currentValue);
                 CSBar.isInitial = true;
                 CSBar.BringToFront();
                 CSBar.Show();
