@@ -317,19 +317,19 @@ namespace Probe_API
             float DfValue = LibManager.libLelGetParam(0, 45);
             int len = 0;
 
-            float[] Df_DrawingArray = new float[101];
+            float[] depthArray = new float[101];
             for (int i = 0; i <= 100; i++)
             {
-                Df_DrawingArray[i] = i;
+                depthArray[i] = i;
             }
 
-            LibManager.libLelGetParamArray(0, 45, Df_DrawingArray, ref len);
+            LibManager.libLelGetParamArray(0, 45, depthArray, ref len);
 
-            Array.Resize(ref Df_DrawingArray, len);
+            Array.Resize(ref depthArray, len);
             // The depth list is copied into the field multiFocusArray and cut to whole numbers;
             // the local buffer only receives the library output.
             Array.Resize(ref multiFocusArray, len);
-            Array.Copy(Df_DrawingArray, multiFocusArray, len);
+            Array.Copy(depthArray, multiFocusArray, len);
 
             for (int i = 0; i < multiFocusArray.Length; i++)
             {
