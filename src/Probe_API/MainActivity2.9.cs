@@ -283,7 +283,7 @@ namespace Probe_API
             {
                 ShowLoading();
 
-                int DfValue = (int)LibManager.libLelGetParam((int)0, 44);
+                int DfValue = (int)LibManager.libLelGetParam(0, 44);
 
                 // A stored value of 1 or more means multi focus is on, so this branch turns it off
                 // and hides the depth button.
@@ -295,7 +295,7 @@ namespace Probe_API
                     button_multifocus_depth.Visible = false;
                     button_Spatial_Compd.ForeColor = Color.White;
 
-                    LibManager.libLelSetParam((int)0, 44, 0, 4);
+                    LibManager.libLelSetParam(0, 44, 0, 4);
                 }
                 else
                 {
@@ -304,7 +304,7 @@ namespace Probe_API
 
                     button_multifocus_depth.Visible = true;
                     button_Spatial_Compd.ForeColor = Color.Gray;
-                    LibManager.libLelSetParam((int)0, 44, 1, 4);
+                    LibManager.libLelSetParam(0, 44, 1, 4);
                 }
             }
         }
@@ -314,22 +314,22 @@ namespace Probe_API
             CSBar.isInitial = false;
 
             insertButtonName("button_multifocus_depth");
-            float DfValue = LibManager.libLelGetParam((int)0, 45);
+            float DfValue = LibManager.libLelGetParam(0, 45);
             int len = 0;
 
-            float[] Df_DrawingArray = new float[101];
+            float[] depthArray = new float[101];
             for (int i = 0; i <= 100; i++)
             {
-                Df_DrawingArray[i] = i;
+                depthArray[i] = i;
             }
 
-            LibManager.libLelGetParamArray((int)0, 45, Df_DrawingArray, ref len);
+            LibManager.libLelGetParamArray(0, 45, depthArray, ref len);
 
-            Array.Resize(ref Df_DrawingArray, len);
+            Array.Resize(ref depthArray, len);
             // The depth list is copied into the field multiFocusArray and cut to whole numbers;
             // the local buffer only receives the library output.
             Array.Resize(ref multiFocusArray, len);
-            Array.Copy(Df_DrawingArray, multiFocusArray, len);
+            Array.Copy(depthArray, multiFocusArray, len);
 
             for (int i = 0; i < multiFocusArray.Length; i++)
             {
@@ -340,8 +340,7 @@ namespace Probe_API
             {
                 // The slider position uses the depth truncated toward zero, while the exact
                 // DfValue is passed as the displayed value.
-                float math_round_DFvalue = (int)DfValue;
-                CSBar.SetParam("Multi Focus Depth : ", math_round_DFvalue, multiFocusArray, false, "%", DfValue, 0.8);
+                CSBar.SetParam("Multi Focus Depth : ", (int)DfValue, multiFocusArray, false, "%", DfValue, 0.8);
 
                 CSBar.BringToFront();
                 CSBar.Show();
@@ -813,8 +812,6 @@ namespace Probe_API
             float getPWSos = LibManager.libLelGetParam(3, 29); // Speed of Sound
             float getNumOfSamples = LibManager.libGetSampleNum();
             float getDepth = LibManager.libGetDepth();
-            float getPWTotalGate = getPWGate * getPWSos * getDepth * 10 / getNumOfSamples;
-            float getPWTotalGate2 = 1;
 
             LibManager.libLelGetParamArray((int)LibManager.libGetMode(), 26, pwGateArray, ref len);
             Array.Resize(ref pwGateArray, len); // Resize based on actual length
@@ -1075,7 +1072,7 @@ namespace Probe_API
 
                 // The BP button returns only while live, not frozen: on view 0 in single and
                 // unfold, on view 1 in dual.
-                if ((int)mUIFeature.GetScreenMode() == (int)UIFeature.ScreenMode.MODE_SINGLE && !bIsFreeze)
+                if (mUIFeature.GetScreenMode() == UIFeature.ScreenMode.MODE_SINGLE && !bIsFreeze)
                 {
                     mUsImgVList[0].mUsImageFull.pictureBox_BP.Visible = true;
                     mUsImgVList[1].mUsImageFull.pictureBox_BP.Visible = false;
