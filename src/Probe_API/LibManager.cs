@@ -590,7 +590,7 @@ namespace Probe_API
             // Only these four parameter ids are set on the calling thread, so their native call
             // has returned before this method does. Every other id is set on a new thread and may
             // still be pending when the caller reads it back with libLelGetParam.
-            if ((paramId == 7) || (paramId == 5) || (paramId == 6) || (paramId == 14))
+            if ((paramId == (int)Listner.ParamId.PARAM_GAIN) || (paramId == (int)Listner.ParamId.PARAM_DR) || (paramId == (int)Listner.ParamId.PARAM_GRAY_MAP) || (paramId == (int)Listner.ParamId.PARAM_PERSISTENCE))
             {
                 threadSetParamFunc(mode, paramId, value, callbackID);
             }
