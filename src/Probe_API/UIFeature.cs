@@ -177,13 +177,13 @@ namespace Probe_API
         /// </summary>
         public void getMiTi(int mode, string[] miti)
         {
-            float frequency = LibManager.libLelGetParam(mode, 0);
-            float depth = LibManager.libLelGetParam(0, 3);
-            float voltage = LibManager.libLelGetParam(mode, 22);
+            float frequency = LibManager.libLelGetParam(mode, (int)Listner.ParamId.PARAM_FREQ);
+            float depth = LibManager.libLelGetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_DEPTH);
+            float voltage = LibManager.libLelGetParam(mode, (int)Listner.ParamId.PARAM_VOLTAGE);
 
             float[] voltages = new float[32];
             int voltageCount = 0;
-            LibManager.libLelGetParamArray(mode, 22, voltages, ref voltageCount);
+            LibManager.libLelGetParamArray(mode, (int)Listner.ParamId.PARAM_VOLTAGE, voltages, ref voltageCount);
             float maxVoltage = 0f;
             for (int i = 0; i < voltageCount && i < voltages.Length; i++)
             {
