@@ -147,7 +147,7 @@ namespace Probe_API.Model
             int arrStringLengthLength = 0;
             this.pm = null;
             string[] tmpS = null;
-            char** str_ptinfo = LibManager.libLelGetStrArray(608, offset, ref arrStringLength, ref arrStringLengthLength); // get pt info
+            char** str_ptinfo = LibManager.libLelGetStrArray((int)Listner.ParamId.STR_PATIENT_INFO_LIMIT_OFFSET, offset, ref arrStringLength, ref arrStringLengthLength); // get pt info
 
             if (arrStringLength > 0)
             {
@@ -178,7 +178,7 @@ namespace Probe_API.Model
             string[] tmpS = null;
             // The id is cast to int, so it must fit in an int; a larger value keeps only its low
             // 32 bits, e.g. 4294967297 becomes 1.
-            char** str_ptinfo = LibManager.libLelGetStrArray(603, (int)id, ref arrStringLength, ref arrStringLengthLength); // get pt info
+            char** str_ptinfo = LibManager.libLelGetStrArray((int)Listner.ParamId.STR_PATIENT_INFO_QUERY, (int)id, ref arrStringLength, ref arrStringLengthLength); // get pt info
             if (arrStringLength > 0)
             {
                 tmpS = new string[arrStringLength];
@@ -244,7 +244,7 @@ namespace Probe_API.Model
         {
             String[] pinfo = gen_StringArray_by_pm(pm);
             bool bool_ret = false;
-            LibManager.libLelSetStrArray(605, pinfo, pinfo.Length, ref bool_ret); // new pt info
+            LibManager.libLelSetStrArray((int)Listner.ParamId.STR_PATIENT_INFO_INSERT, pinfo, pinfo.Length, ref bool_ret); // new pt info
         }
 
         public Boolean updatePatientInfo(long id, PatientModel pm)
@@ -254,7 +254,7 @@ namespace Probe_API.Model
             }
             bool bool_ret = false;
             String[] pinfo = gen_StringArray_by_pm(pm);
-            LibManager.libLelSetStrArray(604, pinfo, pinfo.Length, ref bool_ret); //update pt_info
+            LibManager.libLelSetStrArray((int)Listner.ParamId.STR_PATIENT_INFO_UPDATE, pinfo, pinfo.Length, ref bool_ret); //update pt_info
             return bool_ret;
         }
 
