@@ -346,7 +346,7 @@ namespace Probe_API
                     g.DrawLine(pen, surface.Width / 2, 0, surface.Width / 2, surface.Height);
                 }
             }
-            if (index == 0 && LibManager.libLelGetParam((int)EnumMode.MODE_B, 44) >= 1)
+            if (index == 0 && LibManager.libLelGetParam((int)EnumMode.MODE_B, (int)ParamId.PARAM_MULTI_FOCUS) >= 1)
             {
                 float y = surface.Height * multiFocusPercentage / 100f;
                 g.FillPolygon(Brushes.Yellow, new[] { new PointF(2, y - 6), new PointF(12, y), new PointF(2, y + 6) });
