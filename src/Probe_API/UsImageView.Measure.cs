@@ -13,7 +13,7 @@ namespace Probe_API
 {
     /// <summary>
     /// The measurement tools of the image pane. MainActivity2 picks a slot with Set*Index and
-    /// starts the tool there; Stop* removes every tool of that kind. The first commit's tool
+    /// starts the tool there; Stop* removes every tool of that kind. The tool
     /// classes keep their points in image pixels and map them with ToolMatrix onto the canvas, the
     /// part of the image the pane shows, so a tool stays on its tissue as the image zooms and pans
     /// while its value stays in the pane; the M and PW strips (panes 4 and 5) measure in their own
