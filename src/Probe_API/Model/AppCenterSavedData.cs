@@ -143,9 +143,9 @@ namespace Probe_API.Model
         {
             // One millisecond reading feeds both the date and the time, so the two halves always
             // describe the same instant.
-            long startTimeDT = AndroidSystem.currentTimeMillis();
-            string DateString = AndroidSystem.currentTimeMillisFormat(startTimeDT, "dd/MM/yyyy");
-            string TimeString = AndroidSystem.currentTimeMillisFormat(startTimeDT, "HH:mm:ss");
+            long endTimeDT = AndroidSystem.currentTimeMillis();
+            string DateString = AndroidSystem.currentTimeMillisFormat(endTimeDT, "dd/MM/yyyy");
+            string TimeString = AndroidSystem.currentTimeMillisFormat(endTimeDT, "HH:mm:ss");
             // End time has the form dd/MM/yyyy_HH:mm:ss, with day before month, unlike the
             // MMddyyyy form PatientInfo uses.
             setEndTime(DateString + "_" + TimeString);
