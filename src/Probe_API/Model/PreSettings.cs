@@ -62,7 +62,7 @@ namespace Probe_API.Model
                     // With board bit 0x4 clear, every preset of the probe is kept. When it is set,
                     // the spectrum presets are filtered below. The board ID is read once per
                     // matching row.
-                    uint Order_board_flag = LibManager.libGetBoardID() & (uint)0x00000004;
+                    uint Order_board_flag = LibManager.libGetBoardID() & 0x00000004;
                     if (Order_board_flag == 0x00)
                     {
                         infolist[settingInfoCount] = mSetMode;
@@ -77,7 +77,7 @@ namespace Probe_API.Model
                                 // The user setting keyed by settingId hides the preset when it
                                 // holds 5020 or 5120. The default "-1" parses to -1 and keeps the
                                 // preset. An empty value keeps it without parsing.
-                                string state = preferences.ReadXML(mSetMode.settingId.ToString(), ((int)-1).ToString(), SharedPreferences.prefs.GetUserSetXmlPath());
+                                string state = preferences.ReadXML(mSetMode.settingId.ToString(), (-1).ToString(), SharedPreferences.prefs.GetUserSetXmlPath());
                                 int state_int = 0;
                                 if (!state.Equals(string.Empty))
                                 {
