@@ -656,8 +656,8 @@ namespace Probe_API.Model
                 image_info[4] = time[idx + 1].Replace(":", "");
                 // Dates arrive as month/day/year and are reordered to year, month, day, so
                 // "MM/dd/yyyy" becomes "yyyyMMdd".
-                String[] tmpname = date[idx + 1].Split(new[] { '/' });
-                image_info[5] = tmpname[2] + tmpname[0] + tmpname[1];
+                String[] dateParts = date[idx + 1].Split(new[] { '/' });
+                image_info[5] = dateParts[2] + dateParts[0] + dateParts[1];
 
                 // Keeps only the first letter, so "Male" gives "M". An empty sex throws
                 // ArgumentOutOfRangeException.
