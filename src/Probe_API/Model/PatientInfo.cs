@@ -132,7 +132,7 @@ namespace Probe_API.Model
 
             str_ptinifo[38] = pm.get_MVerticalMeasureData();
 
-            str_ptinifo[39] = pm.get_reviewReEditImagePath(); ;
+            str_ptinifo[39] = pm.get_reviewReEditImagePath();
             str_ptinifo[40] = pm.get_reviewReEditInfoPath();
             return str_ptinifo;
         }
