@@ -643,9 +643,9 @@ namespace Probe_API
         /// The depth of the multi-focus zone, in percent of the image height, marked at the image's
         /// edge while multi focus is on.
         /// </summary>
-        public void SetMultiFocusPointPercentage(int data)
+        public void SetMultiFocusPointPercentage(int percentage)
         {
-            multiFocusPercentage = data;
+            multiFocusPercentage = percentage;
             mUsImageFull.us_image_full.Invalidate();
         }
 
