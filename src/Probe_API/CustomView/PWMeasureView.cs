@@ -2511,17 +2511,17 @@ namespace Probe_API.CustomView
             // first calculation.
             if (mode == EnumMode.MODE_PW)
             {
-                t = (float)realx / m_strPWPara_FPS;
+                t = realx / m_strPWPara_FPS;
             }
             else
             {
                 if (this.IsTrueMmode)
                 {
-                    t = (float)realx / prfMmode;
+                    t = realx / prfMmode;
                 }
                 else
                 {
-                    t = (float)realx / frameRateBmode;
+                    t = realx / frameRateBmode;
                 }
 
             }
