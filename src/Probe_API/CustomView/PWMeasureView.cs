@@ -218,8 +218,7 @@ namespace Probe_API.CustomView
             // 画虚线
             paintDash = new Pen(Color.Yellow, 2);
             paintDash.DashStyle = System.Drawing.Drawing2D.DashStyle.Custom;
-            float[] pattern = { 5f, 10f };
-            paintDash.DashPattern = pattern;
+            paintDash.DashPattern = new float[] { 5f, 10f };
             paintDash.DashOffset = 10;
             paintDash.LineJoin = System.Drawing.Drawing2D.LineJoin.Round;
             paintDash.StartCap = System.Drawing.Drawing2D.LineCap.Round;
@@ -1281,8 +1280,7 @@ namespace Probe_API.CustomView
             paint.Dispose();
             paint = new Pen(Color.LimeGreen, 3);
             paint.DashStyle = System.Drawing.Drawing2D.DashStyle.Custom;
-            float[] pattern = { 3f, 3f };
-            paint.DashPattern = pattern;
+            paint.DashPattern = new float[] { 3f, 3f };
             paint.DashOffset = 0;
 
             // 周期线
@@ -2528,20 +2526,17 @@ namespace Probe_API.CustomView
             T = t;
             // Float division does not throw. Ends at the same X give T = 0 and an infinite HR; a
             // zero rate gives an infinite T and HR 0.
-            float hearRate = 1.0f / t * 60.0f;
-            this.hearRate = hearRate;
+            hearRate = 1.0f / t * 60.0f;
         }
 
         public string GetReportMVerticalMeasureDistance()
         {
-            string str = string.Format(CultureInfo.InvariantCulture, "{0:F3}", this.MVerticalMeasure);
-            return str;
+            return string.Format(CultureInfo.InvariantCulture, "{0:F3}", this.MVerticalMeasure);
         }
 
         public string GetReportMVerticalMeasureDistance2()
         {
-            string str = string.Format(CultureInfo.InvariantCulture, "{0:F3}", this.MVerticalMeasure2);
-            return str;
+            return string.Format(CultureInfo.InvariantCulture, "{0:F3}", this.MVerticalMeasure2);
         }
 
         /// <summary>
