@@ -109,7 +109,7 @@ namespace Probe_API.CustomView
         /// Default PW frame rate until SetPWFPS is called; used by CalHeartRate and the DT
         /// calculation.
         /// </summary>
-        int m_strPWPara_FPS = 444;
+        int pwFPS = 444;
 
         int dx_move = 0;
 
@@ -1219,7 +1219,7 @@ namespace Probe_API.CustomView
                 // shown as 225.23 ms.
                 var dis = Math.Abs(end.X - start.X);
                 var realDis = dis / canvasWidth * bitmapBuffer_width;
-                DT = realDis / m_strPWPara_FPS;
+                DT = realDis / pwFPS;
             }
 
             if (E != 0 && DT != 0)
@@ -2453,7 +2453,7 @@ namespace Probe_API.CustomView
         }
         public void SetPWFPS(int fps)
         {
-            m_strPWPara_FPS = fps;
+            pwFPS = fps;
         }
 
         public int GetImgDX()
@@ -2509,7 +2509,7 @@ namespace Probe_API.CustomView
             // first calculation.
             if (mode == EnumMode.MODE_PW)
             {
-                t = realx / m_strPWPara_FPS;
+                t = realx / pwFPS;
             }
             else
             {
