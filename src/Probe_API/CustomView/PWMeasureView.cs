@@ -274,7 +274,7 @@ namespace Probe_API.CustomView
         }
 
         /// <summary>
-        /// Places the default markers; x_move, y_move, s and ss form an identity transform. Example
+        /// Places the default markers; x_move, y_move, sx and sy form an identity transform. Example
         /// for a 900x900 canvas: HR ends at X 300 and 400 on row 450, period lines from 0 to 900,
         /// and both vertical lines at X 150 from Y 225 to 450.
         /// </summary>
@@ -282,9 +282,9 @@ namespace Probe_API.CustomView
         {
             // 心率
             float x_move = 0;
-            float s = 1;
+            float sx = 1;
             float y_move = 0;
-            float ss = 1;
+            float sy = 1;
 
             this.canvasWidth = canvasWidth; // 屏幕图像的宽度
             this.canvasHeight = canvasHeight;
@@ -303,19 +303,19 @@ namespace Probe_API.CustomView
             measure_v_minimum_dist = canvasHeight / 100; // 垂直测量两点间最小距离
 
             // 心率
-            point1.X = (int)((x - x_move) / s);
-            point1.Y = (int)((y - y_move) / ss);
-            point2.X = (int)((x + time_difference - x_move) / s);
-            point2.Y = (int)((y - y_move) / ss);
+            point1.X = (int)((x - x_move) / sx);
+            point1.Y = (int)((y - y_move) / sy);
+            point2.X = (int)((x + time_difference - x_move) / sx);
+            point2.Y = (int)((y - y_move) / sy);
             pointMid.X = (point1.X + point2.X) / 2;
             pointMid.Y = (point1.Y + point2.Y) / 2;
 
             pointTop1.X = pointBottom1.X = point1.X;
             pointTop2.X = pointBottom2.X = point2.X;
             pointTop1.Y = pointTop2.Y = 0;
-            pointBottom1.Y = pointBottom2.Y = (int)((canvasHeight - y_move) / ss);
+            pointBottom1.Y = pointBottom2.Y = (int)((canvasHeight - y_move) / sy);
 
-            initY = (int)((y - y_move) / ss);
+            initY = (int)((y - y_move) / sy);
 
             CalHeartRate();
 
@@ -326,10 +326,10 @@ namespace Probe_API.CustomView
             //垂直测量（第一组）
             x = canvasWidth / 6;
             y = canvasHeight / 3;
-            point1_v.X = (int)((x - x_move) / s);
-            point1_v.Y = (int)((y * 0.75 - y_move) / ss);
-            point2_v.X = (int)((x - x_move) / s);
-            point2_v.Y = (int)((y * 1.5 - y_move) / ss);
+            point1_v.X = (int)((x - x_move) / sx);
+            point1_v.Y = (int)((y * 0.75 - y_move) / sy);
+            point2_v.X = (int)((x - x_move) / sx);
+            point2_v.Y = (int)((y * 1.5 - y_move) / sy);
             pointMid_v.X = point1_v.X;
             pointMid_v.Y = (point1_v.Y + point2_v.Y) / 2;
 
@@ -344,10 +344,10 @@ namespace Probe_API.CustomView
 
             x = canvasWidth / 6;
             y = canvasHeight / 3;
-            point1_v2.X = (int)((x - x_move) / s);
-            point1_v2.Y = (int)((y * 0.75 - y_move) / ss);
-            point2_v2.X = (int)((x - x_move) / s);
-            point2_v2.Y = (int)((y * 1.5 - y_move) / ss);
+            point1_v2.X = (int)((x - x_move) / sx);
+            point1_v2.Y = (int)((y * 0.75 - y_move) / sy);
+            point2_v2.X = (int)((x - x_move) / sx);
+            point2_v2.Y = (int)((y * 1.5 - y_move) / sy);
             pointMid_v2.X = point1_v2.X;
             pointMid_v2.Y = (point1_v2.Y + point2_v2.Y) / 2;
 
