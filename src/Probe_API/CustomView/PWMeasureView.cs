@@ -2584,7 +2584,7 @@ namespace Probe_API.CustomView
                     count = 0;
                 id = count++;
 
-                int dd = 2;
+                int sizeDivisor = 2;
                 var assembly = Assembly.GetExecutingAssembly();
 
                 
@@ -2596,7 +2596,7 @@ namespace Probe_API.CustomView
                     {
                         using (Bitmap bmpimg = new Bitmap(stream))
                         {
-                            bitmap = new Bitmap(bmpimg, new Size(bmpimg.Width / dd, bmpimg.Height / dd));
+                            bitmap = new Bitmap(bmpimg, new Size(bmpimg.Width / sizeDivisor, bmpimg.Height / sizeDivisor));
                         }
                     }
                 }
