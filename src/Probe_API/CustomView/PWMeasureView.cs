@@ -1489,8 +1489,8 @@ namespace Probe_API.CustomView
             // zero Y delta, which keeps both ends on one row.
             int py = (int)canvasInitY;
             // The vertical lines use the real mouse position.
-            int px2 = e.X;
-            int py2 = e.Y;
+            int mouseX = e.X;
+            int mouseY = e.Y;
             switch (motion)
             {
                 case AppConstant.MotionEvent.Down:
@@ -1614,8 +1614,8 @@ namespace Probe_API.CustomView
                                     {
                                         float x = icon.GetX() * sx + tx;
                                         float y = icon.GetY() * sy + ty;
-                                        double disx = x - px2;
-                                        double disy = y - py2;
+                                        double disx = x - mouseX;
+                                        double disy = y - mouseY;
                                         double dis = Math.Sqrt(Math.Pow(disx, 2) + Math.Pow(disy, 2));
                                         // After a long press has offered deletion, a press on end
                                         // 2 of the first line removes that line, and any other
@@ -1644,8 +1644,8 @@ namespace Probe_API.CustomView
                                             isShowDashline = true;
                                             balID = icon.GetID();
                                             touchMode_v = TouchMode.DRAG;
-                                            mMotionDownX = px2;
-                                            mMotionDownY = py2;
+                                            mMotionDownX = mouseX;
+                                            mMotionDownY = mouseY;
                                             mScrollX = icon.GetX();
                                             mScrollY = icon.GetY();
                                             break;
@@ -1655,8 +1655,8 @@ namespace Probe_API.CustomView
 
                                 float dx_v = pointMid_v.X * sx + tx;
                                 float dy_v = pointMid_v.Y * sy + ty;
-                                double disx_v = dx_v - px2;
-                                double disy_v = dy_v - py2;
+                                double disx_v = dx_v - mouseX;
+                                double disy_v = dy_v - mouseY;
                                 double dis_v = Math.Sqrt(Math.Pow(disx_v, 2) + Math.Pow(disy_v, 2));
                                 if (dis_v < midBall_v.GetWidthOfBall() * 3)
                                 {
@@ -1665,8 +1665,8 @@ namespace Probe_API.CustomView
                                     isFirstVerticalLine = true;
                                     isShowDashline = true;
                                     touchMode_v = TouchMode.MOVE;
-                                    mMotionDownX = px2;
-                                    mMotionDownY = py2;
+                                    mMotionDownX = mouseX;
+                                    mMotionDownY = mouseY;
                                     mScrollX = pointMid_v.X;
                                     mScrollY = pointMid_v.Y;
                                 }
@@ -1688,8 +1688,8 @@ namespace Probe_API.CustomView
                                     {
                                         float x = icon.GetX() * sx + tx;
                                         float y = icon.GetY() * sy + ty;
-                                        double disx = x - px2;
-                                        double disy = y - py2;
+                                        double disx = x - mouseX;
+                                        double disy = y - mouseY;
                                         double dis = Math.Sqrt(Math.Pow(disx, 2) + Math.Pow(disy, 2));
                                         if (canDeleteSecond && icon.GetID() == 4)
                                         {
@@ -1713,8 +1713,8 @@ namespace Probe_API.CustomView
                                             isShowDashline = true;
                                             balID = icon.GetID();
                                             touchMode_v = TouchMode.DRAG;
-                                            mMotionDownX = px2;
-                                            mMotionDownY = py2;
+                                            mMotionDownX = mouseX;
+                                            mMotionDownY = mouseY;
                                             mScrollX = icon.GetX();
                                             mScrollY = icon.GetY();
                                             break;
@@ -1724,8 +1724,8 @@ namespace Probe_API.CustomView
 
                                 float dx_v2 = pointMid_v2.X * sx + tx;
                                 float dy_v2 = pointMid_v2.Y * sy + ty;
-                                double disx_v2 = dx_v2 - px2;
-                                double disy_v2 = dy_v2 - py2;
+                                double disx_v2 = dx_v2 - mouseX;
+                                double disy_v2 = dy_v2 - mouseY;
                                 double dis_v2 = Math.Sqrt(Math.Pow(disx_v2, 2) + Math.Pow(disy_v2, 2));
                                 if (dis_v2 < midBall_v2.GetWidthOfBall() * 3)
                                 {
@@ -1733,8 +1733,8 @@ namespace Probe_API.CustomView
                                     isSecondVerticalLine = true;
                                     isShowDashline = true;
                                     touchMode_v = TouchMode.MOVE;
-                                    mMotionDownX = px2;
-                                    mMotionDownY = py2;
+                                    mMotionDownX = mouseX;
+                                    mMotionDownY = mouseY;
                                     mScrollX = pointMid_v2.X;
                                     mScrollY = pointMid_v2.Y;
                                 }
@@ -1832,8 +1832,8 @@ namespace Probe_API.CustomView
                         }
                         else if (touchMode_v == TouchMode.MOVE)//整条垂直线平移操作
                         {
-                            var x = mScrollX + (px2 - mMotionDownX) / sx;
-                            var y = mScrollY + (py2 - mMotionDownY) / sy;
+                            var x = mScrollX + (mouseX - mMotionDownX) / sx;
+                            var y = mScrollY + (mouseY - mMotionDownY) / sy;
 
                             if (isSecondVerticalLine)
                             {
@@ -1905,11 +1905,11 @@ namespace Probe_API.CustomView
                         }
                         else if (touchMode_v == TouchMode.DRAG)
                         {
-                            var x = mScrollX + (px2 - mMotionDownX) / sx;
+                            var x = mScrollX + (mouseX - mMotionDownX) / sx;
                             // mOffsetY (35 dip) is subtracted, so the dragged end sits that far
                             // above where the cursor alone would put it. At 96 DPI that is 35 px,
                             // at 144 DPI 53 px.
-                            var y = mScrollY + (py2 - mMotionDownY) / sy - mOffsetY;
+                            var y = mScrollY + (mouseY - mMotionDownY) / sy - mOffsetY;
 
                             // 限制上下移动边界
                             if (y * sy + ty < 0) y = (0 - ty) / sy;
