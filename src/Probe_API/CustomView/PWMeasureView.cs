@@ -599,7 +599,7 @@ namespace Probe_API.CustomView
                         new float[] {0, 0, 0, 0, 0},
                         new float[] {0, 0, 0, 0, 0},
                         new float[] {0, 0, 0, 1, 0},
-                        new float[] {tintColor.R / (float)255, tintColor.G / (float)255, tintColor.B / (float)255, 0, 1},
+                        new float[] {tintColor.R / 255f, tintColor.G / 255f, tintColor.B / 255f, 0, 1},
                     });
                     attributes.SetColorMatrix(colorMatrix);
                     g.DrawImage(inBitmap, new Rectangle(0, 0, inBitmap.Width, inBitmap.Height), 0, 0, inBitmap.Width, inBitmap.Height, GraphicsUnit.Pixel, attributes);
