@@ -109,7 +109,7 @@ namespace Probe_API.CustomView
         /// Default PW frame rate until SetPWFPS is called; used by CalHeartRate and the DT
         /// calculation.
         /// </summary>
-        int m_strPWPara_FPS = 444;
+        int pwFPS = 444;
 
         int dx_move = 0;
 
@@ -218,8 +218,7 @@ namespace Probe_API.CustomView
             // 画虚线
             paintDash = new Pen(Color.Yellow, 2);
             paintDash.DashStyle = System.Drawing.Drawing2D.DashStyle.Custom;
-            float[] pattern = { 5f, 10f };
-            paintDash.DashPattern = pattern;
+            paintDash.DashPattern = new float[] { 5f, 10f };
             paintDash.DashOffset = 10;
             paintDash.LineJoin = System.Drawing.Drawing2D.LineJoin.Round;
             paintDash.StartCap = System.Drawing.Drawing2D.LineCap.Round;
@@ -275,7 +274,7 @@ namespace Probe_API.CustomView
         }
 
         /// <summary>
-        /// Places the default markers; x_move, y_move, s and ss form an identity transform. Example
+        /// Places the default markers; x_move, y_move, sx and sy form an identity transform. Example
         /// for a 900x900 canvas: HR ends at X 300 and 400 on row 450, period lines from 0 to 900,
         /// and both vertical lines at X 150 from Y 225 to 450.
         /// </summary>
@@ -283,9 +282,9 @@ namespace Probe_API.CustomView
         {
             // 心率
             float x_move = 0;
-            float s = 1;
+            float sx = 1;
             float y_move = 0;
-            float ss = 1;
+            float sy = 1;
 
             this.canvasWidth = canvasWidth; // 屏幕图像的宽度
             this.canvasHeight = canvasHeight;
@@ -304,19 +303,19 @@ namespace Probe_API.CustomView
             measure_v_minimum_dist = canvasHeight / 100; // 垂直测量两点间最小距离
 
             // 心率
-            point1.X = (int)((x - x_move) / s);
-            point1.Y = (int)((y - y_move) / ss);
-            point2.X = (int)((x + time_difference - x_move) / s);
-            point2.Y = (int)((y - y_move) / ss);
+            point1.X = (int)((x - x_move) / sx);
+            point1.Y = (int)((y - y_move) / sy);
+            point2.X = (int)((x + time_difference - x_move) / sx);
+            point2.Y = (int)((y - y_move) / sy);
             pointMid.X = (point1.X + point2.X) / 2;
             pointMid.Y = (point1.Y + point2.Y) / 2;
 
             pointTop1.X = pointBottom1.X = point1.X;
             pointTop2.X = pointBottom2.X = point2.X;
             pointTop1.Y = pointTop2.Y = 0;
-            pointBottom1.Y = pointBottom2.Y = (int)((canvasHeight - y_move) / ss);
+            pointBottom1.Y = pointBottom2.Y = (int)((canvasHeight - y_move) / sy);
 
-            initY = (int)((y - y_move) / ss);
+            initY = (int)((y - y_move) / sy);
 
             CalHeartRate();
 
@@ -327,10 +326,10 @@ namespace Probe_API.CustomView
             //垂直测量（第一组）
             x = canvasWidth / 6;
             y = canvasHeight / 3;
-            point1_v.X = (int)((x - x_move) / s);
-            point1_v.Y = (int)((y * 0.75 - y_move) / ss);
-            point2_v.X = (int)((x - x_move) / s);
-            point2_v.Y = (int)((y * 1.5 - y_move) / ss);
+            point1_v.X = (int)((x - x_move) / sx);
+            point1_v.Y = (int)((y * 0.75 - y_move) / sy);
+            point2_v.X = (int)((x - x_move) / sx);
+            point2_v.Y = (int)((y * 1.5 - y_move) / sy);
             pointMid_v.X = point1_v.X;
             pointMid_v.Y = (point1_v.Y + point2_v.Y) / 2;
 
@@ -345,10 +344,10 @@ namespace Probe_API.CustomView
 
             x = canvasWidth / 6;
             y = canvasHeight / 3;
-            point1_v2.X = (int)((x - x_move) / s);
-            point1_v2.Y = (int)((y * 0.75 - y_move) / ss);
-            point2_v2.X = (int)((x - x_move) / s);
-            point2_v2.Y = (int)((y * 1.5 - y_move) / ss);
+            point1_v2.X = (int)((x - x_move) / sx);
+            point1_v2.Y = (int)((y * 0.75 - y_move) / sy);
+            point2_v2.X = (int)((x - x_move) / sx);
+            point2_v2.Y = (int)((y * 1.5 - y_move) / sy);
             pointMid_v2.X = point1_v2.X;
             pointMid_v2.Y = (point1_v2.Y + point2_v2.Y) / 2;
 
@@ -600,7 +599,7 @@ namespace Probe_API.CustomView
                         new float[] {0, 0, 0, 0, 0},
                         new float[] {0, 0, 0, 0, 0},
                         new float[] {0, 0, 0, 1, 0},
-                        new float[] {tintColor.R / (float)255, tintColor.G / (float)255, tintColor.B / (float)255, 0, 1},
+                        new float[] {tintColor.R / 255f, tintColor.G / 255f, tintColor.B / 255f, 0, 1},
                     });
                     attributes.SetColorMatrix(colorMatrix);
                     g.DrawImage(inBitmap, new Rectangle(0, 0, inBitmap.Width, inBitmap.Height), 0, 0, inBitmap.Width, inBitmap.Height, GraphicsUnit.Pixel, attributes);
@@ -1220,7 +1219,7 @@ namespace Probe_API.CustomView
                 // shown as 225.23 ms.
                 var dis = Math.Abs(end.X - start.X);
                 var realDis = dis / canvasWidth * bitmapBuffer_width;
-                DT = realDis / m_strPWPara_FPS;
+                DT = realDis / pwFPS;
             }
 
             if (E != 0 && DT != 0)
@@ -1281,8 +1280,7 @@ namespace Probe_API.CustomView
             paint.Dispose();
             paint = new Pen(Color.LimeGreen, 3);
             paint.DashStyle = System.Drawing.Drawing2D.DashStyle.Custom;
-            float[] pattern = { 3f, 3f };
-            paint.DashPattern = pattern;
+            paint.DashPattern = new float[] { 3f, 3f };
             paint.DashOffset = 0;
 
             // 周期线
@@ -1491,8 +1489,8 @@ namespace Probe_API.CustomView
             // zero Y delta, which keeps both ends on one row.
             int py = (int)canvasInitY;
             // The vertical lines use the real mouse position.
-            int px2 = e.X;
-            int py2 = e.Y;
+            int mouseX = e.X;
+            int mouseY = e.Y;
             switch (motion)
             {
                 case AppConstant.MotionEvent.Down:
@@ -1616,8 +1614,8 @@ namespace Probe_API.CustomView
                                     {
                                         float x = icon.GetX() * sx + tx;
                                         float y = icon.GetY() * sy + ty;
-                                        double disx = x - px2;
-                                        double disy = y - py2;
+                                        double disx = x - mouseX;
+                                        double disy = y - mouseY;
                                         double dis = Math.Sqrt(Math.Pow(disx, 2) + Math.Pow(disy, 2));
                                         // After a long press has offered deletion, a press on end
                                         // 2 of the first line removes that line, and any other
@@ -1646,8 +1644,8 @@ namespace Probe_API.CustomView
                                             isShowDashline = true;
                                             balID = icon.GetID();
                                             touchMode_v = TouchMode.DRAG;
-                                            mMotionDownX = px2;
-                                            mMotionDownY = py2;
+                                            mMotionDownX = mouseX;
+                                            mMotionDownY = mouseY;
                                             mScrollX = icon.GetX();
                                             mScrollY = icon.GetY();
                                             break;
@@ -1657,8 +1655,8 @@ namespace Probe_API.CustomView
 
                                 float dx_v = pointMid_v.X * sx + tx;
                                 float dy_v = pointMid_v.Y * sy + ty;
-                                double disx_v = dx_v - px2;
-                                double disy_v = dy_v - py2;
+                                double disx_v = dx_v - mouseX;
+                                double disy_v = dy_v - mouseY;
                                 double dis_v = Math.Sqrt(Math.Pow(disx_v, 2) + Math.Pow(disy_v, 2));
                                 if (dis_v < midBall_v.GetWidthOfBall() * 3)
                                 {
@@ -1667,8 +1665,8 @@ namespace Probe_API.CustomView
                                     isFirstVerticalLine = true;
                                     isShowDashline = true;
                                     touchMode_v = TouchMode.MOVE;
-                                    mMotionDownX = px2;
-                                    mMotionDownY = py2;
+                                    mMotionDownX = mouseX;
+                                    mMotionDownY = mouseY;
                                     mScrollX = pointMid_v.X;
                                     mScrollY = pointMid_v.Y;
                                 }
@@ -1690,8 +1688,8 @@ namespace Probe_API.CustomView
                                     {
                                         float x = icon.GetX() * sx + tx;
                                         float y = icon.GetY() * sy + ty;
-                                        double disx = x - px2;
-                                        double disy = y - py2;
+                                        double disx = x - mouseX;
+                                        double disy = y - mouseY;
                                         double dis = Math.Sqrt(Math.Pow(disx, 2) + Math.Pow(disy, 2));
                                         if (canDeleteSecond && icon.GetID() == 4)
                                         {
@@ -1715,8 +1713,8 @@ namespace Probe_API.CustomView
                                             isShowDashline = true;
                                             balID = icon.GetID();
                                             touchMode_v = TouchMode.DRAG;
-                                            mMotionDownX = px2;
-                                            mMotionDownY = py2;
+                                            mMotionDownX = mouseX;
+                                            mMotionDownY = mouseY;
                                             mScrollX = icon.GetX();
                                             mScrollY = icon.GetY();
                                             break;
@@ -1726,8 +1724,8 @@ namespace Probe_API.CustomView
 
                                 float dx_v2 = pointMid_v2.X * sx + tx;
                                 float dy_v2 = pointMid_v2.Y * sy + ty;
-                                double disx_v2 = dx_v2 - px2;
-                                double disy_v2 = dy_v2 - py2;
+                                double disx_v2 = dx_v2 - mouseX;
+                                double disy_v2 = dy_v2 - mouseY;
                                 double dis_v2 = Math.Sqrt(Math.Pow(disx_v2, 2) + Math.Pow(disy_v2, 2));
                                 if (dis_v2 < midBall_v2.GetWidthOfBall() * 3)
                                 {
@@ -1735,8 +1733,8 @@ namespace Probe_API.CustomView
                                     isSecondVerticalLine = true;
                                     isShowDashline = true;
                                     touchMode_v = TouchMode.MOVE;
-                                    mMotionDownX = px2;
-                                    mMotionDownY = py2;
+                                    mMotionDownX = mouseX;
+                                    mMotionDownY = mouseY;
                                     mScrollX = pointMid_v2.X;
                                     mScrollY = pointMid_v2.Y;
                                 }
@@ -1834,8 +1832,8 @@ namespace Probe_API.CustomView
                         }
                         else if (touchMode_v == TouchMode.MOVE)//整条垂直线平移操作
                         {
-                            var x = mScrollX + (px2 - mMotionDownX) / sx;
-                            var y = mScrollY + (py2 - mMotionDownY) / sy;
+                            var x = mScrollX + (mouseX - mMotionDownX) / sx;
+                            var y = mScrollY + (mouseY - mMotionDownY) / sy;
 
                             if (isSecondVerticalLine)
                             {
@@ -1907,11 +1905,11 @@ namespace Probe_API.CustomView
                         }
                         else if (touchMode_v == TouchMode.DRAG)
                         {
-                            var x = mScrollX + (px2 - mMotionDownX) / sx;
+                            var x = mScrollX + (mouseX - mMotionDownX) / sx;
                             // mOffsetY (35 dip) is subtracted, so the dragged end sits that far
                             // above where the cursor alone would put it. At 96 DPI that is 35 px,
                             // at 144 DPI 53 px.
-                            var y = mScrollY + (py2 - mMotionDownY) / sy - mOffsetY;
+                            var y = mScrollY + (mouseY - mMotionDownY) / sy - mOffsetY;
 
                             // 限制上下移动边界
                             if (y * sy + ty < 0) y = (0 - ty) / sy;
@@ -2455,7 +2453,7 @@ namespace Probe_API.CustomView
         }
         public void SetPWFPS(int fps)
         {
-            m_strPWPara_FPS = fps;
+            pwFPS = fps;
         }
 
         public int GetImgDX()
@@ -2511,37 +2509,34 @@ namespace Probe_API.CustomView
             // first calculation.
             if (mode == EnumMode.MODE_PW)
             {
-                t = (float)realx / m_strPWPara_FPS;
+                t = realx / pwFPS;
             }
             else
             {
                 if (this.IsTrueMmode)
                 {
-                    t = (float)realx / prfMmode;
+                    t = realx / prfMmode;
                 }
                 else
                 {
-                    t = (float)realx / frameRateBmode;
+                    t = realx / frameRateBmode;
                 }
 
             }
             T = t;
             // Float division does not throw. Ends at the same X give T = 0 and an infinite HR; a
             // zero rate gives an infinite T and HR 0.
-            float hearRate = 1.0f / t * 60.0f;
-            this.hearRate = hearRate;
+            hearRate = 1.0f / t * 60.0f;
         }
 
         public string GetReportMVerticalMeasureDistance()
         {
-            string str = string.Format(CultureInfo.InvariantCulture, "{0:F3}", this.MVerticalMeasure);
-            return str;
+            return string.Format(CultureInfo.InvariantCulture, "{0:F3}", this.MVerticalMeasure);
         }
 
         public string GetReportMVerticalMeasureDistance2()
         {
-            string str = string.Format(CultureInfo.InvariantCulture, "{0:F3}", this.MVerticalMeasure2);
-            return str;
+            return string.Format(CultureInfo.InvariantCulture, "{0:F3}", this.MVerticalMeasure2);
         }
 
         /// <summary>
@@ -2589,7 +2584,7 @@ namespace Probe_API.CustomView
                     count = 0;
                 id = count++;
 
-                int dd = 2;
+                int sizeDivisor = 2;
                 var assembly = Assembly.GetExecutingAssembly();
 
                 
@@ -2601,7 +2596,7 @@ namespace Probe_API.CustomView
                     {
                         using (Bitmap bmpimg = new Bitmap(stream))
                         {
-                            bitmap = new Bitmap(bmpimg, new Size(bmpimg.Width / dd, bmpimg.Height / dd));
+                            bitmap = new Bitmap(bmpimg, new Size(bmpimg.Width / sizeDivisor, bmpimg.Height / sizeDivisor));
                         }
                     }
                 }
