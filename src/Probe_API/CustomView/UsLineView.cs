@@ -233,7 +233,7 @@ namespace Probe_API.CustomView
 
                 else if (mode == Listner.EnumMode.MODE_PW)
                 {
-                    CalcR((float)pointMiddle.X, (float)pointMiddle.Y);
+                    CalcR(pointMiddle.X, pointMiddle.Y);
 
                     if (!LibManager.libGetMirrorBmode2()) // 페이션트 불침습 지침 미러모드 비활성시
                     {
@@ -550,8 +550,8 @@ namespace Probe_API.CustomView
             float diffX = x - convexOrigin.X;
             float diffY = Math.Abs(y - convexOrigin.Y);
             lineTheta = AtanF(diffX / diffY);
-            sinTheta = SinF((float)lineTheta);
-            cosTheta = CosF((float)lineTheta);
+            sinTheta = SinF(lineTheta);
+            cosTheta = CosF(lineTheta);
         }
 
         // 원호모드에서 focus슬라이더 y값 조정시 dopplerbeam값 설정
@@ -651,12 +651,12 @@ namespace Probe_API.CustomView
                         lineTheta = maxTheta * (LibManager.libGetScanlinePWmode() * 2 - 1);
                         // The middle point sits at that depth on that line, where Start and the
                         // release measure middleR from.
-                        pointMiddle.X = convexOrigin.X + middleR * SinF((float)lineTheta);
-                        pointMiddle.Y = convexOrigin.Y + middleR * CosF((float)lineTheta);
+                        pointMiddle.X = convexOrigin.X + middleR * SinF(lineTheta);
+                        pointMiddle.Y = convexOrigin.Y + middleR * CosF(lineTheta);
                     }
                 }
-                sinTheta = SinF((float)lineTheta);
-                cosTheta = CosF((float)lineTheta);
+                sinTheta = SinF(lineTheta);
+                cosTheta = CosF(lineTheta);
                 pointTop.X = convexOrigin.X + minR * sinTheta;
                 pointTop.Y = convexOrigin.Y + minR * cosTheta;
                 pointBottom.X = convexOrigin.X + maxR * sinTheta;
@@ -748,7 +748,7 @@ namespace Probe_API.CustomView
             if (r == 0)
                 corrAngle = Math.Abs(LibManager.libLelGetParam(2, 15));
             else
-                corrAngle = ToDegrees((float)lineTheta) * -1;
+                corrAngle = ToDegrees(lineTheta) * -1;
 
             // Degrees from horizontal before conversion. In the convex case corrAngle is −θ, so
             // the marker turns with the scan line. The device value is truncated to int. For
