@@ -537,9 +537,8 @@ namespace Probe_API.CustomView
 
             maxR = LibManager.libGetImageHeightPx() - convexOrigin.Y;
             imgR = maxR - minR;
-            float nativeTheta = LibManager.libGetTheta();
             // Treated as the fan half-angle, both by IsInside and by the scan-line mapping.
-            this.maxTheta = nativeTheta;
+            this.maxTheta = LibManager.libGetTheta();
         }
 
         private void CalcTheta(float x, float y)
@@ -832,9 +831,8 @@ namespace Probe_API.CustomView
             // 커스텀 ugrading 엘리먼트 값을 조정시 M모드에서 scanline을 width의 중앙에 놓이게 하기 위해 사용함
             if (newScanlineMmode < 0) newScanlineMmode = 0f;
             if (newScanlineMmode > 1) newScanlineMmode = 1f;
-            int _element = LibManager.libGetElement();
 
-            return (int)(newScanlineMmode * (_element - 1));
+            return (int)(newScanlineMmode * (LibManager.libGetElement() - 1));
         }
 
 
