@@ -366,8 +366,6 @@ namespace Probe_API.CustomView
             float MSCALE_X = values[Matrix.MSCALE_X];
             float MTRANS_Y = values[Matrix.MTRANS_Y];
             float MSCALE_Y = values[Matrix.MSCALE_Y];
-            float screenX = e.X;
-            float screenY = e.Y;
 
             switch (motion)
             {
