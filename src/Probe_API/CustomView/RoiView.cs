@@ -409,7 +409,7 @@ namespace Probe_API.CustomView
                 else
                 {
                     y1 = y3 = h * roiExtendY / LibManager.libGetDepth();
-                    y0 = y2 = (float)h * (twiceDepth * 1.0f / LibManager.libGetDepth());
+                    y0 = y2 = h * (twiceDepth / LibManager.libGetDepth());
                 }
 
 
@@ -1441,7 +1441,7 @@ namespace Probe_API.CustomView
             // Example: x0 = 200, y0 = 100, tan = 0.5 and width 640 give 150 / 640 ≈ 0.234.
             float roiX = ball0.GetX() - ball0.GetY() * LibManager.libGetColorAngleTan();
 
-            float percent = roiX / (float)LibManager.libGetImageWidthPx();
+            float percent = roiX / LibManager.libGetImageWidthPx();
 
             if (percent > 0.5f)
             {
