@@ -1520,8 +1520,7 @@ namespace Probe_API.CustomView
                 else
                 {
                     if (y < b0y || y > b2y) return false;
-                    float offsetX = 0;
-                    offsetX = (y - b0y) * LibManager.libGetColorAngleTan();
+                    float offsetX = (y - b0y) * LibManager.libGetColorAngleTan();
                     if (x >= b0x + offsetX && x <= b1x + offsetX)
                     {
                         return true;
@@ -1660,8 +1659,7 @@ namespace Probe_API.CustomView
         public float GetBallX(int id)
         {
             // The list index equals the handle id because Init adds the balls in id order.
-            float bx = balls[id].point.X;
-            return bx;
+            return balls[id].point.X;
         }
 
         public void SetBallX(int id, float x)
@@ -1671,8 +1669,7 @@ namespace Probe_API.CustomView
 
         public float GetBallY(int id)
         {
-            float by = balls[id].point.Y;
-            return by;
+            return balls[id].point.Y;
         }
 
         public void SetBallY(int id, float y)
