@@ -1607,9 +1607,9 @@ namespace Probe_API.CustomView
             convexOrigin.X = originXPx;
             convexOrigin.Y = originYPx;
 
-            float d = LibManager.libGetTheta();
-            maxTheta = d;
-            maxDeltaTheta = d;
+            float theta = LibManager.libGetTheta();
+            maxTheta = theta;
+            maxDeltaTheta = theta;
 
             if (r == 0)
             {
