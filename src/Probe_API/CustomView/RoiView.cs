@@ -876,7 +876,7 @@ namespace Probe_API.CustomView
                             float right;
                             float minHeight2;
                             float minHeight3;
-                            float width, height, height2, height3, deltaX;
+                            float width, height, deltaX;
                             // The steering tangent is converted to screen pixels: a vertical step
                             // of d screen px shifts x by d·tan·scaleX/scaleY. Example: tan = 0.5,
                             // scaleX = 2 and scaleY = 1 give 1 px of shift per px of height.
