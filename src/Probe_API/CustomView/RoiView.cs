@@ -1405,17 +1405,17 @@ namespace Probe_API.CustomView
             float rho = CalDist(newMidX, newMidY, convexOrigin.X, convexOrigin.Y);
 
             float halfRoiDepth = roiDepth / 2;
-            // first is the far radius the sector would get. It must be at least r + roiDepth, so
+            // endRho is the far radius the sector would get. It must be at least r + roiDepth, so
             // the near arc stays at r or beyond, and at most maxEndRho. Example: r = 100, depth
             // 200 and a pointer at rho 150 give a far radius of 250 < 300, so rho becomes 200 and
             // the near arc sits at 100.
-            float first = rho + halfRoiDepth;
-            float min2 = r + roiDepth;
-            if (first < min2)
+            float endRho = rho + halfRoiDepth;
+            float minEndRho = r + roiDepth;
+            if (endRho < minEndRho)
             {
-                rho = min2 - halfRoiDepth;
+                rho = minEndRho - halfRoiDepth;
             }
-            else if (first > maxEndRho)
+            else if (endRho > maxEndRho)
             {
                 rho = maxEndRho - halfRoiDepth;
             }
