@@ -1327,12 +1327,12 @@ namespace Probe_API.CustomView
         private void MoveLinearRoi(float diffX, float diffY)
         {
 
-            float min = 0 - ball0.GetY();
-            // min keeps the top edge at or below y = 0, and max keeps the bottom edge at or above
+            float minDiffY = 0 - ball0.GetY();
+            // minDiffY keeps the top edge at or below y = 0, and maxDiffY keeps the bottom edge at or above
             // H / sqrt(1 + tan²).
-            float max = LibManager.libGetImageHeightPx() / (float)Math.Sqrt(1 + LibManager.libGetColorAngleTan() * LibManager.libGetColorAngleTan()) - ball2.GetY();
-            if (diffY < min) diffY = min;
-            else if (diffY > max) diffY = max;
+            float maxDiffY = LibManager.libGetImageHeightPx() / (float)Math.Sqrt(1 + LibManager.libGetColorAngleTan() * LibManager.libGetColorAngleTan()) - ball2.GetY();
+            if (diffY < minDiffY) diffY = minDiffY;
+            else if (diffY > maxDiffY) diffY = maxDiffY;
 
             // The vertical step is applied first because the x limits below are computed from the
             // moved y.
@@ -1341,30 +1341,30 @@ namespace Probe_API.CustomView
             ball2.AddY(diffY);
             ball3.AddY(diffY);
 
-            // min2 keeps the top-left corner at or right of x = y0·tan, which is where the left
-            // side, extended up to y = 0, meets the left image edge. max2 does the same for the
+            // minDiffX keeps the top-left corner at or right of x = y0·tan, which is where the left
+            // side, extended up to y = 0, meets the left image edge. maxDiffX does the same for the
             // right side against the image width. Example: y0 = 100, tan = 0.5 and x0 = 80 give
-            // min2 = -30, so the box can move at most 30 px left.
-            float min2 = ball0.GetY() * LibManager.libGetColorAngleTan() - ball0.GetX();
-            float max2 = ball1.GetY() * LibManager.libGetColorAngleTan() - ball1.GetX() + LibManager.libGetImageWidthPx();
+            // minDiffX = -30, so the box can move at most 30 px left.
+            float minDiffX = ball0.GetY() * LibManager.libGetColorAngleTan() - ball0.GetX();
+            float maxDiffX = ball1.GetY() * LibManager.libGetColorAngleTan() - ball1.GetX() + LibManager.libGetImageWidthPx();
             // When leaning left or level, the top-left corner itself must also stay at x ≥ 0. When
             // leaning right, the top-right corner must stay at x ≤ image width.
             if (LibManager.libGetColorAngleTan() <= 0)
             {
-                if (min2 < -ball0.GetX()) min2 = -ball0.GetX();
+                if (minDiffX < -ball0.GetX()) minDiffX = -ball0.GetX();
             }
             else
             {
-                if (max2 > LibManager.libGetImageWidthPx() - ball1.GetX()) max2 = LibManager.libGetImageWidthPx() - ball1.GetX();
+                if (maxDiffX > LibManager.libGetImageWidthPx() - ball1.GetX()) maxDiffX = LibManager.libGetImageWidthPx() - ball1.GetX();
             }
 
-            if (diffX < min2)
+            if (diffX < minDiffX)
             {
-                diffX = min2;
+                diffX = minDiffX;
             }
-            else if (diffX > max2)
+            else if (diffX > maxDiffX)
             {
-                diffX = max2;
+                diffX = maxDiffX;
             }
 
             // The width is capped to what fits on the top row: the image width less the steering
