@@ -183,10 +183,10 @@ namespace Probe_API.CustomView
         /// </summary>
         public void StartAngle(int canvasWidth, int canvasHeight, float[] matrixValues, bool dual)
         {
-            float mTransX = matrixValues[(int)Utils.Matrix.MTRANS_X];
-            float mScaleX = matrixValues[(int)Utils.Matrix.MSCALE_X];
-            float mTransY = matrixValues[(int)Utils.Matrix.MTRANS_Y];
-            float mScaleY = matrixValues[(int)Utils.Matrix.MSCALE_Y];
+            float mTransX = matrixValues[Utils.Matrix.MTRANS_X];
+            float mScaleX = matrixValues[Utils.Matrix.MSCALE_X];
+            float mTransY = matrixValues[Utils.Matrix.MTRANS_Y];
+            float mScaleY = matrixValues[Utils.Matrix.MSCALE_Y];
             // canvasHeight / 3 is integer division and the Y values are cast to int, so the Y
             // coordinates start as whole numbers.
             PointF pointPeak = new PointF((canvasWidth / 2f - mTransX) / mScaleX, (int)((canvasHeight / 3 - mTransY) / mScaleY));
@@ -220,10 +220,10 @@ namespace Probe_API.CustomView
             mTriangle.mPointPeak = pointPeak;
             mTriangle.mEndPointLeft = pointEndLeft;
             mTriangle.mEndPointRight = pointEndRight;
-            float mTransX = matrixValues[(int)Utils.Matrix.MTRANS_X];
-            float mScaleX = matrixValues[(int)Utils.Matrix.MSCALE_X];
-            float mTransY = matrixValues[(int)Utils.Matrix.MTRANS_Y];
-            float mScaleY = matrixValues[(int)Utils.Matrix.MSCALE_Y];
+            float mTransX = matrixValues[Utils.Matrix.MTRANS_X];
+            float mScaleX = matrixValues[Utils.Matrix.MSCALE_X];
+            float mTransY = matrixValues[Utils.Matrix.MTRANS_Y];
+            float mScaleY = matrixValues[Utils.Matrix.MSCALE_Y];
             imgWidth = (canvasWidth - mTransX) / mScaleX;
             imgHeight = (canvasHeight - mTransY) / mScaleY;
             mTextOffsetX = 270;
@@ -288,10 +288,10 @@ namespace Probe_API.CustomView
         /// </summary>
         private int CalculateAngle(float[] matrixValues)
         {
-            float mTransX = matrixValues[(int)Utils.Matrix.MTRANS_X];
-            float mScaleX = matrixValues[(int)Utils.Matrix.MSCALE_X];
-            float mTransY = matrixValues[(int)Utils.Matrix.MTRANS_Y];
-            float mScaleY = matrixValues[(int)Utils.Matrix.MSCALE_Y];
+            float mTransX = matrixValues[Utils.Matrix.MTRANS_X];
+            float mScaleX = matrixValues[Utils.Matrix.MSCALE_X];
+            float mTransY = matrixValues[Utils.Matrix.MTRANS_Y];
+            float mScaleY = matrixValues[Utils.Matrix.MSCALE_Y];
             PointF pointPeak = new PointF(mTriangle.mPointPeak.X * mScaleX + mTransX, mTriangle.mPointPeak.Y * mScaleY + mTransY);
             PointF pointEndLeft = new PointF(mTriangle.mEndPointLeft.X * mScaleX + mTransX, mTriangle.mEndPointLeft.Y * mScaleY + mTransY);
             PointF pointEndRight = new PointF(mTriangle.mEndPointRight.X * mScaleX + mTransX, mTriangle.mEndPointRight.Y * mScaleY + mTransY);
@@ -302,10 +302,10 @@ namespace Probe_API.CustomView
         /* Drag endpoint leftx */
         private void DragLeftPoint(float x, float y, float[] matrixValues)
         {
-            float mTransX = matrixValues[(int)Utils.Matrix.MTRANS_X];
-            float mScaleX = matrixValues[(int)Utils.Matrix.MSCALE_X];
-            float mTransY = matrixValues[(int)Utils.Matrix.MTRANS_Y];
-            float mScaleY = matrixValues[(int)Utils.Matrix.MSCALE_Y];
+            float mTransX = matrixValues[Utils.Matrix.MTRANS_X];
+            float mScaleX = matrixValues[Utils.Matrix.MSCALE_X];
+            float mTransY = matrixValues[Utils.Matrix.MTRANS_Y];
+            float mScaleY = matrixValues[Utils.Matrix.MSCALE_Y];
 
             // The left end is truncated to whole image units, while the peak and right end keep
             // fractions.
@@ -324,10 +324,10 @@ namespace Probe_API.CustomView
         /* Drag endpoint peak */
         private void DragPeakPoint(float x, float y, float[] matrixValues)
         {
-            float mTransX = matrixValues[(int)Utils.Matrix.MTRANS_X];
-            float mScaleX = matrixValues[(int)Utils.Matrix.MSCALE_X];
-            float mTransY = matrixValues[(int)Utils.Matrix.MTRANS_Y];
-            float mScaleY = matrixValues[(int)Utils.Matrix.MSCALE_Y];
+            float mTransX = matrixValues[Utils.Matrix.MTRANS_X];
+            float mScaleX = matrixValues[Utils.Matrix.MSCALE_X];
+            float mTransY = matrixValues[Utils.Matrix.MTRANS_Y];
+            float mScaleY = matrixValues[Utils.Matrix.MSCALE_Y];
 
             mTriangle.mPointPeak.X = (x - mTransX) / mScaleX;
             mTriangle.mPointPeak.Y = (y - mTransY) / mScaleY - mOffsetY / mScaleY;
@@ -341,10 +341,10 @@ namespace Probe_API.CustomView
         /* Drag endpoint rightx */
         private void DragRightPoint(float x, float y, float[] matrixValues)
         {
-            float mTransX = matrixValues[(int)Utils.Matrix.MTRANS_X];
-            float mScaleX = matrixValues[(int)Utils.Matrix.MSCALE_X];
-            float mTransY = matrixValues[(int)Utils.Matrix.MTRANS_Y];
-            float mScaleY = matrixValues[(int)Utils.Matrix.MSCALE_Y];
+            float mTransX = matrixValues[Utils.Matrix.MTRANS_X];
+            float mScaleX = matrixValues[Utils.Matrix.MSCALE_X];
+            float mTransY = matrixValues[Utils.Matrix.MTRANS_Y];
+            float mScaleY = matrixValues[Utils.Matrix.MSCALE_Y];
 
             mTriangle.mEndPointRight.X = (x - mTransX) / mScaleX;
             mTriangle.mEndPointRight.Y = (y - mTransY) / mScaleY - mOffsetY / mScaleY;
@@ -358,10 +358,10 @@ namespace Probe_API.CustomView
         /* Drag the triangle */
         private void DragTriangle(float offsetX, float offsetY, float[] matrixValues)
         {
-            float mTransX = matrixValues[(int)Utils.Matrix.MTRANS_X];
-            float mScaleX = matrixValues[(int)Utils.Matrix.MSCALE_X];
-            float mTransY = matrixValues[(int)Utils.Matrix.MTRANS_Y];
-            float mScaleY = matrixValues[(int)Utils.Matrix.MSCALE_Y];
+            float mTransX = matrixValues[Utils.Matrix.MTRANS_X];
+            float mScaleX = matrixValues[Utils.Matrix.MSCALE_X];
+            float mTransY = matrixValues[Utils.Matrix.MTRANS_Y];
+            float mScaleY = matrixValues[Utils.Matrix.MSCALE_Y];
             mTriangle.mEndPointRight.X += offsetX / mScaleX;
             mTriangle.mEndPointRight.Y += offsetY / mScaleY;
             mTriangle.mEndPointLeft.X += offsetX / mScaleX;
@@ -384,10 +384,10 @@ namespace Probe_API.CustomView
         /* Check if it can be dragged */
         private bool CanDrag(float x, float y, float[] matrixValues)
         {
-            float mTransX = matrixValues[(int)Utils.Matrix.MTRANS_X];
-            float mScaleX = matrixValues[(int)Utils.Matrix.MSCALE_X];
-            float mTransY = matrixValues[(int)Utils.Matrix.MTRANS_Y];
-            float mScaleY = matrixValues[(int)Utils.Matrix.MSCALE_Y];
+            float mTransX = matrixValues[Utils.Matrix.MTRANS_X];
+            float mScaleX = matrixValues[Utils.Matrix.MSCALE_X];
+            float mTransY = matrixValues[Utils.Matrix.MTRANS_Y];
+            float mScaleY = matrixValues[Utils.Matrix.MSCALE_Y];
 
             double distanceLeft = Math.Abs(Math.Sqrt(Math.Pow(x - (mTriangle.mEndPointLeft.X * mScaleX + mTransX), 2) + Math.Pow(y - (mTriangle.mEndPointLeft.Y * mScaleY + mTransY), 2)));
             double distanceRight = Math.Abs(Math.Sqrt(Math.Pow(x - (mTriangle.mEndPointRight.X * mScaleX + mTransX), 2) + Math.Pow(y - (mTriangle.mEndPointRight.Y * mScaleY + mTransY), 2)));
@@ -465,10 +465,10 @@ namespace Probe_API.CustomView
 
         private void DrawPath(Graphics graphics, float[] matrixValues)
         {
-            float mTransX = matrixValues[(int)Utils.Matrix.MTRANS_X];
-            float mScaleX = matrixValues[(int)Utils.Matrix.MSCALE_X];
-            float mTransY = matrixValues[(int)Utils.Matrix.MTRANS_Y];
-            float mScaleY = matrixValues[(int)Utils.Matrix.MSCALE_Y];
+            float mTransX = matrixValues[Utils.Matrix.MTRANS_X];
+            float mScaleX = matrixValues[Utils.Matrix.MSCALE_X];
+            float mTransY = matrixValues[Utils.Matrix.MTRANS_Y];
+            float mScaleY = matrixValues[Utils.Matrix.MSCALE_Y];
 
             mPath.Reset();
             mPath.StartFigure();
@@ -481,10 +481,10 @@ namespace Probe_API.CustomView
 
         private void DrawBall(Graphics graphics, float[] matrixValues)
         {
-            float mTransX = matrixValues[(int)Utils.Matrix.MTRANS_X];
-            float mScaleX = matrixValues[(int)Utils.Matrix.MSCALE_X];
-            float mTransY = matrixValues[(int)Utils.Matrix.MTRANS_Y];
-            float mScaleY = matrixValues[(int)Utils.Matrix.MSCALE_Y];
+            float mTransX = matrixValues[Utils.Matrix.MTRANS_X];
+            float mScaleX = matrixValues[Utils.Matrix.MSCALE_X];
+            float mTransY = matrixValues[Utils.Matrix.MTRANS_Y];
+            float mScaleY = matrixValues[Utils.Matrix.MSCALE_Y];
 
             // The circles are always white; SetAngleColor does not affect them.
             mPaintBall.Color = Color.White;
@@ -504,10 +504,10 @@ namespace Probe_API.CustomView
         /// </summary>
         private void DrawArc(Graphics graphics, float[] matrixValues)
         {
-            float mTransX = matrixValues[(int)Utils.Matrix.MTRANS_X];
-            float mScaleX = matrixValues[(int)Utils.Matrix.MSCALE_X];
-            float mTransY = matrixValues[(int)Utils.Matrix.MTRANS_Y];
-            float mScaleY = matrixValues[(int)Utils.Matrix.MSCALE_Y];
+            float mTransX = matrixValues[Utils.Matrix.MTRANS_X];
+            float mScaleX = matrixValues[Utils.Matrix.MSCALE_X];
+            float mTransY = matrixValues[Utils.Matrix.MTRANS_Y];
+            float mScaleY = matrixValues[Utils.Matrix.MSCALE_Y];
 
             // The transform is replaced rather than combined, so any transform already on graphics
             // does not apply to the arc. It is restored afterwards.
@@ -591,10 +591,10 @@ namespace Probe_API.CustomView
         /* Draw the dotted line */
         private void DrawDotLine(Graphics graphics, float[] matrixValues)
         {
-            float mTransX = matrixValues[(int)Utils.Matrix.MTRANS_X];
-            float mScaleX = matrixValues[(int)Utils.Matrix.MSCALE_X];
-            float mTransY = matrixValues[(int)Utils.Matrix.MTRANS_Y];
-            float mScaleY = matrixValues[(int)Utils.Matrix.MSCALE_Y];
+            float mTransX = matrixValues[Utils.Matrix.MTRANS_X];
+            float mScaleX = matrixValues[Utils.Matrix.MSCALE_X];
+            float mTransY = matrixValues[Utils.Matrix.MTRANS_Y];
+            float mScaleY = matrixValues[Utils.Matrix.MSCALE_Y];
             graphics.DrawLine(mPaintDotLine, mTriangle.mEndPointLeft.X * mScaleX + mTransX, mTriangle.mEndPointLeft.Y * mScaleY + mTransY, mTriangle.mEndPointRight.X * mScaleX + mTransX, mTriangle.mEndPointRight.Y * mScaleY + mTransY);
         }
 
@@ -606,10 +606,10 @@ namespace Probe_API.CustomView
         {
             if (!canDelete) return;
             
-            float mTransX = matrixValues[(int)Utils.Matrix.MTRANS_X];
-            float mScaleX = matrixValues[(int)Utils.Matrix.MSCALE_X];
-            float mTransY = matrixValues[(int)Utils.Matrix.MTRANS_Y];
-            float mScaleY = matrixValues[(int)Utils.Matrix.MSCALE_Y];
+            float mTransX = matrixValues[Utils.Matrix.MTRANS_X];
+            float mScaleX = matrixValues[Utils.Matrix.MSCALE_X];
+            float mTransY = matrixValues[Utils.Matrix.MTRANS_Y];
+            float mScaleY = matrixValues[Utils.Matrix.MSCALE_Y];
 
             if (deleteBallID == 1)
             {
@@ -739,10 +739,10 @@ namespace Probe_API.CustomView
         /// </summary>
         public bool OnLongPress(MouseEventArgs e, float[] matrixValues)
         {
-            float mTransX = matrixValues[(int)Utils.Matrix.MTRANS_X];
-            float mScaleX = matrixValues[(int)Utils.Matrix.MSCALE_X];
-            float mTransY = matrixValues[(int)Utils.Matrix.MTRANS_Y];
-            float mScaleY = matrixValues[(int)Utils.Matrix.MSCALE_Y];
+            float mTransX = matrixValues[Utils.Matrix.MTRANS_X];
+            float mScaleX = matrixValues[Utils.Matrix.MSCALE_X];
+            float mTransY = matrixValues[Utils.Matrix.MTRANS_Y];
+            float mScaleY = matrixValues[Utils.Matrix.MSCALE_Y];
             float pointX = e.X;
             float pointY = e.Y;
 
