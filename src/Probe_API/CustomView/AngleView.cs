@@ -514,10 +514,10 @@ namespace Probe_API.CustomView
             System.Drawing.Drawing2D.Matrix canvasMatrix = graphics.Transform;
 
             //Mobile canvas
-            Matrix matrixTrislate = new Matrix();
-            matrixTrislate.Translate(mTriangle.mPointPeak.X * mScaleX + mTransX,
+            Matrix matrixTranslate = new Matrix();
+            matrixTranslate.Translate(mTriangle.mPointPeak.X * mScaleX + mTransX,
                 mTriangle.mPointPeak.Y * mScaleY + mTransY);
-            graphics.Transform = matrixTrislate;
+            graphics.Transform = matrixTranslate;
 
             mPointLeftNew.X = mTriangle.mEndPointLeft.X * mScaleX + mTransX - (mTriangle.mPointPeak.X * mScaleX + mTransX);
             mPointLeftNew.Y = mTriangle.mEndPointLeft.Y * mScaleY + mTransY - (mTriangle.mPointPeak.Y * mScaleY + mTransY);
@@ -585,7 +585,7 @@ namespace Probe_API.CustomView
             //Restore the canvas
             graphics.Transform = canvasMatrix;
             canvasMatrix.Dispose();
-            matrixTrislate.Dispose();
+            matrixTranslate.Dispose();
         }
 
         /* Draw the dotted line */
