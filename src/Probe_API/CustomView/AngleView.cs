@@ -699,12 +699,12 @@ namespace Probe_API.CustomView
             PointF peakToLeft = VectorFrom2Point(pointPeak, pointLeft);
             PointF peakToRight = VectorFrom2Point(pointPeak, pointRight);
             
-            double offsetLeft = GetVectorLength(peakToLeft.X, peakToLeft.Y);
-            double offsetRight = GetVectorLength(peakToRight.X, peakToRight.Y);
+            double lengthLeft = GetVectorLength(peakToLeft.X, peakToLeft.Y);
+            double lengthRight = GetVectorLength(peakToRight.X, peakToRight.Y);
             
             double dotValue = DotProduct(peakToLeft, peakToRight);
             
-            double cosValue = dotValue / (offsetLeft * offsetRight);
+            double cosValue = dotValue / (lengthLeft * lengthRight);
             // Rounding can put the cosine of collinear arms just past 1 or -1.
             double angleRad = double.IsNaN(cosValue) ? 0 : Math.Acos(Math.Max(-1, Math.Min(1, cosValue)));
             double angleDegrees = angleRad * 180 / Math.PI;
