@@ -511,21 +511,21 @@ namespace Probe_API.CustomView
                 // This placement mirrors ball0 and ball1 about the vertical through the origin. It
                 // matches SetConvexBalls only because both branches above center the sector (start
                 // = -span/2).
-                float hh, vv;
-                hh = roiStartR * SinF(roiStartTheta);
-                vv = convexOrigin.Y + roiStartR * CosF(roiStartTheta);
-                ball0.SetX(convexOrigin.X + hh);
-                ball0.SetY(vv);
+                float offsetX, ballY;
+                offsetX = roiStartR * SinF(roiStartTheta);
+                ballY = convexOrigin.Y + roiStartR * CosF(roiStartTheta);
+                ball0.SetX(convexOrigin.X + offsetX);
+                ball0.SetY(ballY);
 
-                ball1.SetX(convexOrigin.X - hh);
-                ball1.SetY(vv);
+                ball1.SetX(convexOrigin.X - offsetX);
+                ball1.SetY(ballY);
 
-                hh = roiEndR * SinF(roiStartTheta);
-                vv = convexOrigin.Y + roiEndR * CosF(roiStartTheta);
-                ball2.SetX(convexOrigin.X - hh);
-                ball2.SetY(vv);
-                ball3.SetX(convexOrigin.X + hh);
-                ball3.SetY(vv);
+                offsetX = roiEndR * SinF(roiStartTheta);
+                ballY = convexOrigin.Y + roiEndR * CosF(roiStartTheta);
+                ball2.SetX(convexOrigin.X - offsetX);
+                ball2.SetY(ballY);
+                ball3.SetX(convexOrigin.X + offsetX);
+                ball3.SetY(ballY);
 
                 // The center is needed for the first move and by GetRoiCenterX/Y.
                 SetConvexMidRoi();
