@@ -705,31 +705,31 @@ namespace Probe_API.CustomView
 
                 // Near arc at roiStartR, drawn from the bounding square of a circle centered on
                 // the origin, mapped to screen corner by corner.
-                float outerLeft = convexOrigin.X - roiStartR;
-                float outerUp = convexOrigin.Y - roiStartR;
-                float outerRight = convexOrigin.X + roiStartR;
-                float outerDown = convexOrigin.Y + roiStartR;
-                outerLeft = outerLeft * canvasScaleX + canvasX;
-                outerUp = outerUp * canvasScaleY + canvasY;
-                outerRight = outerRight * canvasScaleX + canvasX;
-                outerDown = outerDown * canvasScaleY + canvasY;
-                RectangleF outerOval = new RectangleF(outerLeft, outerUp, outerRight - outerLeft, outerDown - outerUp);
+                float nearLeft = convexOrigin.X - roiStartR;
+                float nearUp = convexOrigin.Y - roiStartR;
+                float nearRight = convexOrigin.X + roiStartR;
+                float nearDown = convexOrigin.Y + roiStartR;
+                nearLeft = nearLeft * canvasScaleX + canvasX;
+                nearUp = nearUp * canvasScaleY + canvasY;
+                nearRight = nearRight * canvasScaleX + canvasX;
+                nearDown = nearDown * canvasScaleY + canvasY;
+                RectangleF nearOval = new RectangleF(nearLeft, nearUp, nearRight - nearLeft, nearDown - nearUp);
                 // GDI+ angles run clockwise from +x, so on screen 90° points straight down. Adding
                 // 90° maps theta (0 = down, positive = left) into that frame, and the sweep runs
                 // from the start edge to the end edge.
-                canvas.DrawArc(paint, outerOval, roiStartTheta * drRatio + 90, roiDiffTheta * drRatio);
+                canvas.DrawArc(paint, nearOval, roiStartTheta * drRatio + 90, roiDiffTheta * drRatio);
 
                 // Far arc at roiEndR, built the same way.
-                float innerLeft = convexOrigin.X - roiEndR;
-                float innerUp = convexOrigin.Y - roiEndR;
-                float innerRight = convexOrigin.X + roiEndR;
-                float innerDown = convexOrigin.Y + roiEndR;
-                innerLeft = innerLeft * canvasScaleX + canvasX;
-                innerUp = innerUp * canvasScaleY + canvasY;
-                innerRight = innerRight * canvasScaleX + canvasX;
-                innerDown = innerDown * canvasScaleY + canvasY;
-                RectangleF innerOval = new RectangleF(innerLeft, innerUp, innerRight - innerLeft, innerDown - innerUp);
-                canvas.DrawArc(paint, innerOval, roiStartTheta * drRatio + 90, roiDiffTheta * drRatio);
+                float farLeft = convexOrigin.X - roiEndR;
+                float farUp = convexOrigin.Y - roiEndR;
+                float farRight = convexOrigin.X + roiEndR;
+                float farDown = convexOrigin.Y + roiEndR;
+                farLeft = farLeft * canvasScaleX + canvasX;
+                farUp = farUp * canvasScaleY + canvasY;
+                farRight = farRight * canvasScaleX + canvasX;
+                farDown = farDown * canvasScaleY + canvasY;
+                RectangleF farOval = new RectangleF(farLeft, farUp, farRight - farLeft, farDown - farUp);
+                canvas.DrawArc(paint, farOval, roiStartTheta * drRatio + 90, roiDiffTheta * drRatio);
 
                 // Radial sides: ball0–ball3 along the end angle and ball1–ball2 along the start
                 // angle.
