@@ -409,7 +409,7 @@ namespace Probe_API.CustomView
                 else
                 {
                     y1 = y3 = h * roiExtendY / LibManager.libGetDepth();
-                    y0 = y2 = (float)h * (twiceDepth * 1.0f / LibManager.libGetDepth());
+                    y0 = y2 = h * (twiceDepth / LibManager.libGetDepth());
                 }
 
 
@@ -511,21 +511,21 @@ namespace Probe_API.CustomView
                 // This placement mirrors ball0 and ball1 about the vertical through the origin. It
                 // matches SetConvexBalls only because both branches above center the sector (start
                 // = -span/2).
-                float hh, vv;
-                hh = roiStartR * SinF(roiStartTheta);
-                vv = convexOrigin.Y + roiStartR * CosF(roiStartTheta);
-                ball0.SetX(convexOrigin.X + hh);
-                ball0.SetY(vv);
+                float offsetX, ballY;
+                offsetX = roiStartR * SinF(roiStartTheta);
+                ballY = convexOrigin.Y + roiStartR * CosF(roiStartTheta);
+                ball0.SetX(convexOrigin.X + offsetX);
+                ball0.SetY(ballY);
 
-                ball1.SetX(convexOrigin.X - hh);
-                ball1.SetY(vv);
+                ball1.SetX(convexOrigin.X - offsetX);
+                ball1.SetY(ballY);
 
-                hh = roiEndR * SinF(roiStartTheta);
-                vv = convexOrigin.Y + roiEndR * CosF(roiStartTheta);
-                ball2.SetX(convexOrigin.X - hh);
-                ball2.SetY(vv);
-                ball3.SetX(convexOrigin.X + hh);
-                ball3.SetY(vv);
+                offsetX = roiEndR * SinF(roiStartTheta);
+                ballY = convexOrigin.Y + roiEndR * CosF(roiStartTheta);
+                ball2.SetX(convexOrigin.X - offsetX);
+                ball2.SetY(ballY);
+                ball3.SetX(convexOrigin.X + offsetX);
+                ball3.SetY(ballY);
 
                 // The center is needed for the first move and by GetRoiCenterX/Y.
                 SetConvexMidRoi();
@@ -705,31 +705,31 @@ namespace Probe_API.CustomView
 
                 // Near arc at roiStartR, drawn from the bounding square of a circle centered on
                 // the origin, mapped to screen corner by corner.
-                float outerLeft = convexOrigin.X - roiStartR;
-                float outerUp = convexOrigin.Y - roiStartR;
-                float outerRight = convexOrigin.X + roiStartR;
-                float outerDown = convexOrigin.Y + roiStartR;
-                outerLeft = outerLeft * canvasScaleX + canvasX;
-                outerUp = outerUp * canvasScaleY + canvasY;
-                outerRight = outerRight * canvasScaleX + canvasX;
-                outerDown = outerDown * canvasScaleY + canvasY;
-                RectangleF outerOval = new RectangleF(outerLeft, outerUp, outerRight - outerLeft, outerDown - outerUp);
+                float nearLeft = convexOrigin.X - roiStartR;
+                float nearUp = convexOrigin.Y - roiStartR;
+                float nearRight = convexOrigin.X + roiStartR;
+                float nearDown = convexOrigin.Y + roiStartR;
+                nearLeft = nearLeft * canvasScaleX + canvasX;
+                nearUp = nearUp * canvasScaleY + canvasY;
+                nearRight = nearRight * canvasScaleX + canvasX;
+                nearDown = nearDown * canvasScaleY + canvasY;
+                RectangleF nearOval = new RectangleF(nearLeft, nearUp, nearRight - nearLeft, nearDown - nearUp);
                 // GDI+ angles run clockwise from +x, so on screen 90° points straight down. Adding
                 // 90° maps theta (0 = down, positive = left) into that frame, and the sweep runs
                 // from the start edge to the end edge.
-                canvas.DrawArc(paint, outerOval, roiStartTheta * drRatio + 90, roiDiffTheta * drRatio);
+                canvas.DrawArc(paint, nearOval, roiStartTheta * drRatio + 90, roiDiffTheta * drRatio);
 
                 // Far arc at roiEndR, built the same way.
-                float innerLeft = convexOrigin.X - roiEndR;
-                float innerUp = convexOrigin.Y - roiEndR;
-                float innerRight = convexOrigin.X + roiEndR;
-                float innerDown = convexOrigin.Y + roiEndR;
-                innerLeft = innerLeft * canvasScaleX + canvasX;
-                innerUp = innerUp * canvasScaleY + canvasY;
-                innerRight = innerRight * canvasScaleX + canvasX;
-                innerDown = innerDown * canvasScaleY + canvasY;
-                RectangleF innerOval = new RectangleF(innerLeft, innerUp, innerRight - innerLeft, innerDown - innerUp);
-                canvas.DrawArc(paint, innerOval, roiStartTheta * drRatio + 90, roiDiffTheta * drRatio);
+                float farLeft = convexOrigin.X - roiEndR;
+                float farUp = convexOrigin.Y - roiEndR;
+                float farRight = convexOrigin.X + roiEndR;
+                float farDown = convexOrigin.Y + roiEndR;
+                farLeft = farLeft * canvasScaleX + canvasX;
+                farUp = farUp * canvasScaleY + canvasY;
+                farRight = farRight * canvasScaleX + canvasX;
+                farDown = farDown * canvasScaleY + canvasY;
+                RectangleF farOval = new RectangleF(farLeft, farUp, farRight - farLeft, farDown - farUp);
+                canvas.DrawArc(paint, farOval, roiStartTheta * drRatio + 90, roiDiffTheta * drRatio);
 
                 // Radial sides: ball0–ball3 along the end angle and ball1–ball2 along the start
                 // angle.
@@ -876,7 +876,7 @@ namespace Probe_API.CustomView
                             float right;
                             float minHeight2;
                             float minHeight3;
-                            float width, height, height2, height3, deltaX;
+                            float width, height, deltaX;
                             // The steering tangent is converted to screen pixels: a vertical step
                             // of d screen px shifts x by d·tan·scaleX/scaleY. Example: tan = 0.5,
                             // scaleX = 2 and scaleY = 1 give 1 px of shift per px of height.
@@ -1327,12 +1327,12 @@ namespace Probe_API.CustomView
         private void MoveLinearRoi(float diffX, float diffY)
         {
 
-            float min = 0 - ball0.GetY();
-            // min keeps the top edge at or below y = 0, and max keeps the bottom edge at or above
+            float minDiffY = 0 - ball0.GetY();
+            // minDiffY keeps the top edge at or below y = 0, and maxDiffY keeps the bottom edge at or above
             // H / sqrt(1 + tan²).
-            float max = LibManager.libGetImageHeightPx() / (float)Math.Sqrt(1 + LibManager.libGetColorAngleTan() * LibManager.libGetColorAngleTan()) - ball2.GetY();
-            if (diffY < min) diffY = min;
-            else if (diffY > max) diffY = max;
+            float maxDiffY = LibManager.libGetImageHeightPx() / (float)Math.Sqrt(1 + LibManager.libGetColorAngleTan() * LibManager.libGetColorAngleTan()) - ball2.GetY();
+            if (diffY < minDiffY) diffY = minDiffY;
+            else if (diffY > maxDiffY) diffY = maxDiffY;
 
             // The vertical step is applied first because the x limits below are computed from the
             // moved y.
@@ -1341,30 +1341,30 @@ namespace Probe_API.CustomView
             ball2.AddY(diffY);
             ball3.AddY(diffY);
 
-            // min2 keeps the top-left corner at or right of x = y0·tan, which is where the left
-            // side, extended up to y = 0, meets the left image edge. max2 does the same for the
+            // minDiffX keeps the top-left corner at or right of x = y0·tan, which is where the left
+            // side, extended up to y = 0, meets the left image edge. maxDiffX does the same for the
             // right side against the image width. Example: y0 = 100, tan = 0.5 and x0 = 80 give
-            // min2 = -30, so the box can move at most 30 px left.
-            float min2 = ball0.GetY() * LibManager.libGetColorAngleTan() - ball0.GetX();
-            float max2 = ball1.GetY() * LibManager.libGetColorAngleTan() - ball1.GetX() + LibManager.libGetImageWidthPx();
+            // minDiffX = -30, so the box can move at most 30 px left.
+            float minDiffX = ball0.GetY() * LibManager.libGetColorAngleTan() - ball0.GetX();
+            float maxDiffX = ball1.GetY() * LibManager.libGetColorAngleTan() - ball1.GetX() + LibManager.libGetImageWidthPx();
             // When leaning left or level, the top-left corner itself must also stay at x ≥ 0. When
             // leaning right, the top-right corner must stay at x ≤ image width.
             if (LibManager.libGetColorAngleTan() <= 0)
             {
-                if (min2 < -ball0.GetX()) min2 = -ball0.GetX();
+                if (minDiffX < -ball0.GetX()) minDiffX = -ball0.GetX();
             }
             else
             {
-                if (max2 > LibManager.libGetImageWidthPx() - ball1.GetX()) max2 = LibManager.libGetImageWidthPx() - ball1.GetX();
+                if (maxDiffX > LibManager.libGetImageWidthPx() - ball1.GetX()) maxDiffX = LibManager.libGetImageWidthPx() - ball1.GetX();
             }
 
-            if (diffX < min2)
+            if (diffX < minDiffX)
             {
-                diffX = min2;
+                diffX = minDiffX;
             }
-            else if (diffX > max2)
+            else if (diffX > maxDiffX)
             {
-                diffX = max2;
+                diffX = maxDiffX;
             }
 
             // The width is capped to what fits on the top row: the image width less the steering
@@ -1405,17 +1405,17 @@ namespace Probe_API.CustomView
             float rho = CalDist(newMidX, newMidY, convexOrigin.X, convexOrigin.Y);
 
             float halfRoiDepth = roiDepth / 2;
-            // first is the far radius the sector would get. It must be at least r + roiDepth, so
+            // endRho is the far radius the sector would get. It must be at least r + roiDepth, so
             // the near arc stays at r or beyond, and at most maxEndRho. Example: r = 100, depth
             // 200 and a pointer at rho 150 give a far radius of 250 < 300, so rho becomes 200 and
             // the near arc sits at 100.
-            float first = rho + halfRoiDepth;
-            float min2 = r + roiDepth;
-            if (first < min2)
+            float endRho = rho + halfRoiDepth;
+            float minEndRho = r + roiDepth;
+            if (endRho < minEndRho)
             {
-                rho = min2 - halfRoiDepth;
+                rho = minEndRho - halfRoiDepth;
             }
-            else if (first > maxEndRho)
+            else if (endRho > maxEndRho)
             {
                 rho = maxEndRho - halfRoiDepth;
             }
@@ -1441,7 +1441,7 @@ namespace Probe_API.CustomView
             // Example: x0 = 200, y0 = 100, tan = 0.5 and width 640 give 150 / 640 ≈ 0.234.
             float roiX = ball0.GetX() - ball0.GetY() * LibManager.libGetColorAngleTan();
 
-            float percent = roiX / (float)LibManager.libGetImageWidthPx();
+            float percent = roiX / LibManager.libGetImageWidthPx();
 
             if (percent > 0.5f)
             {
@@ -1520,8 +1520,7 @@ namespace Probe_API.CustomView
                 else
                 {
                     if (y < b0y || y > b2y) return false;
-                    float offsetX = 0;
-                    offsetX = (y - b0y) * LibManager.libGetColorAngleTan();
+                    float offsetX = (y - b0y) * LibManager.libGetColorAngleTan();
                     if (x >= b0x + offsetX && x <= b1x + offsetX)
                     {
                         return true;
@@ -1608,9 +1607,9 @@ namespace Probe_API.CustomView
             convexOrigin.X = originXPx;
             convexOrigin.Y = originYPx;
 
-            float d = LibManager.libGetTheta();
-            maxTheta = d;
-            maxDeltaTheta = d;
+            float theta = LibManager.libGetTheta();
+            maxTheta = theta;
+            maxDeltaTheta = theta;
 
             if (r == 0)
             {
@@ -1660,8 +1659,7 @@ namespace Probe_API.CustomView
         public float GetBallX(int id)
         {
             // The list index equals the handle id because Init adds the balls in id order.
-            float bx = balls[id].point.X;
-            return bx;
+            return balls[id].point.X;
         }
 
         public void SetBallX(int id, float x)
@@ -1671,8 +1669,7 @@ namespace Probe_API.CustomView
 
         public float GetBallY(int id)
         {
-            float by = balls[id].point.Y;
-            return by;
+            return balls[id].point.Y;
         }
 
         public void SetBallY(int id, float y)

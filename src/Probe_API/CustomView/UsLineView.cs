@@ -233,7 +233,7 @@ namespace Probe_API.CustomView
 
                 else if (mode == Listner.EnumMode.MODE_PW)
                 {
-                    CalcR((float)pointMiddle.X, (float)pointMiddle.Y);
+                    CalcR(pointMiddle.X, pointMiddle.Y);
 
                     if (!LibManager.libGetMirrorBmode2()) // 페이션트 불침습 지침 미러모드 비활성시
                     {
@@ -366,8 +366,6 @@ namespace Probe_API.CustomView
             float MSCALE_X = values[Matrix.MSCALE_X];
             float MTRANS_Y = values[Matrix.MTRANS_Y];
             float MSCALE_Y = values[Matrix.MSCALE_Y];
-            float screenX = e.X;
-            float screenY = e.Y;
 
             switch (motion)
             {
@@ -537,9 +535,8 @@ namespace Probe_API.CustomView
 
             maxR = LibManager.libGetImageHeightPx() - convexOrigin.Y;
             imgR = maxR - minR;
-            float nativeTheta = LibManager.libGetTheta();
             // Treated as the fan half-angle, both by IsInside and by the scan-line mapping.
-            this.maxTheta = nativeTheta;
+            this.maxTheta = LibManager.libGetTheta();
         }
 
         private void CalcTheta(float x, float y)
@@ -550,8 +547,8 @@ namespace Probe_API.CustomView
             float diffX = x - convexOrigin.X;
             float diffY = Math.Abs(y - convexOrigin.Y);
             lineTheta = AtanF(diffX / diffY);
-            sinTheta = SinF((float)lineTheta);
-            cosTheta = CosF((float)lineTheta);
+            sinTheta = SinF(lineTheta);
+            cosTheta = CosF(lineTheta);
         }
 
         // 원호모드에서 focus슬라이더 y값 조정시 dopplerbeam값 설정
@@ -651,12 +648,12 @@ namespace Probe_API.CustomView
                         lineTheta = maxTheta * (LibManager.libGetScanlinePWmode() * 2 - 1);
                         // The middle point sits at that depth on that line, where Start and the
                         // release measure middleR from.
-                        pointMiddle.X = convexOrigin.X + middleR * SinF((float)lineTheta);
-                        pointMiddle.Y = convexOrigin.Y + middleR * CosF((float)lineTheta);
+                        pointMiddle.X = convexOrigin.X + middleR * SinF(lineTheta);
+                        pointMiddle.Y = convexOrigin.Y + middleR * CosF(lineTheta);
                     }
                 }
-                sinTheta = SinF((float)lineTheta);
-                cosTheta = CosF((float)lineTheta);
+                sinTheta = SinF(lineTheta);
+                cosTheta = CosF(lineTheta);
                 pointTop.X = convexOrigin.X + minR * sinTheta;
                 pointTop.Y = convexOrigin.Y + minR * cosTheta;
                 pointBottom.X = convexOrigin.X + maxR * sinTheta;
@@ -748,7 +745,7 @@ namespace Probe_API.CustomView
             if (r == 0)
                 corrAngle = Math.Abs(LibManager.libLelGetParam(2, 15));
             else
-                corrAngle = ToDegrees((float)lineTheta) * -1;
+                corrAngle = ToDegrees(lineTheta) * -1;
 
             // Degrees from horizontal before conversion. In the convex case corrAngle is −θ, so
             // the marker turns with the scan line. The device value is truncated to int. For
@@ -832,9 +829,8 @@ namespace Probe_API.CustomView
             // 커스텀 ugrading 엘리먼트 값을 조정시 M모드에서 scanline을 width의 중앙에 놓이게 하기 위해 사용함
             if (newScanlineMmode < 0) newScanlineMmode = 0f;
             if (newScanlineMmode > 1) newScanlineMmode = 1f;
-            int _element = LibManager.libGetElement();
 
-            return (int)(newScanlineMmode * (_element - 1));
+            return (int)(newScanlineMmode * (LibManager.libGetElement() - 1));
         }
 
 
