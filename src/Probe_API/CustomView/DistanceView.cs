@@ -271,8 +271,8 @@ namespace Probe_API.CustomView
                 System.Console.WriteLine("xxxxx xx tranY:" + tranY);
             }
 
-            canvas.DrawString(distanceTextIdx, labelPaint, labelPaintBrush, (float)point1X, (float)(point1Y - iconSize * scaleX / 2));
-            canvas.DrawString(distanceTextIdx, labelPaint, labelPaintBrush, (float)point2X, (float)(point2Y - iconSize * scaleY / 2));
+            canvas.DrawString(distanceTextIdx, labelPaint, labelPaintBrush, point1X, point1Y - iconSize * scaleX / 2);
+            canvas.DrawString(distanceTextIdx, labelPaint, labelPaintBrush, point2X, point2Y - iconSize * scaleY / 2);
 
             foreach (PlusIcons plusIcon in plusIcons)
             {
@@ -287,11 +287,11 @@ namespace Probe_API.CustomView
                 {
                     pointX = plusIcon.GetX() * scaleX + tranX - (midBall.GetWidthOfBall() / 2);
                     pointY = plusIcon.GetY() * scaleY + tranY - (midBall.GetWidthOfBall() / 2);
-                    canvas.DrawImage(midBall.GetBitmap(), (float)pointX, (float)pointY, (float)(iconSize * scaleX), (float)(iconSize * scaleY));
+                    canvas.DrawImage(midBall.GetBitmap(), pointX, pointY, iconSize * scaleX, iconSize * scaleY);
                 }
                 else
                 {
-                    canvas.DrawImage(plusIcon.GetBitmap(), (float)pointX, (float)pointY, (float)(iconSize * scaleX), (float)(iconSize * scaleY));
+                    canvas.DrawImage(plusIcon.GetBitmap(), pointX, pointY, iconSize * scaleX, iconSize * scaleY);
                 }
 
             }
@@ -316,7 +316,7 @@ namespace Probe_API.CustomView
                 pointX -= (deleteBall.GetWidthOfBall() / 2);
                 pointY -= (deleteBall.GetWidthOfBall() / 2);
 
-                canvas.DrawImage(deleteBall.GetBitmap(), (float)pointX, (float)pointY, 45, 45);
+                canvas.DrawImage(deleteBall.GetBitmap(), pointX, pointY, 45, 45);
             }
         }
         public void OnDraw(PaintEventArgs e, float[] matrixValues, double cmPerPx, bool isAION)
@@ -395,8 +395,8 @@ namespace Probe_API.CustomView
                 System.Console.WriteLine("xxxxx xx tranY:" + tranY);
             }
 
-            canvas.DrawString(distanceTextIdx, labelPaint, labelPaintBrush, (float)point1X, (float)(point1Y - iconSize * scaleX / 2));
-            canvas.DrawString(distanceTextIdx, labelPaint, labelPaintBrush, (float)point2X, (float)(point2Y - iconSize * scaleY / 2));
+            canvas.DrawString(distanceTextIdx, labelPaint, labelPaintBrush, point1X, point1Y - iconSize * scaleX / 2);
+            canvas.DrawString(distanceTextIdx, labelPaint, labelPaintBrush, point2X, point2Y - iconSize * scaleY / 2);
 
             foreach (PlusIcons plusIcon in plusIcons)
             {
@@ -409,11 +409,11 @@ namespace Probe_API.CustomView
                 {
                     pointX = plusIcon.GetX() * scaleX + tranX - (midBall.GetWidthOfBall() / 2);
                     pointY = plusIcon.GetY() * scaleY + tranY - (midBall.GetWidthOfBall() / 2);
-                    canvas.DrawImage(midBall.GetBitmap(), (float)pointX, (float)pointY, (float)(iconSize * scaleX), (float)(iconSize * scaleY));
+                    canvas.DrawImage(midBall.GetBitmap(), pointX, pointY, iconSize * scaleX, iconSize * scaleY);
                 }
                 else
                 {
-                    canvas.DrawImage(plusIcon.GetBitmap(), (float)pointX, (float)pointY, (float)(iconSize * scaleX), (float)(iconSize * scaleY));
+                    canvas.DrawImage(plusIcon.GetBitmap(), pointX, pointY, iconSize * scaleX, iconSize * scaleY);
                 }
 
             }
@@ -436,7 +436,7 @@ namespace Probe_API.CustomView
                 pointX -= (deleteBall.GetWidthOfBall() / 2);
                 pointY -= (deleteBall.GetWidthOfBall() / 2);
 
-                canvas.DrawImage(deleteBall.GetBitmap(), (float)pointX, (float)pointY, 45, 45);
+                canvas.DrawImage(deleteBall.GetBitmap(), pointX, pointY, 45, 45);
             }
         }
 
