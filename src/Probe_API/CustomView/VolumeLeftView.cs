@@ -314,7 +314,7 @@ namespace Probe_API.CustomView
                 // centres it on the end point.
                 centerX -= (volLeftIconSize * mScaleX) / 2f;
                 centerY -= (volLeftIconSize * mScaleY) / 2f;
-                canvas.DrawImage(plusIcon.GetBitmap(), (float)centerX, (float)centerY, volLeftIconSize * mScaleX, volLeftIconSize * mScaleY);
+                canvas.DrawImage(plusIcon.GetBitmap(), centerX, centerY, volLeftIconSize * mScaleX, volLeftIconSize * mScaleY);
             }
 
             float centerMidX = (pointMid.X * mScaleX) + mTransX;
@@ -322,7 +322,7 @@ namespace Probe_API.CustomView
             // The middle icon is drawn at half size, so a quarter of the full size centres it.
             centerMidX -= (volLeftIconSize * mScaleX) / 4f;
             centerMidY -= (volLeftIconSize * mScaleY) / 4f;
-            canvas.DrawImage(midBall.GetBitmap(), (float)centerMidX, (float)centerMidY, volLeftIconSize / 2f * mScaleX, volLeftIconSize / 2f * mScaleY);
+            canvas.DrawImage(midBall.GetBitmap(), centerMidX, centerMidY, volLeftIconSize / 2f * mScaleX, volLeftIconSize / 2f * mScaleY);
 
             if (canDelete)
             {
@@ -531,7 +531,7 @@ namespace Probe_API.CustomView
             float dx = x - _x;
             float dy = y - _y;
 
-            radCircle = Math.Sqrt(Math.Pow((double)dx, 2) + Math.Pow((double)dy, 2));
+            radCircle = Math.Sqrt(Math.Pow(dx, 2) + Math.Pow(dy, 2));
             if (radCircle < midBall.GetWidthOfBall())
             {
                 pointDelete = new System.Drawing.Point();
