@@ -704,9 +704,9 @@ namespace Probe_API.CustomView
         {
             this.distanceTextNum = distanceTextNum;
         }
-        public void SetDistanceTextIdx(string distanceTextNum)
+        public void SetDistanceTextIdx(string distanceTextIdx)
         {
-            this.distanceTextIdx = distanceTextNum;
+            this.distanceTextIdx = distanceTextIdx;
         }
 
         /// <summary>
