@@ -663,7 +663,7 @@ namespace Probe_API
         /// </summary>
         private void RemoveDeleted()
         {
-            if (distances.RemoveAll(v => v.GetDoDelet()) > 0)
+            if (distances.RemoveAll(v => v.GetDoDelete()) > 0)
             {
                 distanceIndex = distances.Count - 1;
             }

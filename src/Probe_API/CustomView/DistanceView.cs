@@ -691,7 +691,7 @@ namespace Probe_API.CustomView
             return (float)distance;
         }
 
-        public bool GetDoDelet()
+        public bool GetDoDelete()
         {
             return doDelete;
         }
