@@ -650,8 +650,7 @@ namespace Probe_API.CustomView
         /// </summary>
         public PointF GetPolygonStartPoint()
         {
-            PointF orinPoint = startPoint.Value;
-            return orinPoint;
+            return startPoint.Value;
         }
 
         public PointF GetPolygonMeasureMousePoint()
