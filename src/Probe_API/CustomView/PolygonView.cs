@@ -347,12 +347,12 @@ namespace Probe_API.CustomView
                         }
                         else if (startPoint.HasValue && isfinish)
                         {
-                            float selecyArea = GetArea(x, y, tranX, scaleX, tranY, scaleY);
+                            float pressArea = GetArea(x, y, tranX, scaleX, tranY, scaleY);
                             onDrawing = false;
                             // A click counts as inside when its fan area is under 1.2 times the
                             // reference area, which allows for the fan overshooting on concave
                             // outlines.
-                            if (selecyArea < area * 1.2)
+                            if (pressArea < area * 1.2)
                             {
                                 // Converts the screen corner from GetArea to image coordinates
                                 // because DrawIcon maps it back through the same transform.
@@ -395,10 +395,10 @@ namespace Probe_API.CustomView
             float scaleX = matrixValues[Utils.Matrix.MSCALE_X];
             float tranY = matrixValues[Utils.Matrix.MTRANS_Y];
             float scaleY = matrixValues[Utils.Matrix.MSCALE_Y];
-            float selecyArea = GetArea(x, y, tranX, scaleX, tranY, scaleY);
+            float pressArea = GetArea(x, y, tranX, scaleX, tranY, scaleY);
             onDrawing = false;
 
-            if (selecyArea > area * 1.2)
+            if (pressArea > area * 1.2)
             {
 
             }
