@@ -415,7 +415,7 @@ namespace Probe_API.CustomView
 
         public void OnDraw(PaintEventArgs e, float[] matrixValues, double cmPerPx)
         {
-            Graphics canvasPW = e.Graphics;
+            Graphics canvas = e.Graphics;
             float tranX = matrixValues[Utils.Matrix.MTRANS_X];
             float scaleX = matrixValues[Utils.Matrix.MSCALE_X];
             float tranY = matrixValues[Utils.Matrix.MTRANS_Y];
@@ -450,7 +450,7 @@ namespace Probe_API.CustomView
                     sumX += tmpx;
                     sumY += tmpy;
                 }
-                canvasPW.DrawPath(measurePaint, currentPath);
+                canvas.DrawPath(measurePaint, currentPath);
                 currentPath.Dispose();
 
                 GraphicsPath currentPathDash = new GraphicsPath();
@@ -461,11 +461,11 @@ namespace Probe_API.CustomView
                 currentPathDash.AddLine(tmpx, tmpy, orinPoint.X * scaleX + tranX, orinPoint.Y * scaleY + tranY);
                 if (!isfinish)
                 {
-                    canvasPW.DrawPath(paint, currentPathDash);
+                    canvas.DrawPath(paint, currentPathDash);
                 }
                 else
                 {
-                    canvasPW.DrawPath(measurePaint, currentPathDash);
+                    canvas.DrawPath(measurePaint, currentPathDash);
                 }
                 currentPathDash.Dispose();
                 // The area appears once the outline is finished or has more than 20 points. At
@@ -484,17 +484,17 @@ namespace Probe_API.CustomView
                     // at x = 70.
                     if (type == 28 || type == 30)
                     {
-                        canvasPW.DrawString("Area " + reportarea.ToString("0.000", CultureInfo.InvariantCulture) + "cm²", areaText, areaTextBrush, canvasWidth - 455, textAreaY);
+                        canvas.DrawString("Area " + reportarea.ToString("0.000", CultureInfo.InvariantCulture) + "cm²", areaText, areaTextBrush, canvasWidth - 455, textAreaY);
                     } else
                     {
-                        canvasPW.DrawString("Area " + reportarea.ToString("0.000", CultureInfo.InvariantCulture) + "cm²", areaText, areaTextBrush, 70, textAreaY);
+                        canvas.DrawString("Area " + reportarea.ToString("0.000", CultureInfo.InvariantCulture) + "cm²", areaText, areaTextBrush, 70, textAreaY);
                     }
                 }
             }
 
             if (!startPoint.HasValue)
             {
-                canvasPW.DrawString("Click Start", tipText, tipTextBrush, tipPoint.X + 10, tipPoint.Y - 10);
+                canvas.DrawString("Click Start", tipText, tipTextBrush, tipPoint.X + 10, tipPoint.Y - 10);
             }
             else
             {
@@ -502,18 +502,18 @@ namespace Probe_API.CustomView
                 {
                     if (polygonPoints.Count < 20)
                     {
-                        canvasPW.DrawString("Start", tipText, tipTextBrush, tipPoint.X + 10, tipPoint.Y - 10);
+                        canvas.DrawString("Start", tipText, tipTextBrush, tipPoint.X + 10, tipPoint.Y - 10);
                     }
                     else
                     {
-                        canvasPW.DrawString("Click End", tipText, tipTextBrush, tipPoint.X + 10, tipPoint.Y - 10);
+                        canvas.DrawString("Click End", tipText, tipTextBrush, tipPoint.X + 10, tipPoint.Y - 10);
                     }
                 }
             }
 
             if (canDelete)
             {
-                DrawIcon(canvasPW, deletePointIcon, deletePoint, scaleX, scaleY, tranX, tranY);
+                DrawIcon(canvas, deletePointIcon, deletePoint, scaleX, scaleY, tranX, tranY);
             }
 
             if (!isfinish)
@@ -521,10 +521,10 @@ namespace Probe_API.CustomView
                 if (startPoint.HasValue)
                 {
                     PointF orinPoint = startPoint.Value;
-                    DrawIcon(canvasPW, whitePointIcon, orinPoint, scaleX, scaleY, tranX, tranY);
+                    DrawIcon(canvas, whitePointIcon, orinPoint, scaleX, scaleY, tranX, tranY);
                 }
 
-                DrawIcon(canvasPW, mouseIcon, measureMousePoint, scaleX, scaleY, tranX, tranY);
+                DrawIcon(canvas, mouseIcon, measureMousePoint, scaleX, scaleY, tranX, tranY);
             }
         }
 
@@ -627,14 +627,14 @@ namespace Probe_API.CustomView
             return doDelete;
         }
 
-        public void DrawIcon(Graphics canvasPW, Bitmap icon, PointF point, float sx, float sy, float tx, float ty)
+        public void DrawIcon(Graphics canvas, Bitmap icon, PointF point, float sx, float sy, float tx, float ty)
         {
             float iCenterX = point.X * sx + tx;
             float iCenterY = point.Y * sy + ty;
             bool isDrawA = false;
             // Icons scale with zoom and are centred on the point. At iconSize 25 and scale 2 the
             // icon is 50 px square, drawn 25 px up and left of the point.
-            canvasPW.DrawImage(icon, iCenterX - (isDrawA ? 0 : (iconSize * sx) / 2), iCenterY - (isDrawA ? 0 : (iconSize * sy) / 2), iconSize * sx, iconSize * sy);
+            canvas.DrawImage(icon, iCenterX - (isDrawA ? 0 : (iconSize * sx) / 2), iCenterY - (isDrawA ? 0 : (iconSize * sy) / 2), iconSize * sx, iconSize * sy);
         }
 
         /// <summary>
