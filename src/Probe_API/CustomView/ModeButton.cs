@@ -14,15 +14,15 @@ namespace Probe_API.CustomView
 
         /// <summary>
         /// Sets whether <paramref name="button"/> can be clicked and how it looks: its font takes
-        /// <paramref name="fontStyle"/>, its border <paramref name="color1"/> and its text
-        /// <paramref name="color2"/>.
+        /// <paramref name="fontStyle"/>, its border <paramref name="borderColor"/> and its text
+        /// <paramref name="foreColor"/>.
         /// </summary>
-        public void SetModeControlEnabled(ModeButton button, bool enabled, FontStyle fontStyle, Color color1, Color color2)
+        public void SetModeControlEnabled(ModeButton button, bool enabled, FontStyle fontStyle, Color borderColor, Color foreColor)
         {
             button.Enabled = enabled;
             button.Font = new Font(button.Font, fontStyle);
-            button.ForeColor = color2;
-            button.borderColor = color1;
+            button.ForeColor = foreColor;
+            button.borderColor = borderColor;
             button.Invalidate();
         }
 
