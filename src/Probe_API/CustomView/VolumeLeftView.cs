@@ -294,12 +294,12 @@ namespace Probe_API.CustomView
             float x2 = (point2.X * mScaleX) + mTransX;
             float y2 = (point2.Y * mScaleY) + mTransY;
 
-            double dniX = x2 - x1;
-            double dniY = y2 - y1;
+            double dx = x2 - x1;
+            double dy = y2 - y1;
             // The length is taken between screen positions, so it changes with zoom before cmPerPx
             // is applied. Ends 30 and 40 pixels apart give 50; with cmPerPx 0.02 that is shown as
             // 1.000cm.
-            distance = Math.Sqrt(Math.Pow(dniX, 2) + Math.Pow(dniY, 2)) * cmPerPx;
+            distance = Math.Sqrt(Math.Pow(dx, 2) + Math.Pow(dy, 2)) * cmPerPx;
             // Invariant culture keeps the decimal point as '.' whatever the system locale is.
             String _distance = distance.ToString("0.000", System.Globalization.CultureInfo.InvariantCulture);
             canvas.DrawString("L" + distanceTextNum + "Distance  " + _distance + "cm", textDraw, textDrawBrush, 70, textDistanceY);
