@@ -429,28 +429,28 @@ namespace Probe_API.CustomView
                         x = (mScrollX + (pointerX - mMotionDownX) / mScaleX);
                         y = (mScrollY + (pointerY - mMotionDownY) / mScaleY);
 
-                        float _dniX = x - pointMid.X;
-                        float _dniY = y - pointMid.Y;
+                        float deltaX = x - pointMid.X;
+                        float deltaY = y - pointMid.Y;
 
                         foreach (PlusIcons plusIcon in plusIcons)
                         {
                             // Clamps one shared delta so that both ends stay inside the visible
                             // canvas, expressed in image units (-trans/scale up to (canvas -
                             // trans)/scale). The line keeps its length and direction at an edge.
-                            if (plusIcon.GetX() + _dniX < 0 - mTransX / mScaleX)
-                                _dniX = 0 - mTransX / mScaleX - plusIcon.GetX();
-                            else if ((plusIcon.GetX() + _dniX) > (canvasWidth - mTransX) / mScaleX)
-                                _dniX = (canvasWidth - mTransX) / mScaleX - plusIcon.GetX();
-                            if (plusIcon.GetY() + _dniY < 0 - mTransY / mScaleY)
-                                _dniY = 0 - mTransY / mScaleY - plusIcon.GetY();
-                            else if (plusIcon.GetY() + _dniY > (canvasHeight - mTransY) / mScaleY)
-                                _dniY = (canvasHeight - mTransY) / mScaleY - plusIcon.GetY();
+                            if (plusIcon.GetX() + deltaX < 0 - mTransX / mScaleX)
+                                deltaX = 0 - mTransX / mScaleX - plusIcon.GetX();
+                            else if ((plusIcon.GetX() + deltaX) > (canvasWidth - mTransX) / mScaleX)
+                                deltaX = (canvasWidth - mTransX) / mScaleX - plusIcon.GetX();
+                            if (plusIcon.GetY() + deltaY < 0 - mTransY / mScaleY)
+                                deltaY = 0 - mTransY / mScaleY - plusIcon.GetY();
+                            else if (plusIcon.GetY() + deltaY > (canvasHeight - mTransY) / mScaleY)
+                                deltaY = (canvasHeight - mTransY) / mScaleY - plusIcon.GetY();
                         }
 
                         foreach (PlusIcons plusIcon in plusIcons)
                         {
-                            plusIcon.SetX((int)(plusIcon.GetX() + _dniX));
-                            plusIcon.SetY((int)(plusIcon.GetY() + _dniY));
+                            plusIcon.SetX((int)(plusIcon.GetX() + deltaX));
+                            plusIcon.SetY((int)(plusIcon.GetY() + deltaY));
                         }
 
                         this.point1.X = plusIcons[0].GetX();
