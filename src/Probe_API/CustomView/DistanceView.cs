@@ -532,8 +532,8 @@ namespace Probe_API.CustomView
                         pointY = mScrollY + (mY - mMotionDownY) / scaleY;
                         // Both endpoints are shifted by this same offset, so the line keeps its
                         // length.
-                        float tmpX = pointX - pointMid.X;
-                        float tmpY = pointY - pointMid.Y;
+                        float deltaX = pointX - pointMid.X;
+                        float deltaY = pointY - pointMid.Y;
 
                         // The offset is reduced so neither endpoint leaves the visible canvas. In
                         // image units the visible span runs from -trans/scale to (size -
@@ -541,20 +541,20 @@ namespace Probe_API.CustomView
                         // to 500.
                         foreach (PlusIcons plusIcon in plusIcons)
                         {
-                            if ((plusIcon.GetX() + tmpX) < 0f - tranX / scaleX)
-                                tmpX = 0f - tranX / scaleX - plusIcon.GetX();
-                            else if ((plusIcon.GetX() + tmpX) > (canvasWidth - tranX) / scaleX)
-                                tmpX = (canvasWidth - tranX) / scaleX - plusIcon.GetX();
-                            if ((plusIcon.GetY() + tmpY) < (0f - tranY) / scaleY)
-                                tmpY = 0f - tranY / scaleY - plusIcon.GetY();
-                            else if ((plusIcon.GetY() + tmpY) > (canvasHeight - tranY) / scaleY)
-                                tmpY = (canvasHeight - tranY) / scaleY - plusIcon.GetY();
+                            if ((plusIcon.GetX() + deltaX) < 0f - tranX / scaleX)
+                                deltaX = 0f - tranX / scaleX - plusIcon.GetX();
+                            else if ((plusIcon.GetX() + deltaX) > (canvasWidth - tranX) / scaleX)
+                                deltaX = (canvasWidth - tranX) / scaleX - plusIcon.GetX();
+                            if ((plusIcon.GetY() + deltaY) < (0f - tranY) / scaleY)
+                                deltaY = 0f - tranY / scaleY - plusIcon.GetY();
+                            else if ((plusIcon.GetY() + deltaY) > (canvasHeight - tranY) / scaleY)
+                                deltaY = (canvasHeight - tranY) / scaleY - plusIcon.GetY();
                         }
 
                         foreach (PlusIcons plusIcon in plusIcons)
                         {
-                            plusIcon.SetX((int)(plusIcon.GetX() + tmpX));
-                            plusIcon.SetY((int)(plusIcon.GetY() + tmpY));
+                            plusIcon.SetX((int)(plusIcon.GetX() + deltaX));
+                            plusIcon.SetY((int)(plusIcon.GetY() + deltaY));
                         }
 
                         point1.X = plusIcons[0].GetX();
