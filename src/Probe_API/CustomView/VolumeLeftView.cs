@@ -523,13 +523,13 @@ namespace Probe_API.CustomView
             float mTransY = matrixValues[Probe_API.Utils.Matrix.MTRANS_Y];
             float mScaleY = matrixValues[Probe_API.Utils.Matrix.MSCALE_Y];
 
-            float _x = e.X;
-            float _y = e.Y;
+            float pointerX = e.X;
+            float pointerY = e.Y;
 
             float x = (pointMid.X * mScaleX) + mTransX;
             float y = (pointMid.Y * mScaleY) + mTransY;
-            float dx = x - _x;
-            float dy = y - _y;
+            float dx = x - pointerX;
+            float dy = y - pointerY;
 
             radCircle = Math.Sqrt(Math.Pow(dx, 2) + Math.Pow(dy, 2));
             if (radCircle < midBall.GetWidthOfBall())
