@@ -271,8 +271,8 @@ namespace Probe_API.CustomView
                 System.Console.WriteLine("xxxxx xx tranY:" + tranY);
             }
 
-            canvas.DrawString(distanceTextIdx, labelPaint, labelPaintBrush, (float)point1X, (float)(point1Y - iconSize * scaleX / 2));
-            canvas.DrawString(distanceTextIdx, labelPaint, labelPaintBrush, (float)point2X, (float)(point2Y - iconSize * scaleY / 2));
+            canvas.DrawString(distanceTextIdx, labelPaint, labelPaintBrush, point1X, point1Y - iconSize * scaleX / 2);
+            canvas.DrawString(distanceTextIdx, labelPaint, labelPaintBrush, point2X, point2Y - iconSize * scaleY / 2);
 
             foreach (PlusIcons plusIcon in plusIcons)
             {
@@ -287,11 +287,11 @@ namespace Probe_API.CustomView
                 {
                     pointX = plusIcon.GetX() * scaleX + tranX - (midBall.GetWidthOfBall() / 2);
                     pointY = plusIcon.GetY() * scaleY + tranY - (midBall.GetWidthOfBall() / 2);
-                    canvas.DrawImage(midBall.GetBitmap(), (float)pointX, (float)pointY, (float)(iconSize * scaleX), (float)(iconSize * scaleY));
+                    canvas.DrawImage(midBall.GetBitmap(), pointX, pointY, iconSize * scaleX, iconSize * scaleY);
                 }
                 else
                 {
-                    canvas.DrawImage(plusIcon.GetBitmap(), (float)pointX, (float)pointY, (float)(iconSize * scaleX), (float)(iconSize * scaleY));
+                    canvas.DrawImage(plusIcon.GetBitmap(), pointX, pointY, iconSize * scaleX, iconSize * scaleY);
                 }
 
             }
@@ -316,7 +316,7 @@ namespace Probe_API.CustomView
                 pointX -= (deleteBall.GetWidthOfBall() / 2);
                 pointY -= (deleteBall.GetWidthOfBall() / 2);
 
-                canvas.DrawImage(deleteBall.GetBitmap(), (float)pointX, (float)pointY, 45, 45);
+                canvas.DrawImage(deleteBall.GetBitmap(), pointX, pointY, 45, 45);
             }
         }
         public void OnDraw(PaintEventArgs e, float[] matrixValues, double cmPerPx, bool isAION)
@@ -395,8 +395,8 @@ namespace Probe_API.CustomView
                 System.Console.WriteLine("xxxxx xx tranY:" + tranY);
             }
 
-            canvas.DrawString(distanceTextIdx, labelPaint, labelPaintBrush, (float)point1X, (float)(point1Y - iconSize * scaleX / 2));
-            canvas.DrawString(distanceTextIdx, labelPaint, labelPaintBrush, (float)point2X, (float)(point2Y - iconSize * scaleY / 2));
+            canvas.DrawString(distanceTextIdx, labelPaint, labelPaintBrush, point1X, point1Y - iconSize * scaleX / 2);
+            canvas.DrawString(distanceTextIdx, labelPaint, labelPaintBrush, point2X, point2Y - iconSize * scaleY / 2);
 
             foreach (PlusIcons plusIcon in plusIcons)
             {
@@ -409,11 +409,11 @@ namespace Probe_API.CustomView
                 {
                     pointX = plusIcon.GetX() * scaleX + tranX - (midBall.GetWidthOfBall() / 2);
                     pointY = plusIcon.GetY() * scaleY + tranY - (midBall.GetWidthOfBall() / 2);
-                    canvas.DrawImage(midBall.GetBitmap(), (float)pointX, (float)pointY, (float)(iconSize * scaleX), (float)(iconSize * scaleY));
+                    canvas.DrawImage(midBall.GetBitmap(), pointX, pointY, iconSize * scaleX, iconSize * scaleY);
                 }
                 else
                 {
-                    canvas.DrawImage(plusIcon.GetBitmap(), (float)pointX, (float)pointY, (float)(iconSize * scaleX), (float)(iconSize * scaleY));
+                    canvas.DrawImage(plusIcon.GetBitmap(), pointX, pointY, iconSize * scaleX, iconSize * scaleY);
                 }
 
             }
@@ -436,7 +436,7 @@ namespace Probe_API.CustomView
                 pointX -= (deleteBall.GetWidthOfBall() / 2);
                 pointY -= (deleteBall.GetWidthOfBall() / 2);
 
-                canvas.DrawImage(deleteBall.GetBitmap(), (float)pointX, (float)pointY, 45, 45);
+                canvas.DrawImage(deleteBall.GetBitmap(), pointX, pointY, 45, 45);
             }
         }
 
@@ -532,8 +532,8 @@ namespace Probe_API.CustomView
                         pointY = mScrollY + (mY - mMotionDownY) / scaleY;
                         // Both endpoints are shifted by this same offset, so the line keeps its
                         // length.
-                        float tmpX = pointX - pointMid.X;
-                        float tmpY = pointY - pointMid.Y;
+                        float deltaX = pointX - pointMid.X;
+                        float deltaY = pointY - pointMid.Y;
 
                         // The offset is reduced so neither endpoint leaves the visible canvas. In
                         // image units the visible span runs from -trans/scale to (size -
@@ -541,20 +541,20 @@ namespace Probe_API.CustomView
                         // to 500.
                         foreach (PlusIcons plusIcon in plusIcons)
                         {
-                            if ((plusIcon.GetX() + tmpX) < 0f - tranX / scaleX)
-                                tmpX = 0f - tranX / scaleX - plusIcon.GetX();
-                            else if ((plusIcon.GetX() + tmpX) > (canvasWidth - tranX) / scaleX)
-                                tmpX = (canvasWidth - tranX) / scaleX - plusIcon.GetX();
-                            if ((plusIcon.GetY() + tmpY) < (0f - tranY) / scaleY)
-                                tmpY = 0f - tranY / scaleY - plusIcon.GetY();
-                            else if ((plusIcon.GetY() + tmpY) > (canvasHeight - tranY) / scaleY)
-                                tmpY = (canvasHeight - tranY) / scaleY - plusIcon.GetY();
+                            if ((plusIcon.GetX() + deltaX) < 0f - tranX / scaleX)
+                                deltaX = 0f - tranX / scaleX - plusIcon.GetX();
+                            else if ((plusIcon.GetX() + deltaX) > (canvasWidth - tranX) / scaleX)
+                                deltaX = (canvasWidth - tranX) / scaleX - plusIcon.GetX();
+                            if ((plusIcon.GetY() + deltaY) < (0f - tranY) / scaleY)
+                                deltaY = 0f - tranY / scaleY - plusIcon.GetY();
+                            else if ((plusIcon.GetY() + deltaY) > (canvasHeight - tranY) / scaleY)
+                                deltaY = (canvasHeight - tranY) / scaleY - plusIcon.GetY();
                         }
 
                         foreach (PlusIcons plusIcon in plusIcons)
                         {
-                            plusIcon.SetX((int)(plusIcon.GetX() + tmpX));
-                            plusIcon.SetY((int)(plusIcon.GetY() + tmpY));
+                            plusIcon.SetX((int)(plusIcon.GetX() + deltaX));
+                            plusIcon.SetY((int)(plusIcon.GetY() + deltaY));
                         }
 
                         point1.X = plusIcons[0].GetX();
@@ -691,7 +691,7 @@ namespace Probe_API.CustomView
             return (float)distance;
         }
 
-        public bool GetDoDelet()
+        public bool GetDoDelete()
         {
             return doDelete;
         }
@@ -704,9 +704,9 @@ namespace Probe_API.CustomView
         {
             this.distanceTextNum = distanceTextNum;
         }
-        public void SetDistanceTextIdx(string distanceTextNum)
+        public void SetDistanceTextIdx(string distanceTextIdx)
         {
-            this.distanceTextIdx = distanceTextNum;
+            this.distanceTextIdx = distanceTextIdx;
         }
 
         /// <summary>

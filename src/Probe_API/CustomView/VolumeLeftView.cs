@@ -294,12 +294,12 @@ namespace Probe_API.CustomView
             float x2 = (point2.X * mScaleX) + mTransX;
             float y2 = (point2.Y * mScaleY) + mTransY;
 
-            double dniX = x2 - x1;
-            double dniY = y2 - y1;
+            double dx = x2 - x1;
+            double dy = y2 - y1;
             // The length is taken between screen positions, so it changes with zoom before cmPerPx
             // is applied. Ends 30 and 40 pixels apart give 50; with cmPerPx 0.02 that is shown as
             // 1.000cm.
-            distance = Math.Sqrt(Math.Pow(dniX, 2) + Math.Pow(dniY, 2)) * cmPerPx;
+            distance = Math.Sqrt(Math.Pow(dx, 2) + Math.Pow(dy, 2)) * cmPerPx;
             // Invariant culture keeps the decimal point as '.' whatever the system locale is.
             String _distance = distance.ToString("0.000", System.Globalization.CultureInfo.InvariantCulture);
             canvas.DrawString("L" + distanceTextNum + "Distance  " + _distance + "cm", textDraw, textDrawBrush, 70, textDistanceY);
@@ -314,7 +314,7 @@ namespace Probe_API.CustomView
                 // centres it on the end point.
                 centerX -= (volLeftIconSize * mScaleX) / 2f;
                 centerY -= (volLeftIconSize * mScaleY) / 2f;
-                canvas.DrawImage(plusIcon.GetBitmap(), (float)centerX, (float)centerY, volLeftIconSize * mScaleX, volLeftIconSize * mScaleY);
+                canvas.DrawImage(plusIcon.GetBitmap(), centerX, centerY, volLeftIconSize * mScaleX, volLeftIconSize * mScaleY);
             }
 
             float centerMidX = (pointMid.X * mScaleX) + mTransX;
@@ -322,7 +322,7 @@ namespace Probe_API.CustomView
             // The middle icon is drawn at half size, so a quarter of the full size centres it.
             centerMidX -= (volLeftIconSize * mScaleX) / 4f;
             centerMidY -= (volLeftIconSize * mScaleY) / 4f;
-            canvas.DrawImage(midBall.GetBitmap(), (float)centerMidX, (float)centerMidY, volLeftIconSize / 2f * mScaleX, volLeftIconSize / 2f * mScaleY);
+            canvas.DrawImage(midBall.GetBitmap(), centerMidX, centerMidY, volLeftIconSize / 2f * mScaleX, volLeftIconSize / 2f * mScaleY);
 
             if (canDelete)
             {
@@ -429,28 +429,28 @@ namespace Probe_API.CustomView
                         x = (mScrollX + (pointerX - mMotionDownX) / mScaleX);
                         y = (mScrollY + (pointerY - mMotionDownY) / mScaleY);
 
-                        float _dniX = x - pointMid.X;
-                        float _dniY = y - pointMid.Y;
+                        float deltaX = x - pointMid.X;
+                        float deltaY = y - pointMid.Y;
 
                         foreach (PlusIcons plusIcon in plusIcons)
                         {
                             // Clamps one shared delta so that both ends stay inside the visible
                             // canvas, expressed in image units (-trans/scale up to (canvas -
                             // trans)/scale). The line keeps its length and direction at an edge.
-                            if (plusIcon.GetX() + _dniX < 0 - mTransX / mScaleX)
-                                _dniX = 0 - mTransX / mScaleX - plusIcon.GetX();
-                            else if ((plusIcon.GetX() + _dniX) > (canvasWidth - mTransX) / mScaleX)
-                                _dniX = (canvasWidth - mTransX) / mScaleX - plusIcon.GetX();
-                            if (plusIcon.GetY() + _dniY < 0 - mTransY / mScaleY)
-                                _dniY = 0 - mTransY / mScaleY - plusIcon.GetY();
-                            else if (plusIcon.GetY() + _dniY > (canvasHeight - mTransY) / mScaleY)
-                                _dniY = (canvasHeight - mTransY) / mScaleY - plusIcon.GetY();
+                            if (plusIcon.GetX() + deltaX < 0 - mTransX / mScaleX)
+                                deltaX = 0 - mTransX / mScaleX - plusIcon.GetX();
+                            else if ((plusIcon.GetX() + deltaX) > (canvasWidth - mTransX) / mScaleX)
+                                deltaX = (canvasWidth - mTransX) / mScaleX - plusIcon.GetX();
+                            if (plusIcon.GetY() + deltaY < 0 - mTransY / mScaleY)
+                                deltaY = 0 - mTransY / mScaleY - plusIcon.GetY();
+                            else if (plusIcon.GetY() + deltaY > (canvasHeight - mTransY) / mScaleY)
+                                deltaY = (canvasHeight - mTransY) / mScaleY - plusIcon.GetY();
                         }
 
                         foreach (PlusIcons plusIcon in plusIcons)
                         {
-                            plusIcon.SetX((int)(plusIcon.GetX() + _dniX));
-                            plusIcon.SetY((int)(plusIcon.GetY() + _dniY));
+                            plusIcon.SetX((int)(plusIcon.GetX() + deltaX));
+                            plusIcon.SetY((int)(plusIcon.GetY() + deltaY));
                         }
 
                         this.point1.X = plusIcons[0].GetX();
@@ -523,15 +523,15 @@ namespace Probe_API.CustomView
             float mTransY = matrixValues[Probe_API.Utils.Matrix.MTRANS_Y];
             float mScaleY = matrixValues[Probe_API.Utils.Matrix.MSCALE_Y];
 
-            float _x = e.X;
-            float _y = e.Y;
+            float pointerX = e.X;
+            float pointerY = e.Y;
 
             float x = (pointMid.X * mScaleX) + mTransX;
             float y = (pointMid.Y * mScaleY) + mTransY;
-            float dx = x - _x;
-            float dy = y - _y;
+            float dx = x - pointerX;
+            float dy = y - pointerY;
 
-            radCircle = Math.Sqrt(Math.Pow((double)dx, 2) + Math.Pow((double)dy, 2));
+            radCircle = Math.Sqrt(Math.Pow(dx, 2) + Math.Pow(dy, 2));
             if (radCircle < midBall.GetWidthOfBall())
             {
                 pointDelete = new System.Drawing.Point();
