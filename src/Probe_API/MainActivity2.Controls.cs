@@ -29,7 +29,7 @@ namespace Probe_API
             if (LibManager.libLelGetParam((int)LibManager.libGetMode(), 21) == 4)
             {
                 insertButtonName("button_Freq");
-                freqB = LibManager.libLelGetParam((int)LibManager.libGetMode(), 0);
+                freqB = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_FREQ);
 
                 if (!CSBar.Visible)  // If seekbar is not visible
                 {
@@ -45,7 +45,7 @@ namespace Probe_API
             else
             {
                 insertButtonName("button_Freq");
-                freqB = LibManager.libLelGetParam((int)LibManager.libGetMode(), 0);
+                freqB = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_FREQ);
 
                 if (!CSBar.Visible)  // If seekbar is not visible
                 {
@@ -74,10 +74,10 @@ namespace Probe_API
 
             // Define variables
             int len = 0;
-            float getEnhance = LibManager.libLelGetParam((int)LibManager.libGetMode(), 4);
+            float getEnhance = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_ENHANCEMENT);
 
             // Get the parameter array
-            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), 4, enhanceArray, ref len);
+            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_ENHANCEMENT, enhanceArray, ref len);
             // libLelGetParamArray fills the 101-slot buffer and reports the count in len, and the
             // resize keeps that many, so a len of 0 leaves an empty list.
             Array.Resize(ref enhanceArray, len);
@@ -148,7 +148,7 @@ namespace Probe_API
             }
 
             // Define and get the current dynamic range value
-            float getDynamicRange = LibManager.libLelGetParam((int)LibManager.libGetMode(), 5);
+            float getDynamicRange = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_DR);
 
             // Show or hide seekbar
             if (!CSBar.Visible)
@@ -178,10 +178,10 @@ namespace Probe_API
 
             // len starts at the gray map count rather than 0 before the library call.
             int len = (int)LibManager.libGetGrayMapCount();
-            float getGrayMap = LibManager.libLelGetParam((int)LibManager.libGetMode(), 6);
+            float getGrayMap = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_GRAY_MAP);
 
             // Get the parameter array and resize it
-            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), 6, grayMapArray, ref len);
+            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_GRAY_MAP, grayMapArray, ref len);
             Array.Resize(ref grayMapArray, len);
 
             // Show or hide seekbar
@@ -211,11 +211,11 @@ namespace Probe_API
             }
 
             // Define and retrieve the current persistence value
-            float getPersistence = LibManager.libLelGetParam((int)LibManager.libGetMode(), 14);
+            float getPersistence = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_PERSISTENCE);
             int len = 0;
 
             // Get parameter array and resize
-            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), 14, persistenceArray, ref len);
+            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_PERSISTENCE, persistenceArray, ref len);
             Array.Resize(ref persistenceArray, len);
 
             // Show or hide seekbar
@@ -239,10 +239,10 @@ namespace Probe_API
             insertButtonName("button_Voltage");
 
             // Retrieve the current voltage value
-            voltageValue = LibManager.libLelGetParam((int)LibManager.libGetMode(), 22);
+            voltageValue = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_VOLTAGE);
             // voltageArray, voltage_len and voltageValue are fields; the resize replaces the
             // array, so later clicks pass the shortened array as the buffer.
-            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), 22, voltageArray, ref voltage_len);
+            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_VOLTAGE, voltageArray, ref voltage_len);
             Array.Resize(ref voltageArray, voltage_len);
 
             int voltageArrayIndex = Array.IndexOf(voltageArray, voltageValue);
@@ -283,7 +283,7 @@ namespace Probe_API
             {
                 ShowLoading();
 
-                int DfValue = (int)LibManager.libLelGetParam(0, 44);
+                int DfValue = (int)LibManager.libLelGetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_MULTI_FOCUS);
 
                 // A stored value of 1 or more means multi focus is on, so this branch turns it off
                 // and hides the depth button.
@@ -295,7 +295,7 @@ namespace Probe_API
                     button_multifocus_depth.Visible = false;
                     button_Spatial_Compd.ForeColor = Color.White;
 
-                    LibManager.libLelSetParam(0, 44, 0, 4);
+                    LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_MULTI_FOCUS, 0, 4);
                 }
                 else
                 {
@@ -304,7 +304,7 @@ namespace Probe_API
 
                     button_multifocus_depth.Visible = true;
                     button_Spatial_Compd.ForeColor = Color.Gray;
-                    LibManager.libLelSetParam(0, 44, 1, 4);
+                    LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_MULTI_FOCUS, 1, 4);
                 }
             }
         }
@@ -314,7 +314,7 @@ namespace Probe_API
             CSBar.isInitial = false;
 
             insertButtonName("button_multifocus_depth");
-            float DfValue = LibManager.libLelGetParam(0, 45);
+            float DfValue = LibManager.libLelGetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_MULTI_FOCUS_POINT);
             int len = 0;
 
             float[] depthArray = new float[101];
@@ -323,7 +323,7 @@ namespace Probe_API
                 depthArray[i] = i;
             }
 
-            LibManager.libLelGetParamArray(0, 45, depthArray, ref len);
+            LibManager.libLelGetParamArray((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_MULTI_FOCUS_POINT, depthArray, ref len);
 
             Array.Resize(ref depthArray, len);
             // The depth list is copied into the field multiFocusArray and cut to whole numbers;
@@ -498,7 +498,7 @@ namespace Probe_API
                     button_Spatial_Compd.ForeColor = Color.Blue;
                     button_Spatial_Compd.Text = "Spatial Compd.\r\n(ON)";
 
-                    LibManager.libLelSetParam(0, 34, 1, 1);
+                    LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_SPATIAL_COMPOUNDING, 1, 1);
                     button_multifocus.ForeColor = Color.Gray;
                 }
                 else if (button_Spatial_Compd.Text.Contains("ON"))
@@ -506,7 +506,7 @@ namespace Probe_API
                     button_Spatial_Compd.ForeColor = Color.White;
                     button_Spatial_Compd.Text = "Spatial Compd.\r\n(OFF)";
 
-                    LibManager.libLelSetParam(0, 34, 0, 1);
+                    LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_SPATIAL_COMPOUNDING, 0, 1);
                     button_multifocus.ForeColor = Color.White;
                 }
             }
@@ -531,8 +531,8 @@ namespace Probe_API
 
             // M PRF, colour PRF and PW PRF all read parameter 9 of the current mode; they differ
             // only in label and unit.
-            getPRF = LibManager.libLelGetParam((int)LibManager.libGetMode(), 9);
-            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), 9, prfArray, ref len);
+            getPRF = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_PRF);
+            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_PRF, prfArray, ref len);
 
             Array.Resize(ref prfArray, len);
 
@@ -587,8 +587,8 @@ namespace Probe_API
             int color_prf_len = 0;
             float getColorPRF;
 
-            getColorPRF = LibManager.libLelGetParam((int)LibManager.libGetMode(), 9);
-            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), 9, colorprfArray, ref color_prf_len);
+            getColorPRF = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_PRF);
+            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_PRF, colorprfArray, ref color_prf_len);
 
             Array.Resize(ref colorprfArray, color_prf_len);
 
@@ -620,8 +620,8 @@ namespace Probe_API
             int pw_prf_len = 0;
             float getPWPRF;
 
-            getPWPRF = LibManager.libLelGetParam((int)LibManager.libGetMode(), 9);
-            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), 9, pwprfArray, ref pw_prf_len);
+            getPWPRF = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_PRF);
+            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_PRF, pwprfArray, ref pw_prf_len);
 
             Array.Resize(ref pwprfArray, pw_prf_len);
 
@@ -714,9 +714,9 @@ namespace Probe_API
             }
 
             int len = 0;
-            float getWallFilter = LibManager.libLelGetParam((int)LibManager.libGetMode(), 25);
+            float getWallFilter = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_WALL_FILTER_FREQ);
 
-            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), 25, wallFilterArray, ref len);
+            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_WALL_FILTER_FREQ, wallFilterArray, ref len);
             Array.Resize(ref wallFilterArray, len);
 
             if (CSBar.Visible == false)
@@ -808,12 +808,12 @@ namespace Probe_API
             int len = 0;
             // Gate and speed of sound are always read from mode 3, while the step list below comes
             // from the current mode.
-            float getPWGate = LibManager.libLelGetParam(3, 26);
-            float getPWSos = LibManager.libLelGetParam(3, 29); // Speed of Sound
+            float getPWGate = LibManager.libLelGetParam((int)Listner.EnumMode.MODE_PW, (int)Listner.ParamId.PARAM_GATE_NUM_PW);
+            float getPWSos = LibManager.libLelGetParam((int)Listner.EnumMode.MODE_PW, 29); // Speed of Sound
             float getNumOfSamples = LibManager.libGetSampleNum();
             float getDepth = LibManager.libGetDepth();
 
-            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), 26, pwGateArray, ref len);
+            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_GATE_NUM_PW, pwGateArray, ref len);
             Array.Resize(ref pwGateArray, len); // Resize based on actual length
 
             int i_g = 0;
@@ -863,7 +863,7 @@ namespace Probe_API
             }
 
             // PW gain has no library list, so the slider always offers 0 to 100.
-            float getPWGain = LibManager.libLelGetParam((int)LibManager.libGetMode(), 7);
+            float getPWGain = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_GAIN);
 
             if (CSBar.Visible == false)
             {
@@ -892,11 +892,11 @@ namespace Probe_API
                 pwAngleArray[i] = i;
             }
 
-            float getPWAngle = LibManager.libLelGetParam((int)LibManager.libGetMode(), 28);
+            float getPWAngle = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_GATE_ANGLE_PW);
             // The upper angle limit is 90 minus the magnitude of mode 2's parameter 15, capped at
             // 75, and the lower limit is always -75. A value of 20 gives 70 and a list of 146
             // entries from -75 to 70; a value of 0 hits the cap and gives 151 entries.
-            int getPWAngleMax = 90 - Math.Abs((int)LibManager.libLelGetParam(2, 15));
+            int getPWAngleMax = 90 - Math.Abs((int)LibManager.libLelGetParam((int)Listner.EnumMode.MODE_C, (int)Listner.ParamId.PARAM_COLOR_ANGLE));
 
             if (getPWAngleMax > 75)
             {
@@ -944,10 +944,10 @@ namespace Probe_API
             CSBar.isInitial = false;
             insertButtonName("button_lineDensity");
 
-            lineDensityValue = LibManager.libLelGetParam((int)LibManager.libGetMode(), 20);
+            lineDensityValue = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_SCAN_LINES);
             // The line density array, its length and its value are fields; the resize replaces the
             // array for later clicks too.
-            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), 20, lineDensityArray, ref lineDensity_len);
+            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_SCAN_LINES, lineDensityArray, ref lineDensity_len);
 
             Array.Resize(ref lineDensityArray, lineDensity_len);
 

@@ -424,8 +424,8 @@ namespace Probe_API
                 button_PW_Enter.Text = "Exit";
                 nIsPWmode = 2;
 
-                float mPw_center = LibManager.libLelGetParam((int)LibManager.libGetMode(), 28);
-                float mPw_ROIYPos = LibManager.libLelGetParam(3, 26);
+                float mPw_center = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_GATE_ANGLE_PW);
+                float mPw_ROIYPos = LibManager.libLelGetParam((int)Listner.EnumMode.MODE_PW, (int)Listner.ParamId.PARAM_GATE_NUM_PW);
                 // Copies the nine values of a 3x3 matrix. The synthetic Up event below hands them
                 // to the line view before the mode switch.
                 for (int i = 0; i < 9; i++)
@@ -768,7 +768,7 @@ namespace Probe_API
 
         private void comboBox_depth_SelectedIndexChanged(object sender, EventArgs e)
         {
-            float depth = LibManager.libLelGetParam(0, (int)Listner.ParamId.PARAM_DEPTH);
+            float depth = LibManager.libLelGetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_DEPTH);
             // The write is skipped when the text matches the float's ToString. A depth of 8
             // matches "8", but "8.0" would still be written. Parameter 3 is always read and
             // written for mode 0, whatever mode is current.
@@ -780,7 +780,7 @@ namespace Probe_API
             {
                 // float.Parse throws FormatException if the combo text is not a number in the
                 // current culture.
-                LibManager.LelSetParam(0, (int)Listner.ParamId.PARAM_DEPTH, float.Parse(comboBox_depth.Text), 0);
+                LibManager.LelSetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_DEPTH, float.Parse(comboBox_depth.Text), 0);
                 label_RP_Depth.Text = comboBox_depth.Text + " cm";
             }
          }

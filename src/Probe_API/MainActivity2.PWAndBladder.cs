@@ -149,8 +149,8 @@ namespace Probe_API
             validSize = 0;
             // Param 25 is the same id the Wall Filter and Color Wall Filter branches write when
             // the slider changes. The value read here is the bar's starting position.
-            currentValue = LibManager.libLelGetParam((int)LibManager.libGetMode(), 25);
-            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), 25, arr, ref validSize);
+            currentValue = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_WALL_FILTER_FREQ);
+            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_WALL_FILTER_FREQ, arr, ref validSize);
             // The buffer holds 101 floats. validSize is how many entries the engine filled, and
             // the array is trimmed to that count. If validSize is 0, the bar receives an empty
             // list.
@@ -298,8 +298,8 @@ namespace Probe_API
             float currentValue;
             int validSize;
             validSize = 0;
-            currentValue = LibManager.libLelGetParam((int)LibManager.libGetMode(), 15);
-            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), 15, arr, ref validSize);
+            currentValue = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_COLOR_ANGLE);
+            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_COLOR_ANGLE, arr, ref validSize);
             Array.Resize<float>(ref arr, validSize);
 
             if (CSBar.Visible == false)
@@ -356,7 +356,7 @@ namespace Probe_API
                 else
                 {
                     ShowLoading();
-                    LibManager.libLelSetParam(0, 45, data, 6);
+                    LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_MULTI_FOCUS_POINT, data, 6);
                     CSBar.label_name.Text = "Multi Focus Depth : " + data.ToString() + " %";
                 }
             }
@@ -382,18 +382,18 @@ namespace Probe_API
                     // In THI (param 21 equals 4) the engine gets half the slider value while the
                     // panel shows the full value with an "H" prefix. For example, slider 10 sends
                     // 5 and shows "H 10".
-                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 0, data / 2, 0);
+                    LibManager.libLelSetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_FREQ, data / 2, 0);
                     label_RP_Freq.Text = "H " + data.ToString();
                 }
                 else  //non-THI
                 {
-                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 0, data, 0);
+                    LibManager.libLelSetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_FREQ, data, 0);
                     label_RP_Freq.Text = data.ToString();
                 }
             }
             else if (CSBar.label_name.Text.Contains("Enhancement"))
             {
-                LibManager.libLelSetParam((int)LibManager.libGetMode(), 4, data, 0);
+                LibManager.libLelSetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_ENHANCEMENT, data, 0);
             }
             else if (CSBar.label_name.Text.Contains("FPS"))
             {
@@ -419,7 +419,7 @@ namespace Probe_API
                 }
                 else
                 {
-                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 12, data, 0);
+                    LibManager.libLelSetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_FRAME_RATE, data, 0);
                     int index = Array.IndexOf(frameRateBmodeArray, data);
                     frameRateBmode = data;
                     if (index == 0)
@@ -438,17 +438,17 @@ namespace Probe_API
             }
             else if (CSBar.label_name.Text.Contains("Dynamic Range"))
             {
-                LibManager.libLelSetParam((int)LibManager.libGetMode(), 5, data, 0);
+                LibManager.libLelSetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_DR, data, 0);
                 label_RP_Dynamic_Range.Text = data.ToString();
             }
             else if (CSBar.label_name.Text.Contains("Gray Map"))
             {
-                LibManager.libLelSetParam((int)LibManager.libGetMode(), 6, data, 0);
+                LibManager.libLelSetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_GRAY_MAP, data, 0);
                 label_RP_GrayMap.Text = data.ToString();
             }
             else if (CSBar.label_name.Text.Contains("Persistence"))
             {
-                LibManager.libLelSetParam((int)LibManager.libGetMode(), 14, data, 0);
+                LibManager.libLelSetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_PERSISTENCE, data, 0);
             }
             else if (CSBar.label_name.Text.Contains("Voltage"))
             {
@@ -469,7 +469,7 @@ namespace Probe_API
                 }
                 else
                 {
-                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 22, data, 0);
+                    LibManager.libLelSetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_VOLTAGE, data, 0);
                     int index = Array.IndexOf(voltageArray, data);
                     if (index == 0)
                     {
@@ -485,7 +485,7 @@ namespace Probe_API
             }
             else if (CSBar.label_name.Text.Contains("M PRF"))
             {
-                LibManager.libLelSetParam((int)LibManager.libGetMode(), 9, data, 0);
+                LibManager.libLelSetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_PRF, data, 0);
             }
             else if (CSBar.label_name.Text.Contains("Freeze Timer"))//freeze timer
             {
@@ -499,8 +499,8 @@ namespace Probe_API
                     DialogResult result = cmb.ShowDialog();
                     if (result == DialogResult.Yes)
                     {
-                        freezeTimerValue = LibManager.libLelGetParam((int)LibManager.libGetMode(), 203);
-                        LibManager.libLelSetParam((int)LibManager.libGetMode(), 203, data, 0);
+                        freezeTimerValue = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.SYS_FREEZE_TIMER);
+                        LibManager.libLelSetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.SYS_FREEZE_TIMER, data, 0);
                         Properties.Settings.Default.freezeTimer = data;
                         Properties.Settings.Default.Save();
                         CSBar.SetParam("Freeze Timer : ", freezeTimerValue, freezeTimerArray, false, "", freezeTimerValue);
@@ -510,7 +510,7 @@ namespace Probe_API
                         Properties.Settings.Default.freezeTimer = data;
                         Properties.Settings.Default.Save();
                         freezeTimerValue = data;
-                        LibManager.libLelSetParam((int)LibManager.libGetMode(), 203, data, 0);
+                        LibManager.libLelSetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.SYS_FREEZE_TIMER, data, 0);
                     }
                 }
                 else
@@ -520,7 +520,7 @@ namespace Probe_API
                     Properties.Settings.Default.freezeTimer = data;
                     Properties.Settings.Default.Save();
                     freezeTimerValue = data;
-                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 203, data, 0);
+                    LibManager.libLelSetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.SYS_FREEZE_TIMER, data, 0);
                 }
             }
             else if (CSBar.label_name.Text.Contains("Color Wall Filter"))//color Wall Filter
@@ -532,7 +532,7 @@ namespace Probe_API
                 }
                 else
                 {
-                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 25, data, 0);
+                    LibManager.libLelSetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_WALL_FILTER_FREQ, data, 0);
                     CSBar.label_name.Text = "Color Wall Filter : " + data.ToString() + " Hz";
                 }
             }
@@ -545,21 +545,21 @@ namespace Probe_API
                 }
                 else
                 {
-                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 25, data, 0);
+                    LibManager.libLelSetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_WALL_FILTER_FREQ, data, 0);
                     CSBar.label_name.Text = "Wall Filter : " + data.ToString() + " Hz";
                 }
             }
             else if (CSBar.label_name.Text.Contains("Color PRF"))//color PRF
             {
-                LibManager.libLelSetParam((int)LibManager.libGetMode(), 9, data, 0);
+                LibManager.libLelSetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_PRF, data, 0);
             }
             else if (CSBar.label_name.Text.Contains("PRF"))//PRF
             {
-                LibManager.libLelSetParam((int)LibManager.libGetMode(), 9, data, 0);
+                LibManager.libLelSetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_PRF, data, 0);
             }
             else if (CSBar.label_name.Text.Contains("Gain"))    //gain    
             {
-                LibManager.libLelSetParam((int)LibManager.libGetMode(), 7, data, 0);
+                LibManager.libLelSetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_GAIN, data, 0);
                 label_RP_Gain.Text = data.ToString();
             }
             else if (CSBar.label_name.Text.Contains("Color Threshold"))//color threshold
@@ -577,11 +577,11 @@ namespace Probe_API
             }
             else if (CSBar.label_name.Text.Contains("Steering Angle"))//Steering Angle
             {
-                LibManager.libLelSetParam((int)LibManager.libGetMode(), 15, data, 0);
+                LibManager.libLelSetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_COLOR_ANGLE, data, 0);
             }
             else if (CSBar.label_name.Text.Contains("Angle"))//自訂Angle.
             {
-                LibManager.libLelSetParam((int)LibManager.libGetMode(), 28, data, 0);
+                LibManager.libLelSetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_GATE_ANGLE_PW, data, 0);
                 mUsImgVList[0].UpdateUsLineGateAngle();
             }
             else if (CSBar.label_name.Text.Contains("Gate"))//自訂Gate
@@ -596,7 +596,7 @@ namespace Probe_API
                 }
                 else
                 {
-                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 26, data, 0);
+                    LibManager.libLelSetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_GATE_NUM_PW, data, 0);
                     CSBar.label_name.Text = "Gate : " + ((float)Math.Round(pwGateArray[(int)data - 1], 1)).ToString() + "mm";
                     mUsImgVList[0].UpdateUsLineGateRatio();
                 }
@@ -628,7 +628,7 @@ namespace Probe_API
                 }
                 else
                 {
-                    LibManager.libLelSetParam((int)LibManager.libGetMode(), 20, data, 0);
+                    LibManager.libLelSetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_SCAN_LINES, data, 0);
                     int index = Array.IndexOf(lineDensityArray, data);
                     lineDensityValue = data;
                     if (index == 0)
@@ -714,7 +714,7 @@ namespace Probe_API
                 // redundant engine write.
                 if (LibManager.libLelGetParam((int)LibManager.libGetMode(), 21) != 4)
                 {
-                    LibManager.libLelSetParam(0, 21, 4, 2);
+                    LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, 21, 4, 2);
                 }
             }
             else
@@ -729,14 +729,14 @@ namespace Probe_API
                         // example, 3 is written as 10003. Convex THI probes do this only when THI
                         // is currently on, other non-phased-array probes always do it, and
                         // phased-array probes skip it.
-                        int value = (int)LibManager.libLelGetParam(0, 31);
-                        LibManager.libLelSetParam(0, 21, value + 10000, 2);
+                        int value = (int)LibManager.libLelGetParam((int)Listner.EnumMode.MODE_B, 31);
+                        LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, 21, value + 10000, 2);
                     }
                 }
                 else
                 {
-                    int value = (int)LibManager.libLelGetParam(0, 31);
-                    LibManager.libLelSetParam(0, 21, value + 10000, 2);
+                    int value = (int)LibManager.libLelGetParam((int)Listner.EnumMode.MODE_B, 31);
+                    LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, 21, value + 10000, 2);
                 }
             }
         }

@@ -38,7 +38,7 @@ namespace Probe_API
             float[] Depthvalue = new float[100];
 
             // Depth steps and the current depth are read for mode 0, whatever the active mode is.
-            LibManager.libLelGetParamArray(0, 3, Depthvalue, ref DepthCnt);
+            LibManager.libLelGetParamArray((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_DEPTH, Depthvalue, ref DepthCnt);
 
             comboBox_depth.Items.Clear();
 
@@ -46,7 +46,7 @@ namespace Probe_API
             {
                 comboBox_depth.Items.Add(Depthvalue[i].ToString());
             }
-            comboBox_depth.Text = LibManager.libLelGetParam(0, 3).ToString();
+            comboBox_depth.Text = LibManager.libLelGetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_DEPTH).ToString();
             // Mirrors the combo text, so the label shows the same number with " cm" added.
             label_RP_Depth.Text = comboBox_depth.Text + " cm";
 
@@ -64,14 +64,14 @@ namespace Probe_API
 
             label_RP_MI.Text = miti[0];
             label_RP_TI.Text = miti[1];
-            label_RP_Gain.Text = (LibManager.libLelGetParam((int)LibManager.libGetMode(), 7)).ToString();
+            label_RP_Gain.Text = (LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_GAIN)).ToString();
 
             //--------------- Freq -----------------------------
-            LibManager.libLelGetParamArray(0, 0, freqArrayB, ref freqArrayB_len);
+            LibManager.libLelGetParamArray((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_FREQ, freqArrayB, ref freqArrayB_len);
             // Trims the array to the count the library reported, so later lookups only see valid
             // entries.
             Array.Resize(ref freqArrayB, freqArrayB_len);
-            LibManager.libLelGetParamArray(0, 1, freqArrayBH, ref freqArrayBH_len);
+            LibManager.libLelGetParamArray((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_FREQ_THI, freqArrayBH, ref freqArrayBH_len);
             Array.Resize(ref freqArrayBH, freqArrayBH_len);
 
             //if index value is whole frequency(H or L), the value will be multiplied by 2
@@ -85,18 +85,18 @@ namespace Probe_API
             // Parameter 21 equal to 4 marks THI. The shown frequency is then doubled and prefixed,
             // so a base of 3.5 reads "H 7".
             if (LibManager.libLelGetParam((int)LibManager.libGetMode(), 21) == 4) //only after THI is ON
-                label_RP_Freq.Text = "H " + (2 * LibManager.libLelGetParam((int)LibManager.libGetMode(), 0)).ToString();
+                label_RP_Freq.Text = "H " + (2 * LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_FREQ)).ToString();
             else
-                label_RP_Freq.Text = (LibManager.libLelGetParam((int)LibManager.libGetMode(), 0)).ToString();
+                label_RP_Freq.Text = (LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_FREQ)).ToString();
 
 
 
             //-------------------- Dynamic Range --------------------
-            label_RP_Dynamic_Range.Text = (LibManager.libLelGetParam((int)LibManager.libGetMode(), 5)).ToString();
+            label_RP_Dynamic_Range.Text = (LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_DR)).ToString();
 
             //--------------------------------------------------
-            voltageValue = LibManager.libLelGetParam((int)LibManager.libGetMode(), 22);
-            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), 22, voltageArray, ref voltage_len);
+            voltageValue = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_VOLTAGE);
+            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_VOLTAGE, voltageArray, ref voltage_len);
             // Array.IndexOf returns -1 when the current voltage is not in the list. Only indices 0
             // and 1 update the label, so any other result leaves the previous text in place.
             int index = Array.IndexOf<float>(voltageArray, voltageValue);
@@ -112,7 +112,7 @@ namespace Probe_API
 
             // ---------------------------------------------------------------------------------------------------
             // 10.
-            label_RP_GrayMap.Text = LibManager.libLelGetParam((int)LibManager.libGetMode(), 6).ToString();
+            label_RP_GrayMap.Text = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_GRAY_MAP).ToString();
 
             // ---------------------------------------------------------------------------------------------------
             // 12.
@@ -172,7 +172,7 @@ namespace Probe_API
 
 
             // Spatial compounding is read for mode 0, with 1 meaning on.
-            if (LibManager.libLelGetParam(0, 34) == 1)
+            if (LibManager.libLelGetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_SPATIAL_COMPOUNDING) == 1)
             {
                 button_Spatial_Compd.ForeColor = Color.Blue;
                 button_Spatial_Compd.Text = "Spatial Compd.\r\n(ON)";
@@ -187,18 +187,18 @@ namespace Probe_API
             // ---------------------------------------------------------------------------------------------------
             freezeTimerValue = Probe_API.Properties.Settings.Default.freezeTimer;
             //if freezeTimer's value saved in Setting is 0, frezzeTimer's value will set 600
-            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), 203, freezeTimerArray, ref freezeTimerArray_len);
+            LibManager.libLelGetParamArray((int)LibManager.libGetMode(), (int)Listner.ParamId.SYS_FREEZE_TIMER, freezeTimerArray, ref freezeTimerArray_len);
             Array.Resize(ref freezeTimerArray, freezeTimerArray_len);
             if (freezeTimerValue == 0)
             {
                 freezeTimerValue = 600;
                 // When the saved setting is 0, 600 is sent to the library, but the stored setting
                 // itself is left at 0.
-                LibManager.libLelSetParam((int)LibManager.libGetMode(), 203, freezeTimerValue, 0);
+                LibManager.libLelSetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.SYS_FREEZE_TIMER, freezeTimerValue, 0);
             }
             else
             {
-                LibManager.libLelSetParam((int)LibManager.libGetMode(), 203, freezeTimerValue, 0);
+                LibManager.libLelSetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.SYS_FREEZE_TIMER, freezeTimerValue, 0);
             }
 
 

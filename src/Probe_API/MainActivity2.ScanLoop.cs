@@ -216,11 +216,11 @@ namespace Probe_API
 				if (LibManager.libLelGetParam((int)LibManager.libGetMode(), 21) == 4)
 				{
 					// For example, a stored value of 3.5 is shown as "H 7".
-					label_RP_Freq.Text = "H " + (2.0f * LibManager.libLelGetParam((int)LibManager.libGetMode(), 0)).ToString();//It's only for UI displaying. remain same setting value for back-end algorithm
+					label_RP_Freq.Text = "H " + (2.0f * LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_FREQ)).ToString();//It's only for UI displaying. remain same setting value for back-end algorithm
 				}
 				else
 				{
-					label_RP_Freq.Text = LibManager.libLelGetParam((int)LibManager.libGetMode(), 0).ToString();
+					label_RP_Freq.Text = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_FREQ).ToString();
 				}								
 				CloseLoading();
 			}
@@ -234,7 +234,7 @@ namespace Probe_API
 			if (bOnMultiFocusSetNotification)
 			{
 				bOnMultiFocusSetNotification = false;
-				mUsImgVList[0].SetMultiFocusPointPercentage((int)LibManager.libLelGetParam(0, 45));
+				mUsImgVList[0].SetMultiFocusPointPercentage((int)LibManager.libLelGetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_MULTI_FOCUS_POINT));
 				CloseLoading();
 			}
 			
@@ -257,7 +257,7 @@ namespace Probe_API
 				// nothing.
 				if (nGsensorFreeze == 2)
 				{
-					int lelAuto = (int)LibManager.libLelGetParam((int)LibManager.libGetMode(), 203);
+					int lelAuto = (int)LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.SYS_FREEZE_TIMER);
 
 					// The timer is armed only when parameter 203 is nonzero and the image is not
 					// frozen.

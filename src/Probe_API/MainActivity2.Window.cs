@@ -338,7 +338,7 @@ namespace Probe_API
                     frameRateBmodeArray[1] = 12f;
                     frameRateBmodeArray[2] = 15f;
                 }
-                frameRateBmode = LibManager.libLelGetParam(0, 12);
+                frameRateBmode = LibManager.libLelGetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_FRAME_RATE);
                 // The B-mode frame rate read from parameter (0, 12) must exactly equal one of the
                 // three allowed values. Any other value is replaced by the highest one and written
                 // back to the library. For example, 10 on a probe that is not a phase array
@@ -348,7 +348,7 @@ namespace Probe_API
                     && frameRateBmode != frameRateBmodeArray[2])
                 {
                     frameRateBmode = frameRateBmodeArray[2];
-                    LibManager.libLelSetParam(0, 12, frameRateBmode, 0);
+                    LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_FRAME_RATE, frameRateBmode, 0);
                 }
                 //initial mPanelPreset
                 mPanelPreset.InitPresetInfo(LibManager.libGetProbeRealId());
@@ -358,7 +358,7 @@ namespace Probe_API
                 int nCount = 0;
                 // The library sets nCount. Only that many flags are overwritten, and the rest keep
                 // their earlier values.
-                LibManager.libLelGetParamArray(-1, 207, features, ref nCount);
+                LibManager.libLelGetParamArray(-1, (int)Listner.ParamId.SYS_FEATURE_TYPE_ARRAY, features, ref nCount);
                 for (int idx = 0; idx < nCount; idx++)
                 {
                     // A value counts as enabled only when it truncates to exactly 1. So 1.0 and

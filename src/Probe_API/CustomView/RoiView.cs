@@ -795,7 +795,7 @@ namespace Probe_API.CustomView
                             // here.
                             minDragWidth = minRoiUltraWidth * canvasScaleX;
                             minDragHeight = minRoiUltraHeight * canvasScaleY;
-                            if (LibManager.libGetDepth() > 12 && Math.Abs(LibManager.libLelGetParam(2, 15)) == 15)
+                            if (LibManager.libGetDepth() > 12 && Math.Abs(LibManager.libLelGetParam((int)Listner.EnumMode.MODE_C, (int)Listner.ParamId.PARAM_COLOR_ANGLE)) == 15)
                             {
                                 minDragWidth = 8 * canvasScaleX;
                             }

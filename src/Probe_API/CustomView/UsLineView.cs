@@ -201,7 +201,7 @@ namespace Probe_API.CustomView
                     // pointTop.Y is 0 here, so this equals the release formula. Depth is the
                     // vertical fraction stretched by 1/cos(steer). For example, 300 of 600 px at
                     // 20° gives 0.5/0.94 ≈ 0.53.
-                    LibManager.libSetDepthPWmode((pointMiddle.Y - pointTop.Y) / LibManager.libGetImageHeightPx() / (float)Math.Cos(LibManager.libLelGetParam(2, 15) / 180 * Math.PI));
+                    LibManager.libSetDepthPWmode((pointMiddle.Y - pointTop.Y) / LibManager.libGetImageHeightPx() / (float)Math.Cos(LibManager.libLelGetParam((int)Listner.EnumMode.MODE_C, (int)Listner.ParamId.PARAM_COLOR_ANGLE) / 180 * Math.PI));
 
                     if (!LibManager.libGetMirrorBmode2())
                     {
@@ -480,7 +480,7 @@ namespace Probe_API.CustomView
 
                             }
 
-                            LibManager.libSetDepthPWmode(pointMiddle.Y / LibManager.libGetImageHeightPx() / (float)Math.Cos(LibManager.libLelGetParam(2, 15) / 180 * Math.PI));
+                            LibManager.libSetDepthPWmode(pointMiddle.Y / LibManager.libGetImageHeightPx() / (float)Math.Cos(LibManager.libLelGetParam((int)Listner.EnumMode.MODE_C, (int)Listner.ParamId.PARAM_COLOR_ANGLE) / 180 * Math.PI));
                             CalcPWmodeBeginEnd();
 
                         }
@@ -587,8 +587,8 @@ namespace Probe_API.CustomView
         public void UpdateGateRatio()
         {
             // Gate length as a fraction of the image height (linear) or of imgR (convex).
-            gateRatio = LibManager.libLelGetParam(3, 29) *
-                LibManager.libLelGetParam(3, 26)
+            gateRatio = LibManager.libLelGetParam((int)Listner.EnumMode.MODE_PW, 29) *
+                LibManager.libLelGetParam((int)Listner.EnumMode.MODE_PW, (int)Listner.ParamId.PARAM_GATE_NUM_PW)
                 / LibManager.libGetSampleNum();
 
             if (r == 0)  // Linear
@@ -680,7 +680,7 @@ namespace Probe_API.CustomView
 
                 // Steer angle in degrees. It tilts the crossbars to match the slanted line. For
                 // example, 800 px × 0.05 / 2 gives a 20 px half-bar.
-                float angle = LibManager.libLelGetParam(2, 15);
+                float angle = LibManager.libLelGetParam((int)Listner.EnumMode.MODE_C, (int)Listner.ParamId.PARAM_COLOR_ANGLE);
                 float cosAngle = (float)Math.Cos(angle / 180 * Math.PI);
                 float sinAngle = (float)Math.Sin(angle / 180 * Math.PI);
 
@@ -743,17 +743,17 @@ namespace Probe_API.CustomView
             double corrAngle = 0;
 
             if (r == 0)
-                corrAngle = Math.Abs(LibManager.libLelGetParam(2, 15));
+                corrAngle = Math.Abs(LibManager.libLelGetParam((int)Listner.EnumMode.MODE_C, (int)Listner.ParamId.PARAM_COLOR_ANGLE));
             else
                 corrAngle = ToDegrees(lineTheta) * -1;
 
             // Degrees from horizontal before conversion. In the convex case corrAngle is −θ, so
             // the marker turns with the scan line. The device value is truncated to int. For
             // example, 60 with no correction gives 30°.
-            double angle = (90 - (int)LibManager.libLelGetParam((int)LibManager.libGetMode(), 28) - corrAngle) * Math.PI / 180;
+            double angle = (90 - (int)LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_GATE_ANGLE_PW) - corrAngle) * Math.PI / 180;
 
             // The sign of the steer angle picks which diagonal the 80 px marker takes.
-            if (LibManager.libLelGetParam(2, 15) > 0)
+            if (LibManager.libLelGetParam((int)Listner.EnumMode.MODE_C, (int)Listner.ParamId.PARAM_COLOR_ANGLE) > 0)
             {
                 pointGateAngleL.X = (float)(pointGateAngleCenter.X - 40 * Math.Cos(angle));
                 pointGateAngleR.X = (float)(pointGateAngleCenter.X + 40 * Math.Cos(angle));
