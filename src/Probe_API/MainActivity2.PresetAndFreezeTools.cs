@@ -52,11 +52,9 @@ namespace Probe_API
 
 
             // ---------------------------------------------------------------------------------------------------
-            // 6.
             label_RP_Curr_Preset.Text = strCurrPresetNameTitle;
 
             // ---------------------------------------------------------------------------------------------------
-            // 7.
             string[] miti = new string[2];
 
             // miti[0] receives MI and miti[1] receives TI.
@@ -111,34 +109,31 @@ namespace Probe_API
             //--------------------------------------------------
 
             // ---------------------------------------------------------------------------------------------------
-            // 10.
             label_RP_GrayMap.Text = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_GRAY_MAP).ToString();
 
             // ---------------------------------------------------------------------------------------------------
-            // 12.
             probeType = LibManager.libGetProbeType();
 
 
             // ---------------------------------------------------------------------------------------------------
-            // 13.
             probeType = LibManager.libGetProbeType();
 
 
-            int strArrayCnt1 = 0;
-            int strArrayCnt2 = 0;
+            int col = 0;
+            int row = 0;
             string[] liststr = null;
 
 
 
             char** list = null;
-            list = LibManager.libLelGetStrArray(609, 0, ref strArrayCnt1, ref strArrayCnt2);
-            if (strArrayCnt1 > 0)
+            list = LibManager.libLelGetStrArray((int)Listner.ParamId.STR_PROBE_NAME, 0, ref col, ref row);
+            if (col > 0)
             {
-                liststr = new string[strArrayCnt1];
-                for (int i = 0; i < strArrayCnt1; i++)
+                liststr = new string[col];
+                for (int i = 0; i < col; i++)
                 {
                     // createing a pointer for easier acessing (pointer and char* works the same way , char* allows you to use byte array)
-                    byte* ptr = (byte*)*(list + strArrayCnt1 + i);
+                    byte* ptr = (byte*)*(list + col + i);
 
                     // getting the length of the string we're trying to access
                     // the string ends with a 0 byte
@@ -146,11 +141,11 @@ namespace Probe_API
                     while (*ptr != 0x00) { ptr++; len++; }
 
                     // convert read chars to c# string
-                    liststr[i] = System.Text.Encoding.UTF8.GetString((byte*)*(list + strArrayCnt1 + i), len);
+                    liststr[i] = System.Text.Encoding.UTF8.GetString((byte*)*(list + col + i), len);
                 }
             }
             // Needs at least one string from the library: liststr is only allocated when
-            // strArrayCnt1 > 0, and otherwise this line dereferences null.
+            // col > 0, and otherwise this line dereferences null.
             label_RP_ProbeType.Text = liststr[0];
 
 
