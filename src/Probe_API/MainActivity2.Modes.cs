@@ -424,8 +424,8 @@ namespace Probe_API
                 button_PW_Enter.Text = "Exit";
                 nIsPWmode = 2;
 
-                float mPw_center = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_GATE_ANGLE_PW);
-                float mPw_ROIYPos = LibManager.libLelGetParam((int)Listner.EnumMode.MODE_PW, (int)Listner.ParamId.PARAM_GATE_NUM_PW);
+                float pwGateAngle = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_GATE_ANGLE_PW);
+                float pwGateNum = LibManager.libLelGetParam((int)Listner.EnumMode.MODE_PW, (int)Listner.ParamId.PARAM_GATE_NUM_PW);
                 // Copies the nine values of a 3x3 matrix. The synthetic Up event below hands them
                 // to the line view before the mode switch.
                 for (int i = 0; i < 9; i++)
@@ -637,7 +637,7 @@ namespace Probe_API
 
 
             // The gain table holds 101 entries, 0 through 100 in steps of 1.
-            float mMax_Gain = (100);
+            float mMax_Gain = 100;
             float[] chgVal = new float[(int)mMax_Gain + 1];
             for (int i = 0; i <= (int)mMax_Gain; i++)
             {
