@@ -874,8 +874,8 @@ namespace Probe_API.CustomView
                             float maxWidth = frameWidth / 2;
                             float left;
                             float right;
-                            float minHeight2;
-                            float minHeight3;
+                            float minTouchY;
+                            float maxTouchY;
                             float width, height, deltaX;
                             // The steering tangent is converted to screen pixels: a vertical step
                             // of d screen px shifts x by d·tan·scaleX/scaleY. Example: tan = 0.5,
@@ -887,25 +887,25 @@ namespace Probe_API.CustomView
                             if (ballId == 0)
                             {
 
-                                minHeight2 = 0 * canvasScaleY + canvasY;
+                                minTouchY = 0 * canvasScaleY + canvasY;
                                 // The lowest allowed top edge is minDragHeight above the bottom
                                 // limit. When steered, it is instead minDragHeight above
                                 // frameWidth·|cot| if that is smaller; frameWidth·|cot| is the
                                 // drop over which the slant covers the whole width.
                                 if (LibManager.libGetColorAngleTan() == 0)
                                 {
-                                    minHeight3 = minHeight - minDragHeight;
+                                    maxTouchY = minHeight - minDragHeight;
                                 }
                                 else if (minHeight > frameWidth * Math.Abs(GetColorAngleCot()))
                                 {
-                                    minHeight3 = frameWidth * Math.Abs(GetColorAngleCot()) - minDragHeight;
+                                    maxTouchY = frameWidth * Math.Abs(GetColorAngleCot()) - minDragHeight;
                                 }
                                 else
                                 {
-                                    minHeight3 = minHeight - minDragHeight;
+                                    maxTouchY = minHeight - minDragHeight;
                                 }
-                                if (touchY < minHeight2) touchY = minHeight2;
-                                else if (touchY > minHeight3) touchY = minHeight3;
+                                if (touchY < minTouchY) touchY = minTouchY;
+                                else if (touchY > maxTouchY) touchY = maxTouchY;
 
                                 // The bottom row is pushed down if needed so the box keeps at
                                 // least minDragHeight.
@@ -960,21 +960,21 @@ namespace Probe_API.CustomView
 
                                 // Top-right handle. ball3 is the anchor; otherwise this mirrors
                                 // the ball0 case.
-                                minHeight2 = 0 * canvasScaleY + canvasY;
+                                minTouchY = 0 * canvasScaleY + canvasY;
                                 if (LibManager.libGetColorAngleTan() == 0)
                                 {
-                                    minHeight3 = minHeight - minDragHeight;
+                                    maxTouchY = minHeight - minDragHeight;
                                 }
                                 else if (minHeight > frameWidth * Math.Abs(GetColorAngleCot()))
                                 {
-                                    minHeight3 = frameWidth * Math.Abs(GetColorAngleCot()) - minDragHeight;
+                                    maxTouchY = frameWidth * Math.Abs(GetColorAngleCot()) - minDragHeight;
                                 }
                                 else
                                 {
-                                    minHeight3 = minHeight - minDragHeight;
+                                    maxTouchY = minHeight - minDragHeight;
                                 }
-                                if (touchY < minHeight2) touchY = minHeight2;
-                                else if (touchY > minHeight3) touchY = minHeight3;
+                                if (touchY < minTouchY) touchY = minTouchY;
+                                else if (touchY > maxTouchY) touchY = maxTouchY;
 
                                 if (b3y < touchY + minDragHeight) b3y = touchY + minDragHeight;
 
@@ -1019,10 +1019,10 @@ namespace Probe_API.CustomView
                             {
                                 // Bottom-right handle. ball0 is the anchor, and the bottom row
                                 // follows the pointer while staying below the top row.
-                                minHeight2 = minDragHeight + canvasY;
-                                minHeight3 = minHeight;
-                                if (touchY < minHeight2) touchY = minHeight2;
-                                else if (touchY > minHeight3) touchY = minHeight3;
+                                minTouchY = minDragHeight + canvasY;
+                                maxTouchY = minHeight;
+                                if (touchY < minTouchY) touchY = minTouchY;
+                                else if (touchY > maxTouchY) touchY = maxTouchY;
 
                                 if (b0y > touchY - minDragHeight) b0y = touchY - minDragHeight;
 
@@ -1068,10 +1068,10 @@ namespace Probe_API.CustomView
 
                                 // Bottom-left handle. ball1 is the anchor; otherwise this mirrors
                                 // the ball2 case.
-                                minHeight2 = minDragHeight + canvasY;
-                                minHeight3 = minHeight;
-                                if (touchY < minHeight2) touchY = minHeight2;
-                                else if (touchY > minHeight3) touchY = minHeight3;
+                                minTouchY = minDragHeight + canvasY;
+                                maxTouchY = minHeight;
+                                if (touchY < minTouchY) touchY = minTouchY;
+                                else if (touchY > maxTouchY) touchY = maxTouchY;
 
                                 if (b1y > touchY - minDragHeight) b1y = touchY - minDragHeight;
 
@@ -1719,23 +1719,23 @@ namespace Probe_API.CustomView
         private void SetJunctions()
         {
             int imageWidth = LibManager.libGetImageWidthPx();
-            float deltaX0 = 0, deltaX1 = 0;
+            float deltaY0 = 0, deltaY1 = 0;
             if (LibManager.libGetColorAngleTan() > 0)
             {
                 if (ball3.GetX() > imageWidth)
                 {
                     junction0.SetX(imageWidth);
-                    deltaX0 = Math.Abs(GetColorAngleCot() * (imageWidth - ball1.GetX()));
-                    junction0.SetY(ball1.GetY() + deltaX0);
+                    deltaY0 = Math.Abs(GetColorAngleCot() * (imageWidth - ball1.GetX()));
+                    junction0.SetY(ball1.GetY() + deltaY0);
                     junction1.SetX(imageWidth);
-                    deltaX1 = Math.Abs(GetColorAngleCot() * (ball3.GetX() - imageWidth));
-                    junction1.SetY(ball2.GetY() - deltaX1);
+                    deltaY1 = Math.Abs(GetColorAngleCot() * (ball3.GetX() - imageWidth));
+                    junction1.SetY(ball2.GetY() - deltaY1);
                 }
                 else if (ball2.GetX() > imageWidth)
                 {
                     junction0.SetX(imageWidth);
-                    deltaX0 = Math.Abs(GetColorAngleCot() * (imageWidth - ball1.GetX()));
-                    junction0.SetY(ball1.GetY() + deltaX0);
+                    deltaY0 = Math.Abs(GetColorAngleCot() * (imageWidth - ball1.GetX()));
+                    junction0.SetY(ball1.GetY() + deltaY0);
                     junction1.SetX(imageWidth);
                     junction1.SetY(ball2.GetY());
                 }
@@ -1745,17 +1745,17 @@ namespace Probe_API.CustomView
                 if (ball2.GetX() < 0)
                 {
                     junction0.SetX(0);
-                    deltaX0 = Math.Abs(GetColorAngleCot() * (ball0.GetX() - 0f));
-                    junction0.SetY(ball1.GetY() + deltaX0);
+                    deltaY0 = Math.Abs(GetColorAngleCot() * (ball0.GetX() - 0f));
+                    junction0.SetY(ball1.GetY() + deltaY0);
                     junction1.SetX(0);
-                    deltaX1 = Math.Abs(GetColorAngleCot() * (0f - ball2.GetX()));
-                    junction1.SetY(ball2.GetY() - deltaX1);
+                    deltaY1 = Math.Abs(GetColorAngleCot() * (0f - ball2.GetX()));
+                    junction1.SetY(ball2.GetY() - deltaY1);
                 }
                 else if (ball3.GetX() < 0)
                 {
                     junction0.SetX(0);
-                    deltaX0 = Math.Abs(GetColorAngleCot() * (ball0.GetX() - 0f));
-                    junction0.SetY(ball1.GetY() + deltaX0);
+                    deltaY0 = Math.Abs(GetColorAngleCot() * (ball0.GetX() - 0f));
+                    junction0.SetY(ball1.GetY() + deltaY0);
                     junction1.SetX(0);
                     junction1.SetY(ball2.GetY());
                 }
