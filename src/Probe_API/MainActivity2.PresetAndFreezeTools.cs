@@ -529,20 +529,20 @@ namespace Probe_API
 
 
 
-        private void AIMeasureView_Click(string Tag, bool isAIMeasureON)
+        private void AIMeasureView_Click(string tag, bool isAIMeasureON)
         {
             // Earlier measurements are cleared before the AI result is drawn, so the two never
             // overlap.
             ClearMeasurement();
 
 
-            // The flags are copied from static state on AIMeasureViewItem, not from the Tag or
+            // The flags are copied from static state on AIMeasureViewItem, not from the tag or
             // isAIMeasureON arguments.
             mAIMode.FAT_MEASURE = AIMeasureViewItem.isFatMeasureON;
             mAIMode.IMT_MEASURE = AIMeasureViewItem.isImtMeasureON;
             mAIMode.BLADDER_MEASURE = AIMeasureViewItem.isBladderMeasureON;
 
-            ShowAIInferenceResult(Tag, isAIMeasureON);
+            ShowAIInferenceResult(tag, isAIMeasureON);
 
             this.mAIMeasureView.Hide();
         }
@@ -553,13 +553,13 @@ namespace Probe_API
 
         #region ------------------------------------------ 방광 measurement --------------------------------------------------
 
-        private void BladderMeasView_Click(string Tag)
+        private void BladderMeasView_Click(string tag)
         {
-            if (Tag == "bladderMeasViewItem_clear")
+            if (tag == "bladderMeasViewItem_clear")
             {
                 ClearMeasurement();
             }
-            else if (Tag == "bladderMeasViewItem_L")
+            else if (tag == "bladderMeasViewItem_L")
             {
                 volumeLeftIndex = mUsImgVList[1].GetVolumeLeftIndex() + 1;
                 if (volumeLeftIndex < mUsImgVList[1].volumeLeftMaxNum)
@@ -585,7 +585,7 @@ namespace Probe_API
 
                 }
             }
-            else if (Tag == "bladderMeasViewItem_R")
+            else if (tag == "bladderMeasViewItem_R")
             {
                 volumeRightIndex = mUsImgVList[0].GetVolumeRightIndex() + 1;
                 if (volumeRightIndex < mUsImgVList[0].volumeRightMaxNum)
@@ -624,11 +624,11 @@ namespace Probe_API
 
         #region ----------------------------------------------------------- [Functions : AI Measure 관련] -------------------------------------------------------------------
 
-        private void ShowAIInferenceResult(string Tag, bool isAIMeasureON)
+        private void ShowAIInferenceResult(string tag, bool isAIMeasureON)
         {
 
             // The tag only has to contain the enum name, not equal it.
-            if (Tag.Contains(AIModeTag.aiMeasureViewItem_fat_measure.ToString()))
+            if (tag.Contains(AIModeTag.aiMeasureViewItem_fat_measure.ToString()))
             {
                 if (isAIMeasureON)
                 {
@@ -656,7 +656,7 @@ namespace Probe_API
                     ShowUltraSoundImage(false, UsImageView.isShowTrackerBar, false, false, false, false, false, false);
                 }
             }
-            else if (Tag.Contains(AIModeTag.aiMeasureViewItem_imt_measure.ToString()))
+            else if (tag.Contains(AIModeTag.aiMeasureViewItem_imt_measure.ToString()))
             {
                 if (isAIMeasureON)
                 {
@@ -676,7 +676,7 @@ namespace Probe_API
                     ShowUltraSoundImage(false, UsImageView.isShowTrackerBar, false, false, false, false, false, false);
                 }
             }
-            else if (Tag.Contains(AIModeTag.aiMeasureViewItem_bladder_measure.ToString()))
+            else if (tag.Contains(AIModeTag.aiMeasureViewItem_bladder_measure.ToString()))
             {
                 if (isAIMeasureON)
                 {
