@@ -283,11 +283,11 @@ namespace Probe_API
             {
                 ShowLoading();
 
-                int DfValue = (int)LibManager.libLelGetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_MULTI_FOCUS);
+                int multiFocus = (int)LibManager.libLelGetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_MULTI_FOCUS);
 
                 // A stored value of 1 or more means multi focus is on, so this branch turns it off
                 // and hides the depth button.
-                if (DfValue >= 1)
+                if (multiFocus >= 1)
                 {
                     button_multifocus.Text = "Multi Focus (OFF)";
                     button_multifocus.ForeColor = Color.White;
@@ -314,7 +314,7 @@ namespace Probe_API
             CSBar.isInitial = false;
 
             insertButtonName("button_multifocus_depth");
-            float DfValue = LibManager.libLelGetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_MULTI_FOCUS_POINT);
+            float multiFocusPoint = LibManager.libLelGetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_MULTI_FOCUS_POINT);
             int len = 0;
 
             float[] depthArray = new float[101];
@@ -339,8 +339,8 @@ namespace Probe_API
             if (!CSBar.Visible)
             {
                 // The slider position uses the depth truncated toward zero, while the exact
-                // DfValue is passed as the displayed value.
-                CSBar.SetParam("Multi Focus Depth : ", (int)DfValue, multiFocusArray, false, "%", DfValue, 0.8);
+                // multiFocusPoint is passed as the displayed value.
+                CSBar.SetParam("Multi Focus Depth : ", (int)multiFocusPoint, multiFocusArray, false, "%", multiFocusPoint, 0.8);
 
                 CSBar.BringToFront();
                 CSBar.Show();

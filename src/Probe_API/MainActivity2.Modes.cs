@@ -373,18 +373,18 @@ namespace Probe_API
                     mUsImgVList[0].roiView.GetRoiCenterX());
                 mUsImgVList[0].usLineView.SetFirstMiddleY(
                     mUsImgVList[0].roiView.GetRoiCenterY());
-                float firstX1 = mUsImgVList[0].roiView.GetBallX(0);
-                float firstX4 = mUsImgVList[0].roiView.GetBallX(3);
-                float minX = Math.Min(firstX1, firstX4);
-                float firstY1 = mUsImgVList[0].roiView.GetBallY(0);
-                float firstY4 = mUsImgVList[0].roiView.GetBallY(3);
-                float minY = Math.Min(firstY1, firstY4);
-                float secondX1 = mUsImgVList[0].roiView.GetBallX(1);
-                float secondX2 = mUsImgVList[0].roiView.GetBallX(2);
-                float maxX = Math.Max(secondX1, secondX2);
-                float secondY1 = mUsImgVList[0].roiView.GetBallY(1);
-                float secondY2 = mUsImgVList[0].roiView.GetBallY(2);
-                float maxY = Math.Max(secondY1, secondY2);
+                float ball0X = mUsImgVList[0].roiView.GetBallX(0);
+                float ball3X = mUsImgVList[0].roiView.GetBallX(3);
+                float minX = Math.Min(ball0X, ball3X);
+                float ball0Y = mUsImgVList[0].roiView.GetBallY(0);
+                float ball3Y = mUsImgVList[0].roiView.GetBallY(3);
+                float minY = Math.Min(ball0Y, ball3Y);
+                float ball1X = mUsImgVList[0].roiView.GetBallX(1);
+                float ball2X = mUsImgVList[0].roiView.GetBallX(2);
+                float maxX = Math.Max(ball1X, ball2X);
+                float ball1Y = mUsImgVList[0].roiView.GetBallY(1);
+                float ball2Y = mUsImgVList[0].roiView.GetBallY(2);
+                float maxY = Math.Max(ball1Y, ball2Y);
                 mUsImgVList[0].usLineView.SetROIBoundary(
                     minX, maxX, minY, maxY);
             }
@@ -772,7 +772,7 @@ namespace Probe_API
             // The write is skipped when the text matches the float's ToString. A depth of 8
             // matches "8", but "8.0" would still be written. Parameter 3 is always read and
             // written for mode 0, whatever mode is current.
-            if (depth.ToString() == comboBox_depth.Text.ToString())
+            if (depth.ToString() == comboBox_depth.Text)
             {
 
             }

@@ -839,10 +839,10 @@ namespace Probe_API
 
                 long now = Tools.AndroidSystem.currentTimeMillis();
                 DeviceConnActivity.curPM.set_startTime(now); // Start Time
-                string localTimeStr = Tools.AndroidSystem.currentTimeMillisToMMddyyyy(now);
-                string localHour = Tools.AndroidSystem.currentTimeMillisToHHmmss(now);
-                DeviceConnActivity.curPM.set_date(localTimeStr);
-                DeviceConnActivity.curPM.set_time(localHour);
+                string localDate = Tools.AndroidSystem.currentTimeMillisToMMddyyyy(now);
+                string localTime = Tools.AndroidSystem.currentTimeMillisToHHmmss(now);
+                DeviceConnActivity.curPM.set_date(localDate);
+                DeviceConnActivity.curPM.set_time(localTime);
 
                 Model.PatientInfo patientInfo = new Model.PatientInfo();
                 patientInfo.updatePatientInfo(id, DeviceConnActivity.curPM);
@@ -874,13 +874,13 @@ namespace Probe_API
             // frame.
             DeviceConnActivity.curPM.addImageDate(localDate);
             DeviceConnActivity.curPM.addImageTime(localTime);
-            string localTimeStr = Tools.AndroidSystem.currentTimeMillisFormat(now, "yyyyMMdd");
-            string localHour = Tools.AndroidSystem.currentTimeMillisFormat(now, "HHmmss");
+            string fileDate = Tools.AndroidSystem.currentTimeMillisFormat(now, "yyyyMMdd");
+            string fileTime = Tools.AndroidSystem.currentTimeMillisFormat(now, "HHmmss");
             Model.PatientModel curPM = DeviceConnActivity.curPM;
             // The name is MRN, last, first and middle name, then the date and time, joined by
             // underscores. An empty field still leaves its underscore.
             string fileName = curPM.get_MRN() + "_" + curPM.get_lastName() + "_" + curPM.get_firstName() + "_"
-                    + curPM.get_middleName() + "_" + localTimeStr + "_" + localHour + "." + format;
+                    + curPM.get_middleName() + "_" + fileDate + "_" + fileTime + "." + format;
             
             string saveFilePath = mediaDir + fileName;
             DeviceConnActivity.curPM.addImage(fileName);
@@ -937,7 +937,7 @@ namespace Probe_API
             // In windowed mode the control panel's width is taken off the stored column count. For
             // example, a 1200-pixel view with a 300-pixel panel gives 900 columns. Rows use the
             // full view height.
-            int maxScreenWidth = isFullScreen ? 0 : flowLayoutPanel_Controls.Width;
+            int controlPanelWidth = isFullScreen ? 0 : flowLayoutPanel_Controls.Width;
 
             // Pixel spacing is computed from the full view size, not the reduced column count.
             string pixelSpacing = Marshal.PtrToStringAnsi((IntPtr)LibManager.libGetDicomPixelSpacing(
@@ -951,7 +951,7 @@ namespace Probe_API
             string rows_num = imageHeight.ToString();
             DeviceConnActivity.curPM.addRowsNum(rows_num);
 
-            string columns_num = (imageWidth - maxScreenWidth).ToString();
+            string columns_num = (imageWidth - controlPanelWidth).ToString();
             DeviceConnActivity.curPM.addColumnsNum(columns_num);
 
             string[] currSSID_split;

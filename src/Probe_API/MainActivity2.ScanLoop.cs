@@ -257,15 +257,15 @@ namespace Probe_API
 				// nothing.
 				if (nGsensorFreeze == 2)
 				{
-					int lelAuto = (int)LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.SYS_FREEZE_TIMER);
+					int freezeTimer = (int)LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.SYS_FREEZE_TIMER);
 
 					// The timer is armed only when parameter 203 is nonzero and the image is not
 					// frozen.
-					if (lelAuto != 0 && !bIsFreeze)
+					if (freezeTimer != 0 && !bIsFreeze)
 					{
 						// For example, a value of 30 gives 9000 ms. The value must be above 21,
 						// because a Windows Forms Timer throws for an interval below 1.
-						timer_Gsensor_freeze.Interval = (lelAuto - 21) * 1000;//Only next loop of gsensor check time area
+						timer_Gsensor_freeze.Interval = (freezeTimer - 21) * 1000;//Only next loop of gsensor check time area
 						timer_Gsensor_freeze.Enabled = true;
 					}
 				}
@@ -596,14 +596,14 @@ namespace Probe_API
 		/// <returns>true</returns>
 		private bool setProbeByPresetID(int setId)
 		{
-			int lel_setting_id = 0;
-			int coeff_id = (int)LibManager.LelGetParam(0, 209);
+			int settingParamsLen = 0;
+			int reconnectStatus = (int)LibManager.LelGetParam(0, (int)Listner.ParamId.SYS_APP_STATUS_RECONNECT);
 			
 			// Parameters are applied only when parameter 209 is 0. Otherwise nothing happens, yet
 			// true is still returned.
-			if (coeff_id == 0)
+			if (reconnectStatus == 0)
 			{
-				LibManager.GetSettingParamsById(setId, ref lel_setting_id);
+				LibManager.GetSettingParamsById(setId, ref settingParamsLen);
 				// The library receives a 100-element buffer and mode 0.
 				float[] setting_param = new float[100];
 				LibManager.libApplyParamsOfModes(0, setId, setting_param);
