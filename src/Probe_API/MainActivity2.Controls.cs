@@ -26,7 +26,7 @@ namespace Probe_API
             // frequency against freqArrayBH under the "H" label. Otherwise it shows the stored
             // value against freqArrayB. Both branches record the button and re-read freqB before
             // toggling.
-            if (LibManager.libLelGetParam((int)LibManager.libGetMode(), 21) == 4)
+            if (LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_FOCUS_BMODE) == (int)Listner.EnumMethod.HarmonicFocus)
             {
                 insertButtonName("button_Freq");
                 freqB = LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_FREQ);
@@ -295,7 +295,7 @@ namespace Probe_API
                     button_multifocus_depth.Visible = false;
                     button_Spatial_Compd.ForeColor = Color.White;
 
-                    LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_MULTI_FOCUS, 0, 4);
+                    LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_MULTI_FOCUS, 0, (int)Listner.UIEventCallbackId.UI_EVENT_MULTI_FOCUS);
                 }
                 else
                 {
@@ -304,7 +304,7 @@ namespace Probe_API
 
                     button_multifocus_depth.Visible = true;
                     button_Spatial_Compd.ForeColor = Color.Gray;
-                    LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_MULTI_FOCUS, 1, 4);
+                    LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_MULTI_FOCUS, 1, (int)Listner.UIEventCallbackId.UI_EVENT_MULTI_FOCUS);
                 }
             }
         }
@@ -498,7 +498,7 @@ namespace Probe_API
                     button_Spatial_Compd.ForeColor = Color.Blue;
                     button_Spatial_Compd.Text = "Spatial Compd.\r\n(ON)";
 
-                    LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_SPATIAL_COMPOUNDING, 1, 1);
+                    LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_SPATIAL_COMPOUNDING, 1, (int)Listner.UIEventCallbackId.UI_EVENT_SPATIAL_COMPOUND);
                     button_multifocus.ForeColor = Color.Gray;
                 }
                 else if (button_Spatial_Compd.Text.Contains("ON"))
@@ -506,7 +506,7 @@ namespace Probe_API
                     button_Spatial_Compd.ForeColor = Color.White;
                     button_Spatial_Compd.Text = "Spatial Compd.\r\n(OFF)";
 
-                    LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_SPATIAL_COMPOUNDING, 0, 1);
+                    LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_SPATIAL_COMPOUNDING, 0, (int)Listner.UIEventCallbackId.UI_EVENT_SPATIAL_COMPOUND);
                     button_multifocus.ForeColor = Color.White;
                 }
             }

@@ -356,7 +356,7 @@ namespace Probe_API
                 else
                 {
                     ShowLoading();
-                    LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_MULTI_FOCUS_POINT, data, 6);
+                    LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_MULTI_FOCUS_POINT, data, (int)Listner.UIEventCallbackId.UI_EVENT_MULTI_FOCUS_POINT);
                     CSBar.label_name.Text = "Multi Focus Depth : " + data.ToString() + " %";
                 }
             }
@@ -377,7 +377,7 @@ namespace Probe_API
             }
             else if (CSBar.label_name.Text.Contains("Freq"))
             {
-                if (LibManager.libLelGetParam((int)LibManager.libGetMode(), 21) == 4) //THI
+                if (LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_FOCUS_BMODE) == (int)Listner.EnumMethod.HarmonicFocus) //THI
                 {
                     // In THI (param 21 equals 4) the engine gets half the slider value while the
                     // panel shows the full value with an "H" prefix. For example, slider 10 sends
@@ -712,9 +712,9 @@ namespace Probe_API
             {
                 // Turning THI on writes param 21 only when it is not already 4, which avoids a
                 // redundant engine write.
-                if (LibManager.libLelGetParam((int)LibManager.libGetMode(), 21) != 4)
+                if (LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_FOCUS_BMODE) != (int)Listner.EnumMethod.HarmonicFocus)
                 {
-                    LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, 21, 4, 2);
+                    LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_FOCUS_BMODE, (int)Listner.EnumMethod.HarmonicFocus, (int)Listner.UIEventCallbackId.UI_EVENT_FOCUS_BMODE);
                 }
             }
             else
@@ -723,20 +723,20 @@ namespace Probe_API
                 { }
                 else if (mUIFeature.isConvexTHI())
                 {
-                    if ((int)LibManager.libLelGetParam((int)LibManager.libGetMode(), 21) == 4)
+                    if ((int)LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_FOCUS_BMODE) == (int)Listner.EnumMethod.HarmonicFocus)
                     {
                         // Turning THI off writes param 31's value plus 10000 to param 21. For
                         // example, 3 is written as 10003. Convex THI probes do this only when THI
                         // is currently on, other non-phased-array probes always do it, and
                         // phased-array probes skip it.
-                        int value = (int)LibManager.libLelGetParam((int)Listner.EnumMode.MODE_B, 31);
-                        LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, 21, value + 10000, 2);
+                        int value = (int)LibManager.libLelGetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_QUERY_SYS_FOCUS);
+                        LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_FOCUS_BMODE, value + 10000, (int)Listner.UIEventCallbackId.UI_EVENT_FOCUS_BMODE);
                     }
                 }
                 else
                 {
-                    int value = (int)LibManager.libLelGetParam((int)Listner.EnumMode.MODE_B, 31);
-                    LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, 21, value + 10000, 2);
+                    int value = (int)LibManager.libLelGetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_QUERY_SYS_FOCUS);
+                    LibManager.libLelSetParam((int)Listner.EnumMode.MODE_B, (int)Listner.ParamId.PARAM_FOCUS_BMODE, value + 10000, (int)Listner.UIEventCallbackId.UI_EVENT_FOCUS_BMODE);
                 }
             }
         }

@@ -82,7 +82,7 @@ namespace Probe_API
 
             // Parameter 21 equal to 4 marks THI. The shown frequency is then doubled and prefixed,
             // so a base of 3.5 reads "H 7".
-            if (LibManager.libLelGetParam((int)LibManager.libGetMode(), 21) == 4) //only after THI is ON
+            if (LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_FOCUS_BMODE) == (int)Listner.EnumMethod.HarmonicFocus) //only after THI is ON
                 label_RP_Freq.Text = "H " + (2 * LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_FREQ)).ToString();
             else
                 label_RP_Freq.Text = (LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_FREQ)).ToString();
@@ -152,7 +152,7 @@ namespace Probe_API
 
 
 
-            if (LibManager.libLelGetParam((int)LibManager.libGetMode(), 21) == 4)
+            if (LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_FOCUS_BMODE) == (int)Listner.EnumMethod.HarmonicFocus)
             {
                 button_THI.ForeColor = Color.Blue;
                 button_THI.Text = "THI (ON)";

@@ -213,7 +213,7 @@ namespace Probe_API
 			if (bOnThihSetNotification)
 			{
 				bOnThihSetNotification = false;
-				if (LibManager.libLelGetParam((int)LibManager.libGetMode(), 21) == 4)
+				if (LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_FOCUS_BMODE) == (int)Listner.EnumMethod.HarmonicFocus)
 				{
 					// For example, a stored value of 3.5 is shown as "H 7".
 					label_RP_Freq.Text = "H " + (2.0f * LibManager.libLelGetParam((int)LibManager.libGetMode(), (int)Listner.ParamId.PARAM_FREQ)).ToString();//It's only for UI displaying. remain same setting value for back-end algorithm

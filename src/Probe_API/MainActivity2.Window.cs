@@ -729,19 +729,19 @@ namespace Probe_API
             {
                 // Only done IDs 1, 2, 4 and 6 raise a flag. Any other ID under event 456 is
                 // ignored.
-                if (mParamScanListener.nUI_Event_Done_ID == 2)
+                if (mParamScanListener.nUI_Event_Done_ID == (int)Listner.UIEventCallbackId.UI_EVENT_FOCUS_BMODE)
                 {
                     bOnThihSetNotification = true;
                 }
-                else if (mParamScanListener.nUI_Event_Done_ID == 1)
+                else if (mParamScanListener.nUI_Event_Done_ID == (int)Listner.UIEventCallbackId.UI_EVENT_SPATIAL_COMPOUND)
                 {
                     bOnSpatialCompoundSetNotification = true;
                 }
-                else if (mParamScanListener.nUI_Event_Done_ID == 4)
+                else if (mParamScanListener.nUI_Event_Done_ID == (int)Listner.UIEventCallbackId.UI_EVENT_MULTI_FOCUS)
                 {
                     bOnMultiFocusSetNotification = true;
                 }
-                else if (mParamScanListener.nUI_Event_Done_ID == 6)
+                else if (mParamScanListener.nUI_Event_Done_ID == (int)Listner.UIEventCallbackId.UI_EVENT_MULTI_FOCUS_POINT)
                 {
                     bOnMultiFocusPointSetNotification = true;
                 }
