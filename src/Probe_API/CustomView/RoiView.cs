@@ -316,7 +316,7 @@ namespace Probe_API.CustomView
             float roiX = (ball0.GetX() + ball3.GetX()) * 0.5f;
             float deltaX = CalDeltaXByAngle(roiHeight) * 0.5f;
             float roi0x = roiX - deltaX;
-            float roi2x = roiX + deltaX;
+            float roi3x = roiX + deltaX;
 
             //Correct ROI x position for colorAngle
             if (LibManager.libGetColorAngleTan() < 0)
@@ -326,12 +326,12 @@ namespace Probe_API.CustomView
                 if (roi0x < 0)
                 {
                     roi0x = 0;
-                    roi2x = roi0x - Math.Abs(CalDeltaXByAngle(roiHeight));
+                    roi3x = roi0x - Math.Abs(CalDeltaXByAngle(roiHeight));
                 }
                 else if (roi0x > LibManager.libGetImageWidthPx() - roiWidth - Math.Abs(LibManager.libGetColorAngleTan() * ball0.GetY()))
                 {
                     roi0x = LibManager.libGetImageWidthPx() - roiWidth - Math.Abs(LibManager.libGetColorAngleTan() * ball0.GetY());
-                    roi2x = roi0x - Math.Abs(CalDeltaXByAngle(roiHeight));
+                    roi3x = roi0x - Math.Abs(CalDeltaXByAngle(roiHeight));
                 }
             }
             else
@@ -341,34 +341,34 @@ namespace Probe_API.CustomView
                 if (roi0x > LibManager.libGetImageWidthPx() - roiWidth)
                 {
                     roi0x = LibManager.libGetImageWidthPx() - roiWidth;
-                    roi2x = roi0x + Math.Abs(CalDeltaXByAngle(roiHeight));
+                    roi3x = roi0x + Math.Abs(CalDeltaXByAngle(roiHeight));
                 }
                 else if (roi0x < Math.Abs(LibManager.libGetColorAngleTan() * ball0.GetY()))
                 {
                     roi0x = Math.Abs(LibManager.libGetColorAngleTan() * ball0.GetY());
-                    roi2x = roi0x + Math.Abs(CalDeltaXByAngle(roiHeight));
+                    roi3x = roi0x + Math.Abs(CalDeltaXByAngle(roiHeight));
                 }
             }
 
             // ball1 and ball2 follow from the left corners plus the unchanged width.
             ball0.SetX(roi0x);
             ball1.SetX(roi0x + roiWidth);
-            ball2.SetX(roi2x + roiWidth);
-            ball3.SetX(roi2x);
+            ball2.SetX(roi3x + roiWidth);
+            ball3.SetX(roi3x);
 
-            // This local r hides the field. It is the lowest y the bottom edge may reach: H /
+            // This is the lowest y the bottom edge may reach: H /
             // sqrt(1 + tan²), which equals H·cos(angle). At that limit, a side steered down from
             // the top of the image is exactly the image height long. Example: H = 800 and tan =
             // 0.5 give 800 / 1.118 ≈ 715.5.
-            float r = LibManager.libGetImageHeightPx() / (float)Math.Sqrt(1 + LibManager.libGetColorAngleTan() * LibManager.libGetColorAngleTan());
+            float maxBottomY = LibManager.libGetImageHeightPx() / (float)Math.Sqrt(1 + LibManager.libGetColorAngleTan() * LibManager.libGetColorAngleTan());
             // If the bottom edge is past that limit, all four corners are lifted so the bottom
             // sits on it and the height is kept.
-            if (ball2.GetY() > r)
+            if (ball2.GetY() > maxBottomY)
             {
-                ball0.SetY(r - roiHeight);
-                ball1.SetY(r - roiHeight);
-                ball2.SetY(r);
-                ball3.SetY(r);
+                ball0.SetY(maxBottomY - roiHeight);
+                ball1.SetY(maxBottomY - roiHeight);
+                ball2.SetY(maxBottomY);
+                ball3.SetY(maxBottomY);
             }
 
             SetLinearRoiData();
@@ -443,22 +443,22 @@ namespace Probe_API.CustomView
                 /*
                  * temp x boundary is from 0 to image width
                  */
-                float minTempx = 0;
-                float maxTempx = LibManager.libGetImageWidthPx();
+                float minX = 0;
+                float maxX = LibManager.libGetImageWidthPx();
                 float deltax = 0;
                 float deltaY = 0;
 
                 // If a bottom corner still leaves the image, every corner is shifted by deltax and
                 // raised by deltaY. All y values move by the same amount, so the height is kept.
-                if (x3 < minTempx)
+                if (x3 < minX)
                 {
-                    deltax = minTempx - x3;
+                    deltax = minX - x3;
                     deltaY = y2 - y1 - Math.Abs(GetColorAngleCot() * x0);
                 }
-                else if (x2 > maxTempx)
+                else if (x2 > maxX)
                 {
-                    deltax = maxTempx - x2;
-                    deltaY = y0 - y3 - Math.Abs(GetColorAngleCot() * (maxTempx - x1));
+                    deltax = maxX - x2;
+                    deltaY = y0 - y3 - Math.Abs(GetColorAngleCot() * (maxX - x1));
                 }
                 x0 += deltax;
                 y1 -= deltaY;
@@ -595,7 +595,7 @@ namespace Probe_API.CustomView
                 float j1x = junction1.GetX() * canvasScaleX + canvasX;
                 float j1y = junction1.GetY() * canvasScaleY + canvasY;
 
-                int iw = LibManager.libGetImageWidthPx();
+                int imageWidth = LibManager.libGetImageWidthPx();
 
                 // Unsteered case: a plain rectangle from ball0 to ball2.
                 if (LibManager.libGetColorAngleTan() == 0)
@@ -616,7 +616,7 @@ namespace Probe_API.CustomView
                     // junction1, then back up the left side, and only the top handles are drawn.
                     // Hidden handles are still hit-tested on Down, which checks every entry of
                     // balls.
-                    if (ball3.GetX() > iw)
+                    if (ball3.GetX() > imageWidth)
                     {
                         path.AddLine(b1x, b1y, j0x, j0y);
                         path.AddLine(j0x, j0y, j1x, j1y);
@@ -625,7 +625,7 @@ namespace Probe_API.CustomView
                         drawBalls.Add(ball1);
 
                     }
-                    else if (ball2.GetX() > iw)
+                    else if (ball2.GetX() > imageWidth)
                     {
                         // Only ball2 is past the edge here. The outline follows the image edge
                         // from junction0 to junction1 and rejoins the bottom edge, so ball3 is
@@ -865,7 +865,7 @@ namespace Probe_API.CustomView
                             // This is the lowest screen y for the bottom edge. It uses the same
                             // H·cos(angle) limit as MoveLinearRoi, scaled by MSCALE_Y and offset
                             // by the vertical translation.
-                            float minHeight = (float)(LibManager.libGetImageHeightPx() * values[Matrix.MSCALE_Y]
+                            float maxBottomY = (float)(LibManager.libGetImageHeightPx() * values[Matrix.MSCALE_Y]
                                 / Math.Sqrt(1 + LibManager.libGetColorAngleTan() * LibManager.libGetColorAngleTan()))
                                 + canvasY;
 
@@ -876,7 +876,7 @@ namespace Probe_API.CustomView
                             float right;
                             float minTouchY;
                             float maxTouchY;
-                            float width, height, deltaX;
+                            float width, slantX, leanEdgeX;
                             // The steering tangent is converted to screen pixels: a vertical step
                             // of d screen px shifts x by d·tan·scaleX/scaleY. Example: tan = 0.5,
                             // scaleX = 2 and scaleY = 1 give 1 px of shift per px of height.
@@ -894,15 +894,15 @@ namespace Probe_API.CustomView
                                 // drop over which the slant covers the whole width.
                                 if (LibManager.libGetColorAngleTan() == 0)
                                 {
-                                    maxTouchY = minHeight - minDragHeight;
+                                    maxTouchY = maxBottomY - minDragHeight;
                                 }
-                                else if (minHeight > frameWidth * Math.Abs(GetColorAngleCot()))
+                                else if (maxBottomY > frameWidth * Math.Abs(GetColorAngleCot()))
                                 {
                                     maxTouchY = frameWidth * Math.Abs(GetColorAngleCot()) - minDragHeight;
                                 }
                                 else
                                 {
-                                    maxTouchY = minHeight - minDragHeight;
+                                    maxTouchY = maxBottomY - minDragHeight;
                                 }
                                 if (touchY < minTouchY) touchY = minTouchY;
                                 else if (touchY > maxTouchY) touchY = maxTouchY;
@@ -915,25 +915,25 @@ namespace Probe_API.CustomView
                                 // steering offset at the new top row. It bounds the corner on the
                                 // leaning side, so that side, extended up to y = 0, stays within
                                 // the image.
-                                deltaX = (touchY - canvasY) * tanCanvasScale + canvasX;
+                                leanEdgeX = (touchY - canvasY) * tanCanvasScale + canvasX;
                                 // Horizontal offset of the bottom edge against the top edge for
                                 // the current height.
-                                height = (b2y - touchY) * tanCanvasScale;
+                                slantX = (b2y - touchY) * tanCanvasScale;
                                 if (LibManager.libGetColorAngleTan() < 0)
                                 {
                                     left = canvasX;
-                                    right = deltaX + frameWidth - minDragWidth;
+                                    right = leanEdgeX + frameWidth - minDragWidth;
                                 }
                                 else
                                 {
-                                    left = deltaX;
+                                    left = leanEdgeX;
                                     right = canvasX + frameWidth - minDragWidth;
                                 }
                                 if (touchX < left) touchX = left;
                                 else if (touchX > right) touchX = right;
 
-                                if (b2x > frameWidth + deltaX + height) b2x = frameWidth + deltaX + height;
-                                b1x = b2x - height;
+                                if (b2x > frameWidth + leanEdgeX + slantX) b2x = frameWidth + leanEdgeX + slantX;
+                                b1x = b2x - slantX;
                                 if (b1x > frameWidth + canvasX) b1x = frameWidth + canvasX;
 
                                 // The width is kept between minDragWidth and maxWidth, and the
@@ -943,7 +943,7 @@ namespace Probe_API.CustomView
                                 else if (width > maxWidth) width = maxWidth;
 
                                 b1x = touchX + width;
-                                b2x = b1x + height;
+                                b2x = b1x + slantX;
 
                                 ball0.SetX((touchX - canvasX) / canvasScaleX);
                                 ball0.SetY((touchY - canvasY) / canvasScaleY);
@@ -963,39 +963,39 @@ namespace Probe_API.CustomView
                                 minTouchY = 0 * canvasScaleY + canvasY;
                                 if (LibManager.libGetColorAngleTan() == 0)
                                 {
-                                    maxTouchY = minHeight - minDragHeight;
+                                    maxTouchY = maxBottomY - minDragHeight;
                                 }
-                                else if (minHeight > frameWidth * Math.Abs(GetColorAngleCot()))
+                                else if (maxBottomY > frameWidth * Math.Abs(GetColorAngleCot()))
                                 {
                                     maxTouchY = frameWidth * Math.Abs(GetColorAngleCot()) - minDragHeight;
                                 }
                                 else
                                 {
-                                    maxTouchY = minHeight - minDragHeight;
+                                    maxTouchY = maxBottomY - minDragHeight;
                                 }
                                 if (touchY < minTouchY) touchY = minTouchY;
                                 else if (touchY > maxTouchY) touchY = maxTouchY;
 
                                 if (b3y < touchY + minDragHeight) b3y = touchY + minDragHeight;
 
-                                deltaX = (touchY - canvasY) * tanCanvasScale + canvasX;
-                                height = (b3y - touchY) * tanCanvasScale;
+                                leanEdgeX = (touchY - canvasY) * tanCanvasScale + canvasX;
+                                slantX = (b3y - touchY) * tanCanvasScale;
 
                                 if (LibManager.libGetColorAngleTan() < 0)
                                 {
                                     left = canvasX + minDragWidth;
-                                    right = deltaX + frameWidth;
+                                    right = leanEdgeX + frameWidth;
                                 }
                                 else
                                 {
-                                    left = deltaX + minDragWidth;
+                                    left = leanEdgeX + minDragWidth;
                                     right = canvasX + frameWidth;
                                 }
                                 if (touchX < left) touchX = left;
                                 else if (touchX > right) touchX = right;
 
-                                if (b3x < deltaX + height) b3x = deltaX + height;
-                                b0x = b3x - height;
+                                if (b3x < leanEdgeX + slantX) b3x = leanEdgeX + slantX;
+                                b0x = b3x - slantX;
                                 if (b0x < canvasX) b0x = canvasX;
 
                                 width = touchX - b0x;
@@ -1003,7 +1003,7 @@ namespace Probe_API.CustomView
                                 else if (width > maxWidth) width = maxWidth;
 
                                 b0x = touchX - width;
-                                b3x = b0x + height;
+                                b3x = b0x + slantX;
 
                                 ball0.SetX((b0x - canvasX) / canvasScaleX);
                                 ball0.SetY((touchY - canvasY) / canvasScaleY);
@@ -1020,38 +1020,38 @@ namespace Probe_API.CustomView
                                 // Bottom-right handle. ball0 is the anchor, and the bottom row
                                 // follows the pointer while staying below the top row.
                                 minTouchY = minDragHeight + canvasY;
-                                maxTouchY = minHeight;
+                                maxTouchY = maxBottomY;
                                 if (touchY < minTouchY) touchY = minTouchY;
                                 else if (touchY > maxTouchY) touchY = maxTouchY;
 
                                 if (b0y > touchY - minDragHeight) b0y = touchY - minDragHeight;
 
-                                deltaX = (touchY - canvasY) * tanCanvasScale + canvasX;
+                                leanEdgeX = (touchY - canvasY) * tanCanvasScale + canvasX;
                                 // Here the offset is measured from the dragged bottom row up to
                                 // the top row.
-                                height = (b0y - touchY) * tanCanvasScale;
+                                slantX = (b0y - touchY) * tanCanvasScale;
                                 if (LibManager.libGetColorAngleTan() < 0)
                                 {
-                                    left = canvasX - height + minDragWidth;
-                                    right = deltaX + frameWidth;
+                                    left = canvasX - slantX + minDragWidth;
+                                    right = leanEdgeX + frameWidth;
                                 }
                                 else
                                 {
-                                    left = deltaX + minDragWidth;
-                                    right = canvasX - height + frameWidth;
+                                    left = leanEdgeX + minDragWidth;
+                                    right = canvasX - slantX + frameWidth;
                                 }
                                 if (touchX < left) touchX = left;
                                 else if (touchX > right) touchX = right;
 
-                                if (b0x < deltaX + height) b0x = deltaX + height;
-                                b3x = b0x - height;
+                                if (b0x < leanEdgeX + slantX) b0x = leanEdgeX + slantX;
+                                b3x = b0x - slantX;
 
                                 width = touchX - b3x;
                                 if (width < minDragWidth) width = minDragWidth;
                                 else if (width > maxWidth) width = maxWidth;
 
                                 b3x = touchX - width;
-                                b0x = b3x + height;
+                                b0x = b3x + slantX;
 
                                 ball0.SetX((b0x - canvasX) / canvasScaleX);
                                 ball0.SetY((b0y - canvasY) / canvasScaleY);
@@ -1069,36 +1069,36 @@ namespace Probe_API.CustomView
                                 // Bottom-left handle. ball1 is the anchor; otherwise this mirrors
                                 // the ball2 case.
                                 minTouchY = minDragHeight + canvasY;
-                                maxTouchY = minHeight;
+                                maxTouchY = maxBottomY;
                                 if (touchY < minTouchY) touchY = minTouchY;
                                 else if (touchY > maxTouchY) touchY = maxTouchY;
 
                                 if (b1y > touchY - minDragHeight) b1y = touchY - minDragHeight;
 
-                                deltaX = (touchY - canvasY) * tanCanvasScale + canvasX;
-                                height = (b1y - touchY) * tanCanvasScale;
+                                leanEdgeX = (touchY - canvasY) * tanCanvasScale + canvasX;
+                                slantX = (b1y - touchY) * tanCanvasScale;
                                 if (LibManager.libGetColorAngleTan() < 0)
                                 {
-                                    left = canvasX - height;
-                                    right = deltaX + frameWidth - minDragWidth;
+                                    left = canvasX - slantX;
+                                    right = leanEdgeX + frameWidth - minDragWidth;
                                 }
                                 else
                                 {
-                                    left = deltaX;
-                                    right = canvasX - height + frameWidth - minDragWidth;
+                                    left = leanEdgeX;
+                                    right = canvasX - slantX + frameWidth - minDragWidth;
                                 }
                                 if (touchX < left) touchX = left;
                                 else if (touchX > right) touchX = right;
 
-                                if (b1x > deltaX + height + frameWidth) b1x = deltaX + height + frameWidth;
-                                b2x = b1x - height;
+                                if (b1x > leanEdgeX + slantX + frameWidth) b1x = leanEdgeX + slantX + frameWidth;
+                                b2x = b1x - slantX;
 
                                 width = b2x - touchX;
                                 if (width < minDragWidth) width = minDragWidth;
                                 else if (width > maxWidth) width = maxWidth;
 
                                 b2x = touchX + width;
-                                b1x = b2x + height;
+                                b1x = b2x + slantX;
 
                                 ball0.SetX((b1x - width - canvasX) / canvasScaleX);
                                 ball0.SetY((b1y - canvasY) / canvasScaleY);
@@ -1216,7 +1216,7 @@ namespace Probe_API.CustomView
 
                             }
                             else if (ballId == 2)
-                            { //convex 3
+                            {
 
                                 // ball2 sits on the far arc at the start angle. It follows the
                                 // same angle rules as ball1 and moves the far radius.
@@ -1388,14 +1388,14 @@ namespace Probe_API.CustomView
         private void MoveConvexRoi(float newMidX, float newMidY)
         {
             float theta = CalTheta(newMidX, newMidY);
-            float min = -maxTheta;
+            float minTheta = -maxTheta;
             float halfRoiDiffTheta = roiDiffTheta / 2;
 
             // The center angle is clamped so the whole sector stays inside -maxTheta..maxTheta;
             // the span is unchanged.
-            if (theta - halfRoiDiffTheta < min)
+            if (theta - halfRoiDiffTheta < minTheta)
             {
-                theta = min + halfRoiDiffTheta;
+                theta = minTheta + halfRoiDiffTheta;
             }
             else if (theta + halfRoiDiffTheta > maxTheta)
             {
