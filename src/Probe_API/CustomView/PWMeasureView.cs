@@ -647,16 +647,16 @@ namespace Probe_API.CustomView
             // piMeasureStartPoint has a value whenever this list is non-empty.
             if (piMeasureFirstPoints.Count > 0)
             {
-                System.Drawing.Drawing2D.GraphicsPath mPath = new System.Drawing.Drawing2D.GraphicsPath();
+                System.Drawing.Drawing2D.GraphicsPath path = new System.Drawing.Drawing2D.GraphicsPath();
                 PointF startPoint = piMeasureStartPoint.Value;
                 // Path order: start, first trace, PS, second trace, D.
-                mPath.StartFigure();
+                path.StartFigure();
                 var prevX = startPoint.X * sx + tx;
                 var prevY = startPoint.Y * sy + ty;
                 for (int i = 0; i < piMeasureFirstPoints.Count; i++)
                 {
                     var point = piMeasureFirstPoints[i];
-                    mPath.AddLine(prevX, prevY, point.X * sx + tx, point.Y * sy + ty);
+                    path.AddLine(prevX, prevY, point.X * sx + tx, point.Y * sy + ty);
                     prevX = point.X * sx + tx;
                     prevY = point.Y * sy + ty;
                 }
@@ -664,7 +664,7 @@ namespace Probe_API.CustomView
                 if (measurePSPoint.HasValue)
                 {
                     var point = measurePSPoint.Value;
-                    mPath.AddLine(prevX, prevY, point.X * sx + tx, point.Y * sy + ty);
+                    path.AddLine(prevX, prevY, point.X * sx + tx, point.Y * sy + ty);
                     prevX = point.X * sx + tx;
                     prevY = point.Y * sy + ty;
                 }
@@ -673,19 +673,19 @@ namespace Probe_API.CustomView
                     for (int i = 0; i < piMeasureSecondPoints.Count; i++)
                     {
                         var point = piMeasureSecondPoints[i];
-                        mPath.AddLine(prevX, prevY, point.X * sx + tx, point.Y * sy + ty);
+                        path.AddLine(prevX, prevY, point.X * sx + tx, point.Y * sy + ty);
                         prevX = point.X * sx + tx;
                         prevY = point.Y * sy + ty;
                     }
                     if (piMeasureDPoint.HasValue)
                     {
                         var point = piMeasureDPoint.Value;
-                        mPath.AddLine(prevX, prevY, point.X * sx + tx, point.Y * sy + ty);
+                        path.AddLine(prevX, prevY, point.X * sx + tx, point.Y * sy + ty);
                         prevX = point.X * sx + tx;
                         prevY = point.Y * sy + ty;
                     }
                 }
-                canvasPW.DrawPath(measurePaint, mPath);
+                canvasPW.DrawPath(measurePaint, path);
             }
 
             if (piMeasureStartPoint.HasValue)
@@ -860,15 +860,15 @@ namespace Probe_API.CustomView
 
             if (vtiMeasurePoints.Count > 0)
             {
-                System.Drawing.Drawing2D.GraphicsPath mPath = new System.Drawing.Drawing2D.GraphicsPath();
+                System.Drawing.Drawing2D.GraphicsPath path = new System.Drawing.Drawing2D.GraphicsPath();
                 PointF startPoint = vtiMeasureStartPoint.Value;
-                mPath.StartFigure();
+                path.StartFigure();
                 var prevX = startPoint.X * sx + tx;
                 var prevY = startPoint.Y * sy + ty;
                 for (int i = 0; i < vtiMeasurePoints.Count; i++)
                 {
                     var point = vtiMeasurePoints[i];
-                    mPath.AddLine(prevX, prevY, point.X * sx + tx, point.Y * sy + ty);
+                    path.AddLine(prevX, prevY, point.X * sx + tx, point.Y * sy + ty);
                     prevX = point.X * sx + tx;
                     prevY = point.Y * sy + ty;
                 }
@@ -876,11 +876,11 @@ namespace Probe_API.CustomView
                 if (vtiMeasureEndPoint.HasValue)
                 {
                     var point = vtiMeasureEndPoint.Value;
-                    mPath.AddLine(prevX, prevY, point.X * sx + tx, point.Y * sy + ty);
+                    path.AddLine(prevX, prevY, point.X * sx + tx, point.Y * sy + ty);
                     prevX = point.X * sx + tx;
                     prevY = point.Y * sy + ty;
                 }
-                canvasPW.DrawPath(measurePaint, mPath);
+                canvasPW.DrawPath(measurePaint, path);
             }
 
             measureTextBrush.Color = ColorTranslator.FromHtml("#FC92AF");
@@ -1270,7 +1270,7 @@ namespace Probe_API.CustomView
             float pointBottom2_x = pointBottom2.X * sx + tx;
             float pointBottom2_y = pointBottom2.Y * sy + ty;
 
-            double measure = point2.X - point1.X;
+            double measure_x = point2.X - point1.X;
 
             double measure_y = point2.Y - point1.Y;
 
@@ -1308,22 +1308,22 @@ namespace Probe_API.CustomView
 
             foreach (PlusIcons icon in plusIcons)
             {
-                float temp_x = icon.GetX() * sx + tx;
-                float temp_y = icon.GetY() * sy + ty;
+                float iconX = icon.GetX() * sx + tx;
+                float iconY = icon.GetY() * sy + ty;
                 // Ends 2 to 5 are centred only in M mode; outside M mode they are skipped below
                 // anyway. Ends 0 and 1 are always centred.
                 if (icon.GetID() == 2 || icon.GetID() == 3 || icon.GetID() == 4 || icon.GetID() == 5)
                 {
                     if (mode == EnumMode.MODE_M)
                     {
-                        temp_x = temp_x - plusIcons[2].GetWidthOfBall() / 2; //都一样大
-                        temp_y = temp_y - plusIcons[2].GetWidthOfBall() / 2;
+                        iconX = iconX - plusIcons[2].GetWidthOfBall() / 2; //都一样大
+                        iconY = iconY - plusIcons[2].GetWidthOfBall() / 2;
                     }
                 }
                 else
                 {
-                    temp_x = temp_x - plusIcons[0].GetWidthOfBall() / 2; //都一样大
-                    temp_y = temp_y - plusIcons[0].GetWidthOfBall() / 2;
+                    iconX = iconX - plusIcons[0].GetWidthOfBall() / 2; //都一样大
+                    iconY = iconY - plusIcons[0].GetWidthOfBall() / 2;
                 }
 
                 if (mode == EnumMode.MODE_M)
@@ -1331,18 +1331,18 @@ namespace Probe_API.CustomView
                     if (icon.GetID() == 4 || icon.GetID() == 5)
                     {
                         if (secondVerticalOn)
-                            canvasPW.DrawImage(icon.GetBitmap(), temp_x, temp_y, iconSize * sx, iconSize * sy);
+                            canvasPW.DrawImage(icon.GetBitmap(), iconX, iconY, iconSize * sx, iconSize * sy);
                     }
 
                     if (icon.GetID() == 2 || icon.GetID() == 3)
                     {
                         if (firstVerticalOn)
-                            canvasPW.DrawImage(icon.GetBitmap(), temp_x, temp_y, iconSize * sx, iconSize * sy);
+                            canvasPW.DrawImage(icon.GetBitmap(), iconX, iconY, iconSize * sx, iconSize * sy);
                     }
 
                     if (icon.GetID() == 0 || icon.GetID() == 1)
                     {
-                        canvasPW.DrawImage(icon.GetBitmap(), temp_x, temp_y, iconSize * sx, iconSize * sy);
+                        canvasPW.DrawImage(icon.GetBitmap(), iconX, iconY, iconSize * sx, iconSize * sy);
                     }
                 }
                 else
@@ -1351,7 +1351,7 @@ namespace Probe_API.CustomView
                     {
                         continue;
                     }
-                    canvasPW.DrawImage(icon.GetBitmap(), temp_x, temp_y, iconSize * sx, iconSize * sy);
+                    canvasPW.DrawImage(icon.GetBitmap(), iconX, iconY, iconSize * sx, iconSize * sy);
                 }
             }
             float dx = pointMid.X * sx + tx;//中点相对于图像的位置
@@ -1368,13 +1368,13 @@ namespace Probe_API.CustomView
                 //垂直测量（第一组）
                 if (firstVerticalOn)
                 {
-                    measure = point1_v.X - point2_v.X;
+                    measure_x = point1_v.X - point2_v.X;
                     measure_y = point1_v.Y - point2_v.Y;
                     // Length in canvas pixels, scaled to image pixels and then to cm. Example: 150
                     // px on a 900 px canvas showing a 600 px image is 100 image px, and at 0.01
                     // cm/px that is 1.000 cm. The value is stored only here, so the report getters
                     // return the result of the last M-mode paint.
-                    MVerticalMeasure = Math.Sqrt(Math.Pow(measure, 2) + Math.Pow(measure_y, 2))
+                    MVerticalMeasure = Math.Sqrt(Math.Pow(measure_x, 2) + Math.Pow(measure_y, 2))
                         * ((double)imageHeightPx / canvasHeight) * cmPerPx;
                     string str = string.Format(CultureInfo.InvariantCulture, "{0:F3}", MVerticalMeasure);
                     timeTextBrush.Color = Color.Yellow;
@@ -1389,9 +1389,9 @@ namespace Probe_API.CustomView
                 //垂直测量（第二组）
                 if (secondVerticalOn)
                 {
-                    measure = point1_v2.X - point2_v2.X;
+                    measure_x = point1_v2.X - point2_v2.X;
                     measure_y = point1_v2.Y - point2_v2.Y;
-                    MVerticalMeasure2 = Math.Sqrt(Math.Pow(measure, 2) + Math.Pow(measure_y, 2))
+                    MVerticalMeasure2 = Math.Sqrt(Math.Pow(measure_x, 2) + Math.Pow(measure_y, 2))
                         * ((double)imageHeightPx / canvasHeight) * cmPerPx;
                     string str2 = string.Format(CultureInfo.InvariantCulture, "{0:F3}", MVerticalMeasure2);
                     timeTextBrush.Color = Color.Magenta;
@@ -2059,9 +2059,9 @@ namespace Probe_API.CustomView
                                     vtiMeasurePoints.RemoveAll(point => point.X > newPointX || (int)point.X == (int)newPointX);
                                     vtiMeasurePoints.Add(new PointF(newPointX, newMousePoint.Y));
 
-                                    float[] sizes = { newPointX, newMousePoint.Y };
+                                    float[] tracePoint = { newPointX, newMousePoint.Y };
                                     // Each new trace point is also passed to LibManager.
-                                    LibManager.libLelSetParamArray((int)FeatureSceneType.SCENE_PW_VTI_PAGE, (int)LelParam.PW_VTI_VALUE, sizes, sizes.Length);
+                                    LibManager.libLelSetParamArray((int)FeatureSceneType.SCENE_PW_VTI_PAGE, (int)LelParam.PW_VTI_VALUE, tracePoint, tracePoint.Length);
                                 }
                             }
                         }
@@ -2071,9 +2071,9 @@ namespace Probe_API.CustomView
                             {
                                 if (EARatioMeasureStartPoint.HasValue)
                                 {
-                                    var currentPSPosition = EARatioMeasureStartPoint.Value;
-                                    newPoint_x = Math.Min(Math.Max(currentPSPosition.X + move_x, 0), canvasWidth);
-                                    newPoint_y = Math.Min(Math.Max(currentPSPosition.Y + move_y, 0), canvasHeight);
+                                    var currentEPosition = EARatioMeasureStartPoint.Value;
+                                    newPoint_x = Math.Min(Math.Max(currentEPosition.X + move_x, 0), canvasWidth);
+                                    newPoint_y = Math.Min(Math.Max(currentEPosition.Y + move_y, 0), canvasHeight);
                                     EARatioMeasureStartPoint = new PointF(newPoint_x, newPoint_y);
                                 }
                             }
@@ -2328,18 +2328,18 @@ namespace Probe_API.CustomView
             baselineY = y;
         }
 
-        public void SetGlobalSpeed(float s)
+        public void SetGlobalSpeed(float speed)
         {
-            globalSpeed = s;
+            globalSpeed = speed;
         }
-        public void SetPixelSpeedProportion(float p)
+        public void SetPixelSpeedProportion(float proportion)
         {
-            pixelSpeedProportion = p;
+            pixelSpeedProportion = proportion;
         }
 
-        public void SetReverse(bool r)
+        public void SetReverse(bool reverse)
         {
-            isReverse = r;
+            isReverse = reverse;
         }
 
         /// <summary>
@@ -2418,9 +2418,9 @@ namespace Probe_API.CustomView
             return true;
         }
 
-        public void SetDiameter(float d)
+        public void SetDiameter(float newDiameter)
         {
-            diameter = d;
+            diameter = newDiameter;
         }
 
         public void AddDiameter()
@@ -2498,8 +2498,8 @@ namespace Probe_API.CustomView
             // Example: ends 100 canvas px apart, on a 1000 px canvas with a 500-column buffer,
             // give 50 buffer columns. At 100 columns per second that is T = 0.5 s and HR = 120
             // bpm.
-            var tempx = Math.Abs((point2.X - point1.X)); // 单位像素值
-            var realx = tempx / (float)canvasWidth * bitmapBuffer_width; // 转换为真实像素值
+            var distX = Math.Abs((point2.X - point1.X)); // 单位像素值
+            var realx = distX / (float)canvasWidth * bitmapBuffer_width; // 转换为真实像素值
                                                                           // 转换为时间：看下帧率是多少
                                                                           // T=realx/FPS
             float t;
