@@ -151,8 +151,8 @@ namespace Probe_API.CustomView
             this.canvasWidth = canvasWidth;
             this.canvasHeight = canvasHeight;
 
-            int midCanvasWidth = canvasWidth / 3;
-            int midCanvasHeight = canvasHeight / 3;
+            int posX = canvasWidth / 3;
+            int posY = canvasHeight / 3;
             int lineSize = 100;
 
             if (type == 10 || type == 32)
@@ -160,20 +160,20 @@ namespace Probe_API.CustomView
                 // Screen to image is the inverse mapping, (screen - trans) / scale. With a 900 px
                 // wide canvas, tranX 0 and scaleX 2, point1.X = 300 / 2 = 150 and point2.X = (300
                 // + 100) / 2 = 200. The new line is 100 screen px long at the current zoom.
-                point1.X = (int)((midCanvasWidth - tranX) / scaleX);
-                point1.Y = (int)((midCanvasHeight - tranY) / scaleY);
-                point2.X = (int)((midCanvasWidth - tranX) / scaleX);
-                point2.Y = (int)((midCanvasHeight + lineSize - tranY) / scaleY);
+                point1.X = (int)((posX - tranX) / scaleX);
+                point1.Y = (int)((posY - tranY) / scaleY);
+                point2.X = (int)((posX - tranX) / scaleX);
+                point2.Y = (int)((posY + lineSize - tranY) / scaleY);
                 // Integer division happens before the float conversion: 600 / 30 = 20, and 610 /
                 // 40 = 15.
                 iconSize = canvasHeight / 30;
             }
             else
             {
-                point1.X = (int)((midCanvasWidth - tranX) / scaleX);
-                point1.Y = (int)((midCanvasHeight - tranY) / scaleY);
-                point2.X = (int)((midCanvasWidth + lineSize - tranX) / scaleX);
-                point2.Y = (int)((midCanvasHeight - tranY) / scaleY);
+                point1.X = (int)((posX - tranX) / scaleX);
+                point1.Y = (int)((posY - tranY) / scaleY);
+                point2.X = (int)((posX + lineSize - tranX) / scaleX);
+                point2.Y = (int)((posY - tranY) / scaleY);
                 iconSize = canvasHeight / 40;
             }
 
