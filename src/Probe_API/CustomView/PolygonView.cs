@@ -52,7 +52,7 @@ namespace Probe_API.CustomView
         private bool isPressMouse = false;
 
         private Bitmap greenPointIcon = null;
-        private Bitmap bluePointIcon = null;
+        private Bitmap magentaPointIcon = null;
         private Bitmap yellowPointIcon = null;
         private Bitmap whitePointIcon = null;
         private Bitmap deletePointIcon = null;
@@ -137,8 +137,8 @@ namespace Probe_API.CustomView
 
             this.canvasWidth = canvasWidth;
             this.canvasHeight = canvasHeight;
-            int cw = canvasWidth / 2;
-            int ch = canvasHeight / 2;
+            int centerX = canvasWidth / 2;
+            int centerY = canvasHeight / 2;
 
             if (polygonPoints == null)
             {
@@ -149,9 +149,9 @@ namespace Probe_API.CustomView
 
             // Puts the measuring point at the canvas centre in image coordinates. With a width of
             // 800, tranX 100 and scaleX 2, X is (400 - 100) / 2 = 150.
-            measureMousePoint = new PointF((cw - tranX) / scaleX, (ch - tranY) / scaleY);
-            touchDownPoint = new PointF(cw, ch);
-            tipPoint = new PointF(cw, ch);
+            measureMousePoint = new PointF((centerX - tranX) / scaleX, (centerY - tranY) / scaleY);
+            touchDownPoint = new PointF(centerX, centerY);
+            tipPoint = new PointF(centerX, centerY);
         }
 
         /// <summary>
@@ -163,8 +163,8 @@ namespace Probe_API.CustomView
         {
             this.canvasWidth = canvasWidth;
             this.canvasHeight = canvasHeight;
-            int cw = canvasWidth / 2;
-            int ch = canvasHeight / 2;
+            int centerX = canvasWidth / 2;
+            int centerY = canvasHeight / 2;
 
             if (polygonPoints == null)
             {
@@ -180,8 +180,8 @@ namespace Probe_API.CustomView
             isfinish = true;
             startPoint = new PointF(startPointX, startPointY);
             measureMousePoint = new PointF(measureMousePointX, measureMousePointY);
-            touchDownPoint = new PointF(cw, ch);
-            tipPoint = new PointF(cw, ch);
+            touchDownPoint = new PointF(centerX, centerY);
+            tipPoint = new PointF(centerX, centerY);
         }
 
         /// <summary>
@@ -212,7 +212,7 @@ namespace Probe_API.CustomView
 
                 whitePointIcon = defaultIcon;
                 greenPointIcon = TintBitmap(defaultIcon, Color.LimeGreen);
-                bluePointIcon = TintBitmap(defaultIcon, Color.Magenta);
+                magentaPointIcon = TintBitmap(defaultIcon, Color.Magenta);
                 yellowPointIcon = TintBitmap(defaultIcon, Color.Yellow);
             }
 
@@ -429,10 +429,10 @@ namespace Probe_API.CustomView
                 GraphicsPath currentPath = new GraphicsPath();
 
                 float x = orinPoint.X * scaleX + tranX;
-                float tmpx = orinPoint.X * scaleX + tranX;
+                float nextX = orinPoint.X * scaleX + tranX;
 
                 float y = orinPoint.Y * scaleY + tranY;
-                float tmpy = orinPoint.Y * scaleY + tranY;
+                float nextY = orinPoint.Y * scaleY + tranY;
 
                 currentPath.StartFigure();
                 int sizeOfPath = polygonPoints.Count + 1;
@@ -441,14 +441,14 @@ namespace Probe_API.CustomView
                 for (int i = 0; i < polygonPoints.Count; i++)
                 {
                     PointF point = polygonPoints[i];
-                    tmpx = point.X * scaleX + tranX;
-                    tmpy = point.Y * scaleY + tranY;
-                    currentPath.AddLine(x, y, tmpx, tmpy);
-                    x = tmpx;
-                    y = tmpy;
+                    nextX = point.X * scaleX + tranX;
+                    nextY = point.Y * scaleY + tranY;
+                    currentPath.AddLine(x, y, nextX, nextY);
+                    x = nextX;
+                    y = nextY;
 
-                    sumX += tmpx;
-                    sumY += tmpy;
+                    sumX += nextX;
+                    sumY += nextY;
                 }
                 canvas.DrawPath(measurePaint, currentPath);
                 currentPath.Dispose();
@@ -458,7 +458,7 @@ namespace Probe_API.CustomView
                 currentPathDash.StartFigure();
                 // Closing segment from the last vertex back to the start. It uses the dashed pen
                 // while open and the edge pen once finished.
-                currentPathDash.AddLine(tmpx, tmpy, orinPoint.X * scaleX + tranX, orinPoint.Y * scaleY + tranY);
+                currentPathDash.AddLine(nextX, nextY, orinPoint.X * scaleX + tranX, orinPoint.Y * scaleY + tranY);
                 if (!isfinish)
                 {
                     canvas.DrawPath(paint, currentPathDash);
@@ -544,8 +544,8 @@ namespace Probe_API.CustomView
             float dx = x - X;
             float dy = y - Y;
 
-            float tmpx = 0;
-            float tmpy = 0;
+            float nextDx = 0;
+            float nextDy = 0;
 
             // Side effect: leaves deleteX/deleteY at the top-left of the outline's screen bounding
             // box, moved out by 10 and kept at least 10. Delete hit-testing and icon placement
@@ -561,20 +561,20 @@ namespace Probe_API.CustomView
                 deleteX = Math.Min(x, deleteX);
                 deleteY = Math.Min(y, deleteY);
 
-                tmpx = x - X;
-                tmpy = y - Y;
+                nextDx = x - X;
+                nextDy = y - Y;
 
-                area += Math.Abs(dx * tmpy - dy * tmpx) / 2;
-                dx = tmpx;
-                dy = tmpy;
+                area += Math.Abs(dx * nextDy - dy * nextDx) / 2;
+                dx = nextDx;
+                dy = nextDy;
             }
 
-            tmpx = (orinPoint.X * scaleX) + tranX - X;
-            tmpy = (orinPoint.Y * scaleY) + tranY - Y;
+            nextDx = (orinPoint.X * scaleX) + tranX - X;
+            nextDy = (orinPoint.Y * scaleY) + tranY - Y;
             deleteX = Math.Max(10, deleteX - 10);
             deleteY = Math.Max(10, deleteY - 10);
 
-            area += Math.Abs(dx * tmpy - dy * tmpx) / 2;
+            area += Math.Abs(dx * nextDy - dy * nextDx) / 2;
 
             return Math.Abs(area);
         }
