@@ -231,13 +231,13 @@ namespace Probe_API.CustomView
             this.canvasHeight = canvasHeight;
             int posX = canvasWidth / 3;
             int posY = canvasHeight / 3;
-            int _stepX = 100;
+            int lineSize = 100;
             // Screen to image conversion is (screen - trans) / scale. With posX 300, trans 50 and
             // scale 2, point1.X is 125 and point2.X is 175, so the 100-pixel step becomes 50 image
             // units.
             point1.X = (int)((posX - mTransX) / mScaleX);
             point1.Y = (int)((posY - mTransY) / mScaleY);
-            point2.X = (int)((posX + _stepX - mTransX) / mScaleX);
+            point2.X = (int)((posX + lineSize - mTransX) / mScaleX);
             point2.Y = (int)((posY - mTransY) / mScaleY);
             // Integer division, so a canvas 800 high gives an icon size of 20.
             volLeftIconSize = canvasHeight / 40;
@@ -301,8 +301,8 @@ namespace Probe_API.CustomView
             // 1.000cm.
             distance = Math.Sqrt(Math.Pow(dx, 2) + Math.Pow(dy, 2)) * cmPerPx;
             // Invariant culture keeps the decimal point as '.' whatever the system locale is.
-            String _distance = distance.ToString("0.000", System.Globalization.CultureInfo.InvariantCulture);
-            canvas.DrawString("L" + distanceTextNum + "Distance  " + _distance + "cm", textDraw, textDrawBrush, 70, textDistanceY);
+            String distanceResult = distance.ToString("0.000", System.Globalization.CultureInfo.InvariantCulture);
+            canvas.DrawString("L" + distanceTextNum + "Distance  " + distanceResult + "cm", textDraw, textDrawBrush, 70, textDistanceY);
 
             canvas.DrawLine(paint, x1, y1, x2, y2);
 
@@ -366,9 +366,9 @@ namespace Probe_API.CustomView
                     {
                         x = (plusIcon.GetX() * mScaleX) + mTransX;
                         y = (plusIcon.GetY() * mScaleY) + mTransY;
-                        double _x = x - pointerX;
-                        double _y = y - pointerY;
-                        d = Math.Sqrt(Math.Pow(_x, 2) + Math.Pow(_y, 2));
+                        double dx = x - pointerX;
+                        double dy = y - pointerY;
+                        d = Math.Sqrt(Math.Pow(dx, 2) + Math.Pow(dy, 2));
 
                         // While a delete is pending, a press on the marked end confirms it by
                         // setting doDelete. A press anywhere else cancels it and restores the
@@ -407,9 +407,9 @@ namespace Probe_API.CustomView
                     // handle becomes MOVE.
                     x = (pointMid.X * mScaleX) + mTransX;
                     y = (pointMid.Y * mScaleY) + mTransY;
-                    double _dx = x - pointerX;
-                    double _dy = y - pointerY;
-                    d = Math.Sqrt(Math.Pow(_dx, 2) + Math.Pow(_dy, 2));
+                    double midDx = x - pointerX;
+                    double midDy = y - pointerY;
+                    d = Math.Sqrt(Math.Pow(midDx, 2) + Math.Pow(midDy, 2));
                     if (d < midBall.GetWidthOfBall())
                     {
                         touchMode = TouchMode.MOVE;
