@@ -460,7 +460,7 @@ namespace Probe_API.CustomView
             if (mDrawDotLine)
                 DrawDotLine(graphics, matrixValues); //画虚线
             // The label is drawn at canvasWidth minus mTextOffsetX, at the Y given by SetTextY.
-            graphics.DrawString("Angle "+mAngle+"°", mPaintText, mPaintTextBrush, (float)canvasWidth - mTextOffsetX, textAngleY);
+            graphics.DrawString("Angle "+mAngle+"°", mPaintText, mPaintTextBrush, canvasWidth - mTextOffsetX, textAngleY);
         }
 
         private void DrawPath(Graphics graphics, float[] matrixValues)
