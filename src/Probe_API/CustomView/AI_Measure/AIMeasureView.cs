@@ -12,7 +12,7 @@ namespace Probe_API.CustomView.AI_Measure
     /// </summary>
     public class AIMeasureView : UserControl
     {
-        public delegate void AIMeasureViewClickedHandler(string Tag, bool isAIMeasureON);
+        public delegate void AIMeasureViewClickedHandler(string tag, bool isAIMeasureON);
 
         public event AIMeasureViewClickedHandler eventAIMeasureViewClickedHandler;
 

@@ -11,7 +11,7 @@ namespace Probe_API.CustomView.BladderMeas
     /// </summary>
     public class BladderMeasView : UserControl
     {
-        public delegate void BladderMeasClickedHandler(string Tag);
+        public delegate void BladderMeasClickedHandler(string tag);
 
         public event BladderMeasClickedHandler eventBladderMeasClickedHandler;
 

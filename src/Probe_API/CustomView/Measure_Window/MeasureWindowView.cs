@@ -11,7 +11,7 @@ namespace Probe_API.CustomView.Measure_Window
     /// </summary>
     public class MeasureWindowView : UserControl
     {
-        public delegate void MeasureWindowViewClickedHandler(string Tag);
+        public delegate void MeasureWindowViewClickedHandler(string tag);
 
         public event MeasureWindowViewClickedHandler eventMeasureWindowViewClickedHandler;
 
