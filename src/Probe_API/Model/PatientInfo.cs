@@ -143,50 +143,50 @@ namespace Probe_API.Model
         /// </summary>
         public unsafe PatientModel getPatientInfoByOffset(int offset)
         {
-            int arrStringLength = 0;
-            int arrStringLengthLength = 0;
+            int col = 0;
+            int row = 0;
             this.pm = null;
-            string[] tmpS = null;
-            char** str_ptinfo = LibManager.libLelGetStrArray((int)Listner.ParamId.STR_PATIENT_INFO_LIMIT_OFFSET, offset, ref arrStringLength, ref arrStringLengthLength); // get pt info
+            string[] patientStrings = null;
+            char** str_ptinfo = LibManager.libLelGetStrArray((int)Listner.ParamId.STR_PATIENT_INFO_LIMIT_OFFSET, offset, ref col, ref row); // get pt info
 
-            if (arrStringLength > 0)
+            if (col > 0)
             {
-                tmpS = new string[arrStringLength];
-                for (int idx = 0; idx < arrStringLength; ++idx)
+                patientStrings = new string[col];
+                for (int idx = 0; idx < col; ++idx)
                 {
-                    // Strings start at position arrStringLength in the pointer table. With a count
+                    // Strings start at position col in the pointer table. With a count
                     // of 41, pointers 41 through 81 are read and the first 41 are skipped.
-                    byte* byte_ptinfo = (byte*)(*(str_ptinfo + (arrStringLength + idx)));
+                    byte* byte_ptinfo = (byte*)(*(str_ptinfo + (col + idx)));
                     int len = 0;
                     while (byte_ptinfo[len] != 0)
                         ++len;
-                    tmpS[idx] = Encoding.UTF8.GetString(byte_ptinfo, len);
+                    patientStrings[idx] = Encoding.UTF8.GetString(byte_ptinfo, len);
                 }
             }
 
-            if (tmpS == null)
+            if (patientStrings == null)
                 return null;
             else
-                return gen_pm_by_StringArray(tmpS);
+                return gen_pm_by_StringArray(patientStrings);
         }
 
         public unsafe PatientModel getPatientInfo(long id)
         {
-            int arrStringLength = 0;
-            int arrStringLengthLength = 0;
+            int col = 0;
+            int row = 0;
             this.pm = null;
-            string[] tmpS = null;
+            string[] patientStrings = null;
             // The id is cast to int, so it must fit in an int; a larger value keeps only its low
             // 32 bits, e.g. 4294967297 becomes 1.
-            char** str_ptinfo = LibManager.libLelGetStrArray((int)Listner.ParamId.STR_PATIENT_INFO_QUERY, (int)id, ref arrStringLength, ref arrStringLengthLength); // get pt info
-            if (arrStringLength > 0)
+            char** str_ptinfo = LibManager.libLelGetStrArray((int)Listner.ParamId.STR_PATIENT_INFO_QUERY, (int)id, ref col, ref row); // get pt info
+            if (col > 0)
             {
-                tmpS = new string[arrStringLength];
-                for (int idx = 0; idx < arrStringLength; ++idx)
+                patientStrings = new string[col];
+                for (int idx = 0; idx < col; ++idx)
                 {
                     // Counts bytes up to the first zero, then decodes exactly that many as UTF-8,
                     // so multi-byte characters survive.
-                    byte* byte_ptinfo = (byte*)(*(str_ptinfo + (arrStringLength + idx)));
+                    byte* byte_ptinfo = (byte*)(*(str_ptinfo + (col + idx)));
                     int len = 0;
                     byte* byte_tmp = byte_ptinfo;
                     while (*(byte_tmp) != 0)
@@ -194,14 +194,14 @@ namespace Probe_API.Model
                         ++byte_tmp;
                         ++len;
                     }
-                    tmpS[idx] = Encoding.UTF8.GetString(byte_ptinfo, len);
+                    patientStrings[idx] = Encoding.UTF8.GetString(byte_ptinfo, len);
                 }
             }
 
-            if (tmpS == null)
+            if (patientStrings == null)
                 return null;
             else
-                return gen_pm_by_StringArray(tmpS);
+                return gen_pm_by_StringArray(patientStrings);
         }
 
         private unsafe String GetStringFromDll(char* ptrChar)
@@ -276,11 +276,11 @@ namespace Probe_API.Model
             pm.set_instance("1");
 
             // date & time for saving
-            long ct = AndroidSystem.currentTimeMillis();
+            long now = AndroidSystem.currentTimeMillis();
             // These become the first date and time entries, which ConvertToStringArray skips
             // before reading per-image values.
-            String date = AndroidSystem.currentTimeMillisToMMddyyyy(ct);//"mmddyyyy"
-            String time = AndroidSystem.currentTimeMillisToHHmmss(ct);//"hhmmss"
+            String date = AndroidSystem.currentTimeMillisToMMddyyyy(now);//"mmddyyyy"
+            String time = AndroidSystem.currentTimeMillisToHHmmss(now);//"hhmmss"
             pm.set_date(date);
             pm.set_time(time);
 
