@@ -663,9 +663,9 @@ namespace Probe_API.Model
                 // ArgumentOutOfRangeException.
                 image_info[6] = _sex.Substring(0, 1);
                 image_info[7] = ssid[idx];
-                String[] pixspace_tmp = pixSpace[idx].Split(new[] { '_' });
+                String[] pixSpaceParts = pixSpace[idx].Split(new[] { '_' });
                 // Turns an underscore pair into a backslash pair: "0.2_0.3" gives "0.2\0.3".
-                image_info[8] = pixspace_tmp[0] + "\\" + pixspace_tmp[1];
+                image_info[8] = pixSpaceParts[0] + "\\" + pixSpaceParts[1];
                 image_info[9] = frame_time[idx];
                 image_info[10] = series[idx];
                 // The instance number is the 1-based row position, not the _instance field.
@@ -674,8 +674,8 @@ namespace Probe_API.Model
                 image_info[13] = _stationName;
                 // Always uses the first image's time, so this column is identical on every row.
                 // That time needs at least three colon-separated parts.
-                String[] timeS = time[1].Split(new[] { ':' });
-                image_info[14] = timeS[0] + timeS[1] + timeS[2];
+                String[] timeParts = time[1].Split(new[] { ':' });
+                image_info[14] = timeParts[0] + timeParts[1] + timeParts[2];
                 image_info[15] = _referring_physician_name;
                 image_info[16] = _referring_record;
                 image_info[17] = _indication;
