@@ -855,14 +855,14 @@ namespace Probe_API
         }
 
         /// <summary>
-        /// Sets the baseline before its direction. An rv greater than 0 turns reverse on, and 0 or
+        /// Sets the baseline before its direction. A reverse greater than 0 turns reverse on, and 0 or
         /// any negative value turns it off. Both calls run on the caller's thread.
         /// </summary>
-        public static void libSetBaselinePWmode(Int32 Baseline, Int32 rv)
+        public static void libSetBaselinePWmode(Int32 Baseline, Int32 reverse)
         {
             SetBaselinePWmode(Baseline);
 
-            if (rv > 0)
+            if (reverse > 0)
             {
                 SetBaselineReversePWmode(true);
             }
