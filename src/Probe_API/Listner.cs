@@ -1304,16 +1304,16 @@ namespace Probe_API
                 // The size is computed in int. A zero width or height gives an empty array. A
                 // negative result, from a negative dimension or a product that wraps past
                 // int.MaxValue, makes new byte[] throw OverflowException.
-                byte[] getData = new byte[DisplayBufferWidth * DisplayBufferHeight * size];
+                byte[] data = new byte[DisplayBufferWidth * DisplayBufferHeight * size];
                 // Marshal.Copy reads exactly this many bytes from native memory and does not
                 // bound-check the source. p_uchDisplayBuffer must point to at least that many
                 // readable bytes. If the width and height are larger than the buffer behind the
                 // pointer, the copy reads past it.
-                Marshal.Copy(p_uchDisplayBuffer, getData, 0, DisplayBufferWidth * DisplayBufferHeight * size);
+                Marshal.Copy(p_uchDisplayBuffer, data, 0, DisplayBufferWidth * DisplayBufferHeight * size);
                 // The result is a managed copy, so it stays valid after the native display buffer
                 // is refilled or freed. Each call allocates a new array the size of the full
                 // frame.
-                return getData;
+                return data;
             }
         };
 
