@@ -101,7 +101,7 @@ namespace Probe_API
         private bool isUsLineOn;
         private bool isPWDragEnabled;
         private int pwPageIndex;
-        private int pwDragStartX;
+        private int pwDragLastX;
         private string usImgType = "";
         private int multiFocusPercentage;
         private Panel panel_dual;
@@ -407,7 +407,7 @@ namespace Probe_API
         private void us_image_full_MouseDown(object sender, MouseEventArgs e)
         {
             isPressed = true;
-            pwDragStartX = e.X;
+            pwDragLastX = e.X;
             if (!OverlayTouch(e, Constant.AppConstant.MotionEvent.Down))
             {
                 eventUsImageViewMouseDownHandler?.Invoke(this, e);
@@ -763,12 +763,12 @@ namespace Probe_API
         private void DragPWPage(int x)
         {
             int pages = LibManager.libGetPWBufferSize_Ex();
-            int step = (pwDragStartX - x) * pages / Math.Max(1, mUsImageFull.us_image_full.Width);
+            int step = (pwDragLastX - x) * pages / Math.Max(1, mUsImageFull.us_image_full.Width);
             if (step == 0)
             {
                 return;
             }
-            pwDragStartX = x;
+            pwDragLastX = x;
             pwPageIndex = Math.Max(0, Math.Min(pages - 1, pwPageIndex + step));
             eventUsImageViewShowPWmodeImageHandler?.Invoke();
         }
