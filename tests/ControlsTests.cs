@@ -430,6 +430,9 @@ namespace Probe_API.Tests
                 float left = (adjust.ClientSize.Width - side) / 2f, top = (height - side) / 2f;
                 PointF center = new PointF(left + side / 2f, top + side * 0.75f);
                 Action<string, float, float> mouse = (method, x, y) => Raise(adjust, method, new MouseEventArgs(MouseButtons.Left, 1, (int)x, (int)y, 0));
+                // The pointer lands on whole pixels, so the handle dragged a quarter turn ends near 90
+                // degrees by as much as those pixels are off the centre's line.
+                double turned = Math.Atan2((int)center.Y - center.Y, (int)(center.X + side * 0.2f) - center.X) * 180 / Math.PI + 90;
 
                 mouse("OnMouseDown", left + 2, top + 2);
                 mouse("OnMouseMove", left + side / 2f, top + side / 2f);
@@ -438,13 +441,13 @@ namespace Probe_API.Tests
 
                 mouse("OnMouseDown", center.X, center.Y - side * 0.2f);
                 mouse("OnMouseMove", center.X + side * 0.2f, center.Y);
-                Assert.Equal(90, moved[2], 0);
+                Assert.Equal(turned, moved[2], 3);
                 mouse("OnMouseUp", center.X + side * 0.2f, center.Y);
 
                 mouse("OnMouseDown", center.X, center.Y);
                 mouse("OnMouseMove", center.X, top + side / 4f);
                 Assert.InRange(moved[1], top + side / 4f - 1, top + side / 4f + 1);
-                Assert.Equal(90, moved[2], 0);
+                Assert.Equal(turned, moved[2], 3);
                 ProgramDriver.Close(scan);
             });
         }
