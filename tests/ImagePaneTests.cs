@@ -229,8 +229,21 @@ namespace Probe_API.Tests
                 ProgramDriver.Click(second, "button_Unfold");
                 ProgramDriver.Pump(300);
                 Assert.True(UsImageView.isDualScrUnfolded);
+                // Unfolded, the main image covers the second screen: Fold is on top of it and
+                // brings the dual layout back.
+                UsImageView main = ProgramDriver.View(scan, 0);
+                UIFeature feature = ProgramDriver.Field<UIFeature>(scan, "mUIFeature");
+                Control fold = main.Controls.Find("button_Fold", true).Single();
+                Assert.Same(fold, ProgramDriver.TopmostAt(scan, fold.PointToScreen(new Point(fold.Width / 2, fold.Height / 2))));
+                ProgramDriver.Click(main, "button_Fold");
+                Assert.Equal(UIFeature.ScreenMode.MODE_DUAL, feature.GetScreenMode());
+                // Left unfolded through the split icon, the next dual layout unfolds on the first press.
                 ProgramDriver.Click(second, "button_Unfold");
-                UsImageView.isDualScrUnfolded = false;
+                ProgramDriver.Click(scan, "pictureBox_split_screen");
+                ProgramDriver.Click(scan, "pictureBox_split_screen");
+                ProgramDriver.Click(second, "button_Unfold");
+                Assert.Equal(UIFeature.ScreenMode.MODE_DUAL_UNFOLD, feature.GetScreenMode());
+                ProgramDriver.Click(scan, "pictureBox_split_screen");
                 ProgramDriver.Close(scan);
             });
         }

@@ -146,6 +146,12 @@ namespace Probe_API.Tests
                 MainActivity2 scan = StartExam();
                 UsImageView main = ProgramDriver.View(scan, 0);
                 UsImageView second = ProgramDriver.View(scan, 1);
+                // Straight from a running PW spectrum to B: the spectrum's pane goes behind.
+                SwitchMode(scan, "button_CF", EnumMode.MODE_C);
+                ProgramDriver.Click(scan, "button_PW");
+                SwitchMode(scan, "button_PW_Enter", EnumMode.MODE_PW);
+                Assert.True(ProgramDriver.PumpUntil(() => ProgramDriver.ShownImage(scan, 5) != null));
+                SwitchMode(scan, "button_B", EnumMode.MODE_B);
                 ProgramDriver.Click(main.mUsImageFull, "pictureBox_BP");
                 Control bladder = scan.Controls.Find("PanelPreset_button_preset", true).Single(b => b.Text == "Bladder Meas.");
                 bladder.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(bladder, new object[] { EventArgs.Empty });
@@ -155,6 +161,7 @@ namespace Probe_API.Tests
                 ProgramDriver.Click(scan, "pictureBox_bladder_meas");
                 ProgramDriver.Click(scan, "pictureBox_bladder_meas");
                 Assert.Equal(UIFeature.ScreenMode.MODE_BLADDER_FREEZE, feature.GetScreenMode());
+                Assert.True(second.Contains(ProgramDriver.TopmostAt(scan, second.PointToScreen(new Point(second.Width / 2, second.Height * 3 / 4)))));
 
                 Menu(scan, "bladderMeasViewItem_L");
                 Menu(scan, "bladderMeasViewItem_L");

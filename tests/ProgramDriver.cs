@@ -97,6 +97,16 @@ namespace Probe_API.Tests
         }
 
         /// <summary>
+        /// The control that a click at <paramref name="screenPoint"/> reaches: at each level the
+        /// topmost visible child there.
+        /// </summary>
+        public static Control TopmostAt(Control parent, System.Drawing.Point screenPoint)
+        {
+            Control child = parent.GetChildAtPoint(parent.PointToClient(screenPoint), GetChildAtPointSkip.Invisible);
+            return child == null ? parent : TopmostAt(child, screenPoint);
+        }
+
+        /// <summary>
         /// Whether two frames differ anywhere on a 16 x 16 grid of points.
         /// </summary>
         public static bool Differ(System.Drawing.Bitmap a, System.Drawing.Bitmap b)

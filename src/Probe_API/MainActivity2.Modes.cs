@@ -722,6 +722,11 @@ namespace Probe_API
                 else {
                     this.mUIFeature.SetScreenMode(UIFeature.ScreenMode.MODE_SINGLE);
                 }
+                // Any layout but dual leaves the unfolded state behind; dual keeps it, so that the
+                // return from review into the unfolded layout unfolds again.
+                if (mUIFeature.GetScreenMode() != UIFeature.ScreenMode.MODE_DUAL) {
+                    UsImageView.isDualScrUnfolded = false;
+                }
 
                 if (mUIFeature.GetScreenMode() == UIFeature.ScreenMode.MODE_SINGLE) {
                     pictureBox_split_screen.BackgroundImage = Image.FromFile("Resource/icon - Dual.png");

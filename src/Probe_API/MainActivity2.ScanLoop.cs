@@ -123,7 +123,7 @@ namespace Probe_API
 				mUsImgVList.ForEach(usImgV => { usImgV.InitializeParamForUSMode((int)LibManager.GetMode()); });
 				// Index 0 is the 2D image view, 4 the M-mode view and 5 the PW view, matching
 				// ShowMmodeImage and ShowPWmodeImage.
-				if (LibManager.libGetMode() == Listner.EnumMode.MODE_UNKNOWN || LibManager.libGetMode() == Listner.EnumMode.MODE_C || LibManager.libGetMode() == Listner.EnumMode.MODE_PD)
+				if (LibManager.libGetMode() == Listner.EnumMode.MODE_B || LibManager.libGetMode() == Listner.EnumMode.MODE_UNKNOWN || LibManager.libGetMode() == Listner.EnumMode.MODE_C || LibManager.libGetMode() == Listner.EnumMode.MODE_PD)
 				{
 					mUsImgVList[0].BringToFront();
 					mUsImgVList[4].SendToBack();

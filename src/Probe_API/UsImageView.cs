@@ -106,6 +106,7 @@ namespace Probe_API
         private int multiFocusPercentage;
         private Panel panel_dual;
         private Button button_unfold;
+        private Button button_fold;
         private Button button_bladder_cancel;
         private Point panStartCursor;
         private Point panStartLocation;
@@ -161,11 +162,7 @@ namespace Probe_API
                 panel_dual.Controls.Add(NewButton("Copy", () => eventUsImageViewDualScrCopyClickHandler?.Invoke()));
                 panel_dual.Controls.Add(NewButton("Import", () => eventUsImageViewDualScrImportClickHandler?.Invoke()));
                 panel_dual.Controls.Add(NewButton("Upload", () => eventUsImageViewDualScrUploadClickHandler?.Invoke()));
-                button_unfold = NewButton("Unfold", () =>
-                {
-                    isDualScrUnfolded = !isDualScrUnfolded;
-                    eventUsImageViewDualScrUnfoldClickHandler?.Invoke();
-                });
+                button_unfold = NewButton("Unfold", ToggleUnfold);
                 panel_dual.Controls.Add(button_unfold);
                 mUsImageFull.Controls.Add(panel_dual);
                 panel_dual.BringToFront();
@@ -178,6 +175,16 @@ namespace Probe_API
                     panel_dual.Location = new Point(mUsImageFull.Width - panel_dual.Width, 0);
                     button_bladder_cancel.Location = new Point(mUsImageFull.Width - button_bladder_cancel.Width, 0);
                 };
+            }
+            else if (index == 0)
+            {
+                // Unfolded, the main image covers the second screen and its buttons, so it
+                // carries the Fold button itself.
+                button_fold = NewButton("Fold", ToggleUnfold);
+                button_fold.Visible = false;
+                mUsImageFull.Controls.Add(button_fold);
+                button_fold.BringToFront();
+                mUsImageFull.Resize += (s, e) => button_fold.Location = new Point(mUsImageFull.Width - button_fold.Width, 0);
             }
 
             PictureBox surface = mUsImageFull.us_image_full;
@@ -195,6 +202,12 @@ namespace Probe_API
             mUsImageFull.trackBar_cine.MouseUp += (s, e) => eventUsImageViewCineBufTrackerBarMouseDownToUpHandler?.Invoke();
             mUsImageFull.button_cine_left.Click += (s, e) => eventUsImageViewCineBufLeftArrowClickHandler?.Invoke();
             mUsImageFull.button_cine_right.Click += (s, e) => eventUsImageViewCineBufRightArrowClickHandler?.Invoke();
+        }
+
+        private void ToggleUnfold()
+        {
+            isDualScrUnfolded = !isDualScrUnfolded;
+            eventUsImageViewDualScrUnfoldClickHandler?.Invoke();
         }
 
         private static Button NewButton(string text, Action click)
@@ -625,10 +638,16 @@ namespace Probe_API
         }
 
         /// <summary>
-        /// Brings the second screen's buttons in line with the split-screen state.
+        /// Brings the second screen's buttons, and the main image's Fold, in line with the
+        /// split-screen state.
         /// </summary>
         public void SetScreenState()
         {
+            if (button_fold != null)
+            {
+                button_fold.Visible = isDualScrUnfolded;
+                button_fold.Location = new Point(mUsImageFull.Width - button_fold.Width, 0);
+            }
             if (panel_dual == null)
             {
                 return;
